@@ -1,0 +1,14 @@
+using VELRATOR.GraphicsModuleProject.Gdi;
+
+namespace VELRATOR.AlgorithmModuleProject
+{
+    public interface IPeakFinder
+    {
+        /// <summary>
+        /// Szuka piku w liste danych
+        /// </summary>
+        /// <param name="data">dane, które mają tylko jeden pik</param>
+        int FindPeek(double[] data, out int steps);
+
+    }
+}

@@ -1,0 +1,37 @@
+namespace VELRATOR.GraphicsModuleProject.CustomizableInput
+{
+	using System.Collections.ObjectModel;
+	using ModelModuleProject;
+	using ModelModuleProject.Interfaces.TypeBehavior;
+	using Prism.Mvvm;
+
+	public abstract class ACustomizableInputViewModel<T> : BindableBase
+		where T : IDialogBuilder, new()
+	{
+		private T item;
+		public T Item
+		{
+			get { return item; }
+			set { item = value; }
+		}
+
+		private ObservableCollection<DialogInfo> dialogInfo;
+		public ObservableCollection<DialogInfo> DialogInfo
+		{
+			get { return dialogInfo; }
+			set { SetProperty(ref dialogInfo, value); }
+		}
+
+		public void FillData()
+		{
+			// Item must be set first. The entries are the item's own DialogInfo objects, so edits
+			// to them are shared.
+			DialogInfo = new ObservableCollection<DialogInfo>();
+			var item = Item;
+			foreach (var info in item.DialogInfo)
+			{
+				DialogInfo.Add(info);
+			}
+		}
+	}
+}

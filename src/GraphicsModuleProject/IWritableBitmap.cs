@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+using VELRATOR.MathModuleProject.Type;
+
+namespace VELRATOR.GraphicsModuleProject
+{
+    public interface IWritableBitmap
+    {
+        Image Image { get; }
+        void InitializeCanvas(int width, int height, bool drawing = true);
+        /// <summary>
+        /// Rect here comes from MathModuleProject.Type, not System.Windows.
+        /// </summary>
+        void DrawRects(Rect[] rects);
+    }
+}

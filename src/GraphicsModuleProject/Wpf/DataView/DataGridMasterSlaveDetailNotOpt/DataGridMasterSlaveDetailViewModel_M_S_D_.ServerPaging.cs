@@ -1,0 +1,115 @@
+namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailNotOpt
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Threading;
+
+    using Microsoft.Practices.Unity;
+
+    using VELRATOR.Helper;
+    using VELRATOR.ModelModuleProject.CommonModel;
+    using VELRATOR.ModelModuleProject.CsnpModel;
+    using VELRATOR.ModelModuleProject.InventoryModel;
+    using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
+    using VELRATOR.Models.Clis;
+    using VELRATOR.PrismModuleProject.Main;
+    using VELRATOR.ServicesModuleProject;
+    using VELRATOR.ServicesModuleProject.Interfaces;
+
+    using Prism.Commands;
+    using Prism.Events;
+    using Prism.Logging;
+    using Prism.Mvvm;
+    using Prism.Regions;
+
+    using VELRATOR.ModelModuleProject.ClisModel;
+    using VELRATOR.ModelModuleProject.Interfaces.EntityBehavior;
+    using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
+
+    public partial class DataGridMasterSlaveDetailViewModelServerPaging<M, S, D>
+    {
+        /// <summary>
+        /// in total refresh with user filter setting
+        /// </summary>
+        private void RefreshOnPaging()
+        {
+            // Timing runs until RefreshControlOnPagingFin stops it, so it covers both queries and
+            // the grid refill.
+            this.timer.Start();
+            M itemDummy = new M();
+            // The page query takes the current offset and size; a new NotifyTaskCompletion
+            // replaces the old one each time.
+            this.ItemsList = new NotifyTaskCompletion<List<M>>(itemDummy.FilterQueryForMaster(this.start, this.pageSize));
+            // The count query starts only after the page result arrives, so the two run one after
+            // the other.
+            this.ItemsList.PropertyChanged += this.HandleItemsList;
+        }
+
+        private void HandleItemsList(object sender, PropertyChangedEventArgs e)
+        {
+            // Only the Result notification matters; other task state changes are ignored.
+            if (e.PropertyName == "Result")
+            {
+                M itemDummy = new M();
+                this.ItemsCount = new NotifyTaskCompletion<int>(itemDummy.QueryForMasterCount());
+                this.ItemsCount.PropertyChanged += this.HandleItemsCount;
+            }
+        }
+
+        private void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
+        {
+            try
+            {
+                // A failure while filling the grids is shown to the user and the wait indicator is
+                // released, so the screen does not stay busy.
+                if (arg.PropertyName == "Result")
+                {
+                    this.RefreshControlOnPagingFin();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+                this.WaitStop();
+            }
+        }
+
+        private void RefreshControlOnPagingFin()
+        {
+            // Slave and detail rows belong to the previous page's selection, so all three are
+            // emptied before the new page is shown.
+            this.MasterPageItems.Clear();
+            this.SlaveItems.Clear();
+            this.DetailItems.Clear();
+
+            // totalItems is set before the notifications and CanExecute refresh so Start, End and
+            // the pager buttons use the new count.
+            this.totalItems = this.ItemsCount.Result;
+            foreach (var item in this.ItemsList.Result)
+            {
+                this.MasterPageItems.Add(item);
+            }
+
+            this.SlaveCollectionView.Refresh();
+            this.DetailCollectionView.Refresh();
+
+            // These properties are computed from fields, so they are raised here by name.
+            this.NotifyPropertyChanged("Start");
+            this.NotifyPropertyChanged("End");
+            this.NotifyPropertyChanged("TotalItems");
+            this.RaiseCanExecuteChanged();
+
+            this.WaitStop();
+            this.timer.Stop();
+            this.logger.Log(
+                string.Format("In total refresh paging took {0}", this.timer.Milliseconds),
+                Category.Debug,
+                Priority.Low);
+            // Reset so the next refresh measures from zero.
+            timer.Reset();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using VELRATOR.ModelModuleProject.IO;
+using VELRATOR.ServicesModuleProject.Db;
+
+namespace VELRATOR.IOModuleProject
+{
+    /// <summary>
+    /// Adds nothing of its own; every member comes from ADbService.
+    /// </summary>
+    public class DbService : ADbService
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
+
+namespace VELRATOR.ModelModuleProject.ClisWizardModel.Dictionaries
+{
+    public class BreederModel : WizardStepViewModelBase<DictionariesModel>
+    {
+        /// <summary>
+        /// Reference-data page with no checks; navigation is always allowed and performs no
+        /// preparation.
+        /// </summary>
+        public BreederModel( DictionariesModel businessObject ) : base( businessObject ) { DisplayName = "Breeder"; }
+
+        public override bool IsValid() { return true; }
+
+        public override void PrepareForNext() { }
+
+        public override void PrepareForPrevious() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VELRATOR.ModelModuleProject.CommonModel
+{
+    /// <summary>
+    /// ServiceBasedVersion is 0, so it is the default value.
+    /// </summary>
+    public enum ApplicationType { ServiceBasedVersion, Development, Production, LocalVersion };
+}

@@ -1,0 +1,6 @@
+namespace VELRATOR.ModelModuleProject.ElectronicModel
+{
+	public class Diode : ElectronicObject
+	{
+    }
+}

@@ -1,0 +1,10 @@
+namespace VELRATOR.ModelModuleProject.Interfaces.TypeBehavior
+{
+    /// <summary>
+    /// Column header texts.
+    /// </summary>
+    public interface IHeaderService
+    {
+        string[] Headers { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace VELRATOR.ModelModuleProject.ZooModel
+{
+    /// <summary>
+    /// Fur length.
+    /// </summary>
+    public enum FurType
+    {
+        Short,
+        Long
+    }
+}

@@ -1,0 +1,25 @@
+using VELRATOR.ModelModuleProject.CommonModel;
+using VELRATOR.ModelModuleProject.CommonModel.Config;
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.PrismModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using Prism.Commands;
+using Prism.Interactivity.InteractionRequest;
+using Prism.Mvvm;
+using VELRATOR.ModelModuleProject.ClisModel;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
+{
+    /// <summary>
+    /// Which edit dialog to open for animal, sample or test; passed to
+    /// IEditDialogsService.Initialize.
+    /// </summary>
+    public enum EditDialogEnum
+    {
+        EditAnimal,
+        EditSample,
+        EditTest
+    }
+}

@@ -1,0 +1,24 @@
+using Prism.Commands;
+using Prism.Interactivity.InteractionRequest;
+using Prism.Mvvm;
+using VELRATOR.ModelModuleProject.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.ModelModuleProject.CommonModel.Config;
+using VELRATOR.ModelModuleProject.CommonModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
+{
+    /// <summary>
+    /// Which new-record dialog to open for animal, sample or test; passed to
+    /// INewDialogsService.Initialize.
+    /// </summary>
+    public enum NewDialogEnum
+    {
+        NewAnimal,
+        NewSample,
+        NewTest
+    }
+}

@@ -1,0 +1,18 @@
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.ModelModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Same members as IAnimalParserService, kept as a separate contract.
+    /// </summary>
+    public interface IAnimalParserService2 : ISharedParserService
+    {
+        Race ParseRace(string input);
+
+        Sex ParseSex(string input);
+
+        Breeder ParseBreeder(string input);
+    }
+}

@@ -1,0 +1,21 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.ModelModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel;
+using System.Collections.Generic;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Collects selected records across the parent, child and grandchild levels.
+    /// </summary>
+    public interface ICollectiveSelectionService<P, G, S>
+    {
+        List<P> ParentCollectiveSelection();
+
+        List<G> ChildCollectiveSelection();
+
+        List<S> GrandChildSelection();        
+    }
+}

@@ -1,0 +1,19 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.ModelModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Current selection on each of the three levels.
+    /// </summary>
+    public interface IGenericSelectionService<P, S, T> : ISelectionGenericNonGenericBridge
+    {
+        P SelectedParent { get; set; }
+
+        S SelectedChild { get; set; }
+
+        T SelectedGrandChild { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.PrismModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.ClisModel;
+using VELRATOR.ModelModuleProject.CommonModel;
+using VELRATOR.ModelModuleProject.CommonModel.Config;
+using Prism.Interactivity.InteractionRequest;
+using System.Windows;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Delete dialogs for each entity type.
+    /// </summary>
+    public interface ILabDeleteDialogsService
+    {
+        IDeleteDialogsService AnimalsDeleteDialogs { get; }
+
+        IDeleteDialogsService SamplesDeleteDialogs { get; }
+
+        IDeleteDialogsService TestsDeleteDialogs { get; }
+    }
+}

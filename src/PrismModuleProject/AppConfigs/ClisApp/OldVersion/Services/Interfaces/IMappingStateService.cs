@@ -1,0 +1,29 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.ClisModel;
+using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// State machine over the mapping steps.
+    /// </summary>
+    public interface IMappingStateService : IMappingState
+    {
+        ICsvMappingService MappingService { get; set; }
+
+        IMappingState MappingInitial { get; }
+
+        IMappingState MappingAnimal { get; }
+
+        IMappingState MappingSample { get; }
+
+        IMappingState MappingTest { get; }
+
+        /// <summary>
+        /// The current state; RunNext and RunPrevious are expected to run on it.
+        /// </summary>
+        IMappingState MappingState { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.ModelModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Groups the model services.
+    /// </summary>
+    public interface IModelsService
+    {
+        IDictionariesService DictionariesService { get; }
+
+        IAnimalModelService AnimalModelService { get; }
+
+        ISampleModelService SampleModelService { get; }
+
+        ITestModelService TestModelService { get; }
+    }
+}

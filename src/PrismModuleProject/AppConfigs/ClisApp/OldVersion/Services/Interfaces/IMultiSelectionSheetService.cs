@@ -1,0 +1,19 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.ModelModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel;
+using System.Collections.Generic;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    /// <summary>
+    /// Multi-row selection on sample sheets.
+    /// </summary>
+    public interface IMultiSelectionSheetService
+    {
+        List<SampleSheet> SelectedAnimals { get; set; }
+        
+        MyDelegateCommand AnimalSelectionChanged { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using VELRATOR.ModelModuleProject.ClisModel;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
+{
+    public interface ITestParserService : ISharedParserService
+    {
+        ChipType ParseChipType(string input);
+    }
+}

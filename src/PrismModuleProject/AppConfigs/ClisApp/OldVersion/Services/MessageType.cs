@@ -1,0 +1,24 @@
+using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.PrismModuleProject.ClisModel;
+using Microsoft.Practices.Unity;
+using VELRATOR.ModelModuleProject.CommonModel;
+using System.Windows;
+using System.Windows.Controls;
+using VELRATOR.ModelModuleProject.ClisModel;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
+{
+    /// <summary>
+    /// Status messages for import and database actions.
+    /// </summary>
+    public enum MessageType
+    {
+        MappedAs,
+        NotFoundInDB,
+        NewInDb,
+        ConflictInDb,
+        UpdatedInDb,
+        DeletedFromDb
+    }
+}

@@ -1,0 +1,141 @@
+using CsvHelper;
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Forms.Integration;
+using IZ.WPF;
+using IZ.WPF.Commands;
+using IZ.WPF.Utilities;
+using Microsoft.Win32;
+using Microsoft.Practices.Unity;
+using Microsoft.Reporting.WinForms;
+using Microsoft.ReportingServices.ReportProcessing.OnDemandReportObjectModel;
+using ModelDataAccess;
+using Prism;
+using VELRATOR.GraphicsModuleProject.Wpf;
+using VELRATOR.IOModuleProject;
+using VELRATOR.ModelModuleProject.ClisModel;
+using VELRATOR.Services.ConfigurationServices;
+using Application = System.Windows.Application;
+using Control = System.Windows.Controls.Control;
+using CheckBox = System.Windows.Controls.CheckBox;
+using DataGrid = System.Windows.Controls.DataGrid;
+using Reporting = VELRATOR.Reporting;
+using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
+using UserControl = System.Windows.Controls.UserControl;
+using VELRATOR.ServicesModuleProject;
+using ModelValidation = VELRATOR.ModelModuleProject.Utilities.ModelValidation;
+using VELRATOR.Services.SettingsServices;
+using VELRATOR.Services.SelectServices;
+using VELRATOR.Services.OwnershipServices;
+using static VELRATOR.Services.HandlerServices.TableEnablerHandlerService;
+using VELRATOR.Services.RefreshServices;
+using VELRATOR.Services.DictionariesServices;
+using VELRATOR.ServicesModuleProject.Interfaces;
+
+namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
+{
+    public class AnimalViewModel : MainViewModelBase, IAnimalViewModel, IActiveAware
+    {
+        private string title;
+
+        public string Title
+        {
+            get => title;
+            set => title = value;
+        }
+
+        private bool _IsActive;
+        public bool IsActive
+        {
+            get => _IsActive;
+
+            set
+            {
+                if (_IsActive != value)
+                {
+                    _IsActive = value;
+
+                    if (_IsActive != false)
+                    {
+                        eventAggregator.GetEvent<ShowStatusBar>().Publish(1);
+                    }
+                    else
+                    {
+                        eventAggregator.GetEvent<HideStatusBar>().Publish(null);
+                    }
+
+                    IsActiveChanged.Invoke(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public event EventHandler IsActiveChanged;
+
+        private static bool dictionariesLoaded = false;
+
+        protected override async void OnWindowLoadedAction()
+        {
+            IsBusy = true;
+
+            if (dictionariesLoaded == false)
+            {
+                await sharedScaffoldingService.UIThread3(async () =>
+                {
+                    await dictionariesService.LoadDictionaries();
+                });
+                dictionariesLoaded = true;
+            }
+            await refreshService.RefreshView(
+                animalView: animalView,
+                sampleView: sampleView,
+                testView: testView
+                );
+            IsBusy = false;
+        }
+
+        private void OnRefreshAnimalDataGrid(object obj)
+        {
+            OnWindowLoadedAction();
+        }
+
+        private Animal SetFocus()
+        {
+            Animal resultAnimal = SelectionService.SelectedAnimal;
+
+            if (resultAnimal != null)
+            {
+                if (resultAnimal.Samples != null)
+                {
+                    if (resultAnimal.Samples.Count > 0)
+                    {
+                        return resultAnimal;
+                    }
+                    else
+                    {
+                        return AnimalModel.Collection
+                            .FirstOrDefault();
+                    }
+                }
+                else
+                {
+                    return AnimalModel.Collection
+                                               .FirstOrDefault();
+                }
+            }
+            else
+            {
+                return AnimalModel.Collection
+                    .FirstOrDefault();
+            }
+        }
+
+        private void MainWindowClosing(object sender, CancelEventArgs e)
+        {
+        }
+    }
+}

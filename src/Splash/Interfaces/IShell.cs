@@ -1,0 +1,13 @@
+using Prism.Regions;
+using Splash.Views;
+
+namespace Splash.Interfaces
+{
+    public interface IShell
+    {
+        /// <summary>
+        /// Shows the shell window.
+        /// </summary>
+        void Show();
+    }
+}
