@@ -1,4 +1,3 @@
-using VELRATOR.GraphicsModuleProject.Gdi;
 
 namespace VELRATOR.AlgorithmModuleProject
 {

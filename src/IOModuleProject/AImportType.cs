@@ -1,4 +1,3 @@
-using IZPackage.Services;
 using VELRATOR.IOModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System;

@@ -1,4 +1,3 @@
-using VELRATOR.Model;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -1,5 +1,3 @@
-using VELRATOR.ModelModuleProject.IO;
-using VELRATOR.ServicesModuleProject.Db;
 
 namespace VELRATOR.IOModuleProject
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Diagnostics;
-using VELRATOR.IOModuleProject.Extensions;
 
 namespace VELRATOR.IOModuleProject
 {

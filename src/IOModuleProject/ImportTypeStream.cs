@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Windows;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using IZPackage.Services;
 
 namespace VELRATOR.IOModuleProject
 {

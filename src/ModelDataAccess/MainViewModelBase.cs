@@ -13,13 +13,10 @@ using Prism.Interactivity.InteractionRequest;
 using Prism.Logging;
 using Prism.Mvvm;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
-using VELRATOR.ModelModelManagerProject.ClisModelManagerService;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces.ClisService;
 using VELRATOR.ServicesModuleProject;
-using VELRATOR.ServicesModuleProject.Implementations;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Microsoft.Practices.Unity;
 

@@ -1,7 +1,6 @@
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.CommonModel.Filtered;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Logging;
 using System;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
-using two;
 using VELRATOR.IOModuleProject.Csv.Import;
-using VELRATOR.IOModuleProject.Csv.Dictionaries;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ModelModuleProject.SampleStructureModel;
 
 namespace VELRATOR.IOModuleProject.Csv
 {

@@ -4,11 +4,8 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using System.Windows;
-using two;
 using VELRATOR.IOModuleProject.Csv.Import;
-using VELRATOR.IOModuleProject.Csv.Dictionaries;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ModelModuleProject.SampleStructureModel;
 
 
 namespace VELRATOR.IOModuleProject.Csv

@@ -1,9 +1,6 @@
 using System.Windows;
-using two;
 using VELRATOR.IOModuleProject.Csv.Import;
-using VELRATOR.IOModuleProject.Csv.Dictionaries;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ModelModuleProject.SampleStructureModel;
 
 
 namespace VELRATOR.IOModuleProject.Csv

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using two;
 using VELRATOR.IOModuleProject.Csv.Import;
-using VELRATOR.IOModuleProject.Csv.Dictionaries;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ModelModuleProject.SampleStructureModel;
 
 namespace VELRATOR.IOModuleProject.Csv
 {

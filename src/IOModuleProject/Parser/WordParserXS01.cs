@@ -1,4 +1,3 @@
-using VELRATOR.IOModuleProject.Extensions;
 using System;
 using System.Collections.Generic;
 

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.ModelModuleProject.CommonModel;
-using VELRATOR.ModelModuleProject.IModel;
-using VELRATOR.ServicesModuleProject.ServiceFactory;
 using Utils = VELRATOR.GraphicsModuleProject.Wpf.Utils;
 
 

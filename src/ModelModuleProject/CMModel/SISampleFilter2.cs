@@ -1,6 +1,5 @@
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
-using VELRATOR.ModelModuleProject.CommonModel.DbData.CommonModelImp2;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using Prism.Commands;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using VELRATOR.ModelModuleProject.ShapesModel;
 using System.Windows.Shapes;
-using VELRATOR.GraphicsModuleProject.Wpf.GraphicsEx;
 
 namespace VELRATOR.ModelModuleProject.CellModel
 {

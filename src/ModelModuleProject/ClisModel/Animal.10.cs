@@ -5,13 +5,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using VELRATOR.ClisProject._Dbms.Repository;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.SystemModuleProject.Contexts;
-using VELRATOR.ModelModuleProject.ClisEnums;
-using VELRATOR.ClisProject._Dbms.DbTools;
-using VELRATOR.CommonModuleProject.Common.Progress;
-using VELRATOR.DataAccessModuleProject.UserData;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

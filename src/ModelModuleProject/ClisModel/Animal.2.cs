@@ -7,15 +7,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Practices.Unity;
-using VELRATOR.ModelModuleProject.Enums;
-using VELRATOR.ModelModuleProject.Interfaces.Repositories;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.Issue;
-using VELRATOR.ModelModuleProject.Resources;
-using VELRATOR.ModelModuleProject.ViewModels.BaseClasses;
-using VELRATOR.ModelModuleProject.ViewModels.EditModels;
-using VELRATOR.ModelModuleProject.ViewModels.ItemViewModels;
-using VELRATOR.ModelModuleProject.Wrappers;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

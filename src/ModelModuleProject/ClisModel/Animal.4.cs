@@ -19,8 +19,6 @@ using VELRATOR.ModelModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Logging;
 using VELRATOR.GraphicsModuleProject;
-using VELRATOR.ModelModuleProject.CommonModel.DialogBehavior;
-using VELRATOR.ModelModuleProject.StmnClisTools;
 using Binding = System.Windows.Data.Binding;
 
 namespace VELRATOR.ModelModuleProject.ClisModel

@@ -1,12 +1,9 @@
 using VELRATOR.IOModuleProject;
 using CsvHelper.Configuration;
 using CsvHelper.Configuration.Attributes;
-using VELRATOR.ModelModuleProject.CommonModel.CommonData;
-using VELRATOR.ClisModel.auxiliary;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.Validators.Attribute;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -18,12 +15,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using VELRATOR.ModelModuleProject.CommonModel.DbData.DBQuerry;
-using VELRATOR.ModelModuleProject.CommonModel.ModelData;
-using VELRATOR.ModelModuleProject.Interfaces.Behavior;
-using VELRATOR.ModelModuleProject.SecureModel.SecurityTools;
-using VELRATOR.ModelModuleProject.ViewModel.UITools.Require;
-using VELRATOR.ModelModuleProject.ViewModel.UITools.ViewModel;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

@@ -11,10 +11,8 @@ using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ToolModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.Interfaces.Interactions;
 using System.Threading.Tasks;
 using System.Windows;
-using VELRATOR.IOModuleProject.ClisIO;
 using static VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.LabTypesUtility;
 
 namespace VELRATOR.ModelModuleProject.ClisModel

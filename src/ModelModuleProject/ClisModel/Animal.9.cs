@@ -1,10 +1,8 @@
-using IZPackage;
 using Microsoft.Practices.Prism.Commands;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces;
-using VELRATOR.ModelModuleProject.Interfaces.IdManage;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,4 @@
-using VELRATOR.CommonModelModuleProject.CommonModel;
 using VELRATOR.ServicesModuleProject;
-using ClisModel;
 using Prism.Logging;
 using System;
 using System.Collections.Generic;

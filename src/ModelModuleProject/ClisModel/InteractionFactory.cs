@@ -7,8 +7,6 @@ using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System.Windows.Interactivity;
 using System.Text;
-using ModelService.Tracer;
-using VELRATOR.ModelModuleProject.ClientModel;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

@@ -1,5 +1,4 @@
 using Prism.Interactivity.InteractionRequest;
-using RefDatabase.EntityDataModel;
 using VELRATOR.GraphicsModuleProject.Wpf.CustomizableDialog;
 using System;
 using System.Windows;

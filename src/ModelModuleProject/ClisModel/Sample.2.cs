@@ -9,11 +9,9 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using System.Data.Entity;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.CommonModel.DbData.EntitiesReportQueries;
 using VELRATOR.ModelModuleProject.ClisModel.ViewResources;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;
-using VELRATOR.ModelModuleProject.CommonModel.Interfaces.TypeBehavior.Db;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

@@ -4,7 +4,6 @@ using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;
-using VELRATOR.ModelModuleProject.ModelsGeneral.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

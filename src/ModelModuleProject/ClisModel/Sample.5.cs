@@ -8,14 +8,9 @@ using System.Windows.Controls;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using VELRATOR.ModelModuleProject.EventModel.Sort;
-using VELRATOR.ModelModuleProject.EventModel.Sort.ParameterType;
 using VELRATOR.ModelModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;
-using VELRATOR.ModelModuleProject.Model.Db.Context;
-using VELRATOR.ModelModuleProject.Model.Processing.TypeBehavior.Db;
-using VELRATOR.ModelModuleProject.Resource;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

@@ -6,8 +6,6 @@ using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using VELRATOR.Core;
-using VELRATOR.Core.Logging;
 using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;

@@ -4,24 +4,13 @@ using System.ComponentModel;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
-using IOModuleProject;
-using ModelModuleProject.ClisModel;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject;
-using VELRATOR.ModelModuleProject.BaseModels;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.ChemIntegration;
-using VELRATOR.ModelModuleProject.ClinicalModel;
-using VELRATOR.ModelModuleProject.ClisModel.Db;
 using VELRATOR.ModelModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.Db;
-using VELRATOR.ToolModuleProject.LisPacsModels;
-using VELRATOR.ViewModuleProject.ClinicalWindow.TrackingWindow.ClinicalTrackingWindow;
-using VELRATOR.ViewModuleProject.CommonViewModule.CommonWindows;
-using VELRATOR.ViewModuleProject.WorkplaceViewModule;
-using VELRATOR.ViewModuleProject.WorkplaceViewModule.TrackingWindow.TrackingWindow.ClinicalTrackingWindow;
 using VELRATOR.ToolModuleProject;
 
 

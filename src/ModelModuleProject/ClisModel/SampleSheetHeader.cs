@@ -1,10 +1,6 @@
 namespace VELRATOR.ModelModuleProject.ClisModel {
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.CommonModel.DbData;
-    using VELRATOR.ModelModuleProject.CommonModel.ExceptionModel;
-    using VELRATOR.ModelModuleProject.CommonModel.LabLogic;
-    using VELRATOR.ModelModuleProject.CommonModel.LayoutControlModel;
-    using StaffModelProject.DbIntraction;
     using System;
     using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
     using Prism.Mvvm;

@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.Interaction;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Commands;
 using Prism.Interactivity.InteractionRequest;

@@ -1,5 +1,4 @@
 using VELRATOR.GraphicsModuleProject.Wpf.CanvasControls.Groups;
-using VELRATOR.ModelModuleProject.Mathematic;
 using VELRATOR.ModelModuleProject.ShapesModel;
 using System;
 using System.Collections.Generic;

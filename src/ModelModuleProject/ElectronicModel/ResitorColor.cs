@@ -1,5 +1,4 @@
 using VELRATOR.ModelModuleProject.CommonModel.Types;
-using IZPackage;
 
 namespace VELRATOR.ModelModuleProject.ElectronicModel
 {

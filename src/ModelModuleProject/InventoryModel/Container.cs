@@ -25,7 +25,6 @@ using Microsoft.Practices.Unity;
 using System.ComponentModel;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;
 using Prism.Events;
-using VELRATOR.ModelModuleProject.InventoryModel.Menus;
 using System.Text;
 using Size = VELRATOR.ModelModuleProject.CommonModel.Size;
 using Image = VELRATOR.ModelModuleProject.CommonModel.Image;

@@ -1,4 +1,3 @@
-using VELRATOR.PrismModuleProject.HelpPages.Common.LogException;
 using Microsoft.Practices.Unity;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.CompilerServices;

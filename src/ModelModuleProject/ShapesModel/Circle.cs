@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Media;
 
 using System.Xml.Serialization;
-using VELRATOR.ModelModuleProject.ExceptionsModel;
 
 namespace VELRATOR.ModelModuleProject.ShapesModel
 {

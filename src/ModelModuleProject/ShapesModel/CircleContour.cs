@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.ExceptionsModel;
 using System;
 using System.Windows;
 using System.Windows.Media;

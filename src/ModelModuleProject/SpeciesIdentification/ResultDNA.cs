@@ -1,13 +1,10 @@
 using VELRATOR;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.IOModuleProject;
-using VELRATOR.ModelModuleProject.Common;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.MappingManager.Metadata;
 using VELRATOR.ToolModuleProject;
-using VELRATOR.ToolModuleProject.Trigger.Lib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

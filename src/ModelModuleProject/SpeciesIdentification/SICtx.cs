@@ -1,6 +1,5 @@
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.Extensions;
 using Prism.Logging;
 using Prism.Unity;
 using System;

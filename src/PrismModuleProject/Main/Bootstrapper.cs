@@ -8,13 +8,11 @@ using System.Threading.Tasks;
 using System.Windows;
 using Splash.Interfaces;
 using VELRATOR.PrismModuleProject.Interfaces;
-using VELRATOR.Securities;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.CommonModel;
 using Prism.Interactivity.InteractionRequest;
 using VELRATOR.GraphicsModuleProject.Wpf;
-using VELRATOR.UtilityModules.Utility;
 
 namespace VELRATOR.PrismModuleProject.Main
 {

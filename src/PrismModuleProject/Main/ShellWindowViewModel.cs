@@ -7,7 +7,6 @@ using Prism.Commands;
 using Prism.Events;
 
 using Prism.Interactivity.InteractionRequest;
-using VELRATOR.ModelModuleProject.CommonModel.Models;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls.ConfirmationPopup;
 using VELRATOR.ModelModuleProject.InventoryModel;

@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using VELRATOR.ModelModuleProject.ClisModel.FileBasedGenerator;
-using VELRATOR.ModelModuleProject.ClisModel.FileBasedGenerator.ExtensionTemplates;
 using VELRATOR.CodeGeneratorModuleProject.FileBasedGenerator.DataGridTemplates;
-using VELRATOR.ModelModuleProject.ClisModel.Attributes;
 using VELRATOR.ModelModuleProject.ClisModel;
 using System.Data.SqlTypes;
 using VELRATOR.ModelModuleProject.ClisModel.ViewResources;

@@ -1,5 +1,4 @@
 using Microsoft.Practices.Unity;
-using VELRATOR.ControlsModuleProject.Interactivity;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ServicesModuleProject.Mail;
 using Prism.Mvvm;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 
-using VELRATOR.Common.Wpf.Helpers;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
 using VELRATOR.ModelModuleProject;

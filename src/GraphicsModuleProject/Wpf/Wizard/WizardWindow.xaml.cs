@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using VELRATOR.GraphicsModuleProject.Wpf.Wizard.ViewModels;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard

@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using VELRATOR.IOModuleProject.Extensions;
 
 namespace VELRATOR.IOModuleProject.Db.DisconnectedLayer
 {

@@ -1,6 +1,4 @@
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.ModelModuleProject.ClisModel.Helpers;
-using VELRATOR.ModelModuleProject.ClisModel.MM;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

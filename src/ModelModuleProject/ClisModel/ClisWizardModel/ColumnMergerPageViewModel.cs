@@ -1,6 +1,4 @@
-using VELRATOR.Clis.GraphicsModuleProject.Wpf.Wizard.ClisWizardModel;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.ModelModuleProject.View;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 {

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using VELRATOR.Clis.GraphicsModuleProject.Wpf.Wizard.ClisWizardModel;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.ModelModuleProject.View;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ClisProject._Dbms.DbInterface;
 
 using System.Windows;
 using System.Windows.Controls;

@@ -5,13 +5,7 @@ using System.Linq;
 using System.Data.Entity;
 using System.Threading.Tasks;
 using VELRATOR.IOModuleProject;
-using VELRATOR.GlobalModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.IOModuleProject.Stream;
-using VELRATOR.ModelModuleProject.ClisModel.Dmine;
-using VELRATOR.ModelModuleProject.ClisModel.Equipment;
-using VELRATOR.MethodsModuleProject.Clis.Method;
-using VELRATOR.ModelModuleProject.ClisModel.AnimalCount;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 {

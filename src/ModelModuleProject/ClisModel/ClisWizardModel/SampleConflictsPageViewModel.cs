@@ -1,5 +1,4 @@
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.ModelModuleProject.ClisModel.Import;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

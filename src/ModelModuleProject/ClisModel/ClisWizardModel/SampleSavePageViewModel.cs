@@ -6,8 +6,6 @@ using System.Windows;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.Samples;
-using VELRATOR.ModelModuleProject.Studies;
 using VELRATOR.ToolModuleProject;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel

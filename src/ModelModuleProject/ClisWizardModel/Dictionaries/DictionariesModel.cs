@@ -12,7 +12,6 @@ using System.Windows;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
-using VELRATOR.ModelModuleProject.Interfaces.Models;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 

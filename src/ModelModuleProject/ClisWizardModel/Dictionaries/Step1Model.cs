@@ -1,6 +1,5 @@
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
-using VELRATOR.ModelModuleProject.ClisModel.TestModel;
 using VELRATOR.ViewModuleProject.ClisWizardView.Dictionaries;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.Services;
 using VELRATOR.ModelModuleProject.Services.Controls;
-using VELRATOR.ModelModuleProject.Settings;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations.Schema;

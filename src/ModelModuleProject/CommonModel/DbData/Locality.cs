@@ -1,9 +1,6 @@
 using Microsoft.Practices.Prism;
-using VELRATOR.ModelModuleProject.Interfaces.Services;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using SpecCharacter = VELRATOR.ModelModuleProject.Services.IValidationHelper.SpecCharacter;
 using VELRATOR.ModelModuleProject.Services;
-using VELRATOR.ModelModuleProject.Settings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

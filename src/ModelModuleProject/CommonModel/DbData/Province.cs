@@ -1,8 +1,6 @@
 using Microsoft.Practices.Prism;
-using VELRATOR.ModelModuleProject.Interfaces.Services;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Services;
-using VELRATOR.ModelModuleProject.Settings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,7 +8,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Linq;
-using SpecCharacter = VELRATOR.ModelModuleProject.Services.IValidationHelper.SpecCharacter;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 {

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel.DataAnnotations.Schema;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using GraphicsModuleProject.Wpf.Resources.DataGrid;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 {

@@ -1,15 +1,11 @@
-using VELRATOR.CommonModule.Command;
-using VELRATOR.CommonModule.Windows.UserControl;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CMModel;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using VELRATOR.ModelModuleProject.CommonModel.Factory;
 using VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
-using VELRATOR.ModelModuleProject.ToolModule;
 using VELRATOR.ToolModuleProject;
 using System;
 using System.Collections.Generic;

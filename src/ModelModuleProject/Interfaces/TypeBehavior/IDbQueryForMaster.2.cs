@@ -1,4 +1,3 @@
-using VELRATOR.PrismModuleProject.ClisModel;
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Threading.Tasks;

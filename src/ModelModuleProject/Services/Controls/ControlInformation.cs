@@ -10,7 +10,6 @@ using System.Windows.Data;
 using System.Windows.Documents;
 using VELRATOR.GraphicsModuleProject;
 using System.ComponentModel.DataAnnotations.Schema;
-using VELRATOR.ModelModuleProject.Settings;
 using System.Windows;
 
 namespace VELRATOR.ModelModuleProject.Services.Controls

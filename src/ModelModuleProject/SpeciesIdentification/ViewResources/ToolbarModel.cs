@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Input;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CMModel;
-using VELRATOR.ModelModuleProject.Interfaces.Injection;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using Microsoft.Practices.Unity;

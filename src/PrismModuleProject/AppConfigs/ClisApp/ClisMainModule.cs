@@ -25,9 +25,6 @@ using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.GraphicsModuleProject.Wpf.Tools;
 using VELRATOR.GraphicsModuleProject;
 using System.Windows.Interactivity;
-using VELRATOR.ModelModuleProject.CommonModel.Actions.Interaction;
-using VELRATOR.ViewModuleProject.Interactivity.MainWindow;
-using VELRATOR.ModelModuleProject.CommonModel.Actions.ViewModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp

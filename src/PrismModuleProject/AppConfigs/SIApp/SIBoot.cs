@@ -9,8 +9,6 @@ using VELRATOR.GraphicsModuleProject.Wpf.SatusBar;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.Interfaces.Injection;
-using VELRATOR.ModelModuleProject.Interfaces.ORM;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using VELRATOR.Interfaces.Service;
 using Prism.Events;

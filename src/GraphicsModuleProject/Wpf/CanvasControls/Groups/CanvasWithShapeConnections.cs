@@ -6,16 +6,12 @@ using CanvasControls;
 using VELRATOR.ModelModuleProject.ShapesModel;
 using VELRATOR.ModelModuleProject.ElectronicModel;
 using System.Windows.Ink;
-using VELRATOR.ModelModuleProject.Context;
 
 using System.Windows;
 using System.Windows.Input;
 using VELRATOR.ModelModuleProject;
 using System.Windows.Controls;
 using System.Data;
-using MaterialDesignColors.WpfExample.Domain;
-using VELRATOR.DataModuleProject.CircuitLoader;
-using PixelLab.Common.Tests;
 using System.Windows.Media.Media3D;
 namespace VELRATOR.GraphicsModuleProject.Wpf.CanvasControls.Groups
 {

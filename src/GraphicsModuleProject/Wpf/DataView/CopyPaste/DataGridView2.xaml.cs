@@ -1,4 +1,3 @@
-using VELRATOR.ClienteApp.Content;
 using System.Windows;
 using System.Windows.Controls;
 using VELRATOR.GraphicsModuleProject.Interfaces;

@@ -9,7 +9,6 @@ using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.UnifModel;
 using VELRATOR.PrismModuleProject.Main;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;

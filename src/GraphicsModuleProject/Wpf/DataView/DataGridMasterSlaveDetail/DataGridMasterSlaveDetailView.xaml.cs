@@ -1,13 +1,5 @@
-using VELRATOR.DataBaseWorker.DataBaseTools;
-using VELRATOR.DataBaseWorker.ModelsOfData.Company;
-using VELRATOR.DataBaseWorker.ModelsOfData.Pharmacy;
-using VELRATOR.DataBaseWorker.ModelsOfData.Test;
-using VELRATOR.GraphicsModuleProject.Attributes;
 using VELRATOR.GraphicsModuleProject.Interfaces;
-using VELRATOR.GraphicsModuleProject.Manager.MouseTimer;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.AwaitVersion;
-using VELRATOR.GraphicsModuleProject.Wpf.Forms;
-using VELRATOR.GraphicsModuleProject.Wpf.Menu;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
@@ -23,11 +15,6 @@ using System.Windows.Interactivity;
 using Prism.Mvvm;
 using Prism.Commands;
 using Microsoft.Practices.Unity;
-using VELRATOR.ModelModuleProject.CommonModel.LogicalModel;
-using VELRATOR.ModelModuleProject.DataType;
-using VELRATOR.ModelModuleProject.Helpers;
-using VELRATOR.ModelModuleProject.Interfaces.InteractionsBehavior;
-using VELRATOR.ModelModuleProject.Interfaces.InteractionsBehavior.TriggerActionBehavior;
 using Xceed.Wpf.Toolkit.Primitives;
 namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 {

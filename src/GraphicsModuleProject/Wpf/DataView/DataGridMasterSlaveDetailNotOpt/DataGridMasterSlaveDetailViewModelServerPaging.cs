@@ -11,12 +11,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
 
     using Microsoft.Practices.Unity;
 
-    using VELRATOR.Helper;
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.CsnpModel;
     using VELRATOR.ModelModuleProject.InventoryModel;
     using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-    using VELRATOR.Models.Clis;
     using VELRATOR.PrismModuleProject.Main;
     using VELRATOR.ServicesModuleProject;
     using VELRATOR.ServicesModuleProject.Interfaces;
@@ -29,7 +27,6 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
 
     using VELRATOR.ModelModuleProject.ClisModel;
     using System.Threading.Tasks;
-    using VELRATOR.ModelModuleProject.Interfaces.EntityBehavior;
     using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 
     public partial class DataGridMasterSlaveDetailViewModelServerPaging<M, S, D> : BindableBase, IRefreshUI, IWaiting

@@ -9,12 +9,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
 
     using Microsoft.Practices.Unity;
 
-    using VELRATOR.Helper;
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.CsnpModel;
     using VELRATOR.ModelModuleProject.InventoryModel;
     using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-    using VELRATOR.Models.Clis;
     using VELRATOR.PrismModuleProject.Main;
     using VELRATOR.ServicesModuleProject;
     using VELRATOR.ServicesModuleProject.Interfaces;
@@ -26,7 +24,6 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
     using Prism.Regions;
 
     using VELRATOR.ModelModuleProject.ClisModel;
-    using VELRATOR.ModelModuleProject.Interfaces.EntityBehavior;
     using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 
     public partial class DataGridMasterSlaveDetailViewModelServerPaging<M, S, D>

@@ -12,10 +12,7 @@ using VELRATOR.GraphicsModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using VELRATOR.ModelModuleProject.CommonModel.DataGridSingle;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.Messages;
-using RepositoryDapper;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
 {

@@ -2,12 +2,10 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using Prism.Interactivity;
-using VELRATOR.Cls.ClisModel.ClisUtils;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys;
 using System.Windows.Threading;
-using static VELRATOR.Cls.ClisModel.ClisUtils.ThriadMonitoring;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
 {

@@ -1,9 +1,7 @@
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using Prism.Commands;
 using Prism.Interactivity.InteractionRequest;

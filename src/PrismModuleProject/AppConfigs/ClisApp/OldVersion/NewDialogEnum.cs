@@ -6,7 +6,6 @@ using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using VELRATOR.ModelModuleProject.CommonModel;
 using Microsoft.Practices.Unity;
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion

@@ -9,7 +9,6 @@ using VELRATOR.GraphicsModuleProject.Wpf.CheckBoxControls;
 using VELRATOR.GraphicsModuleProject.Wpf.CustomizableComboBox;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.ViewHelper;
-using VELRATOR.ModelModuleProject.CommonModel.Views.Commands;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Commands;
 using Microsoft.Practices.Unity;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.Import.DictionariesConflicts;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.Controls.DataView.CopyPaste
 {

@@ -20,7 +20,6 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
     using ModelModuleProject.CommonModel;
     using ModelModuleProject.InventoryModel;
     using ModelModuleProject.Interfaces.TypeBehavior;
-    using ModelModuleProject.Services.DbServices;
     using ServicesModuleProject.Interfaces;
     using ServicesModuleProject;
     using PrismModuleProject.Main;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
-using VELRATOR.GraphicsModuleProject.Wpf.ExtensionsDataGrid;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System.Windows.Input;

@@ -1,7 +1,6 @@
 using CsvHelper;
 using CsvHelper.Configuration;
 using Microsoft.Practices.Unity;
-using VELRATOR.GraphicsModuleProject.Wpf.DataView.GraphicInterface;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CMModel;
@@ -10,9 +9,7 @@ using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SIModel;
-using VELRATOR.ModelModuleProject.TestModel;
 using VELRATOR.PrismModuleProject.Main;
-using VELRATOR.PrismModuleProject.MessageBoxService;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism.Commands;

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.IO;
-using VELRATOR.ModelModuleProject.CommonModel.UtilityData;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ServicesModuleProject.Serialization;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;

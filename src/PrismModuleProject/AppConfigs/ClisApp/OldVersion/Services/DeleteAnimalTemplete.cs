@@ -1,6 +1,4 @@
 using System.Windows;
-using VELRATOR.ModelModuleProject.CommonModel.Test;
-using VELRATOR.ModelModuleProject.CommonModel.UtilityData;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using Microsoft.Practices.Unity;
 

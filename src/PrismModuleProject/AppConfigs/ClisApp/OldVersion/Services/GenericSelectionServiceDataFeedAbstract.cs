@@ -1,6 +1,5 @@
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.Business.Extensions;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism.Mvvm;
 

@@ -6,7 +6,6 @@ using Microsoft.Practices.Unity;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel.MVVM;
-using VELRATOR.ServicesModuleProject.Excel;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject.Serialization;
 using Prism.Logging;

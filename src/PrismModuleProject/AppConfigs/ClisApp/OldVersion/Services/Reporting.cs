@@ -2,7 +2,6 @@ using Prism.Logging;
 
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
-using VELRATOR.PrismModuleProject.Helpers;
 
 using System;
 using System.Security;

@@ -1,6 +1,5 @@
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Logo;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ServicesModuleProject.Interfaces;
 

@@ -7,7 +7,6 @@ using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.Interfaces.Service;
-using VELRATOR.Infrastructure.Interfaces.Common;
 using Prism.Logging;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services

@@ -2,7 +2,6 @@ using System;
 using System.Data.Entity;
 using System.Data.Common;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.Infrastructure.Interfaces.Repo;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 {

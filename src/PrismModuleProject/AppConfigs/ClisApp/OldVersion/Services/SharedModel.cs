@@ -1,7 +1,6 @@
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
     using Interfaces;
     using Interfaces.ForReferences;
-    using Desktop;
     using Prism.Logging;
     using Prism.Mvvm;
     using ServicesModuleProject.Interfaces;

@@ -1,5 +1,4 @@
 using System;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.Generics;
 using System.Windows;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;

@@ -1,4 +1,3 @@
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.Generics;
 using System.Windows;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;

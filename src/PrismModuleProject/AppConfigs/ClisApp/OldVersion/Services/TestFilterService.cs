@@ -3,12 +3,9 @@ using System.Linq;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Events;
-using VELRATOR.Infrastructure.Interfaces.Tab;
-using VELRATOR.Infrastructure.Events;
 using VELRATOR.ModelModuleProject.CommonModel;
 using Prism.Regions;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.ViewModels;
 using Microsoft.Practices.Unity;
 using Prism.Mvvm;
 

@@ -2,15 +2,11 @@ using Prism.Events;
 
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.ViewModels;
 using Microsoft.Practices.Unity;
 using Prism.Mvvm;
-using VELRATOR.Infrastructure.Interfaces.Tab;
-using VELRATOR.Infrastructure.Events;
 using Prism.Regions;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using VELRATOR.Infrastructure.Interfaces.Common;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 {

@@ -7,7 +7,6 @@ using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Events;
 using Microsoft.Practices.Unity;
-using VELRATOR.PrismModuleProject.Local;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 {

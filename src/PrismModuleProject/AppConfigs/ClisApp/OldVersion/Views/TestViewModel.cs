@@ -3,7 +3,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using ModelModuleProject.DataServices;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Events;

@@ -9,7 +9,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
     using Prism.Logging;
     using Prism.Modularity;
     using Prism.Regions;
-    using VELRATOR.DataAccessLayerModuleProject.GenericRepository;
     using VELRATOR.ModelModuleProject.ClisModel;
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;

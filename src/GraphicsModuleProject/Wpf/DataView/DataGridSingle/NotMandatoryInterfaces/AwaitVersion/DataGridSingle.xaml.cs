@@ -11,10 +11,7 @@ using Prism.Events;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
-using VELRATOR.ModelModuleProject.CommonModel.Keys;
-using VELRATOR.ModelModuleProject.FacadeBase;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.OtherModel;
 using VELRATOR.GraphicsModuleProject.Interfaces;
 using EventTrigger = System.Windows.Interactivity.EventTrigger;
 

@@ -1,6 +1,5 @@
 using Microsoft.Practices.Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
-using VELRATOR.GraphicsModuleProject.Wpf.StopWatch;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

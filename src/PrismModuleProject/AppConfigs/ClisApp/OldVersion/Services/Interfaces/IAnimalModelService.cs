@@ -1,5 +1,4 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;

@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
 using System.ComponentModel;
 

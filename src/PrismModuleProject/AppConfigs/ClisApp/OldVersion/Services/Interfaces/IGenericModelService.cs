@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using System.Collections.ObjectModel;
 using System.Data.Entity;
 

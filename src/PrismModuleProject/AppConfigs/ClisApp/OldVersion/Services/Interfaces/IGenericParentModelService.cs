@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.CommonModel;

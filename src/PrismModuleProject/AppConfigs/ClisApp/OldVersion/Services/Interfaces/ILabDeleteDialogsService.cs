@@ -1,7 +1,5 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;

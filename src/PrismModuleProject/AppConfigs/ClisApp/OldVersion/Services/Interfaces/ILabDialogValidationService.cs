@@ -1,4 +1,3 @@
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;
 

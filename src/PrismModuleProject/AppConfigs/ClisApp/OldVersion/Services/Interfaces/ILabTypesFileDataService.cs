@@ -1,8 +1,6 @@
-using VELRATOR.PrismModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;
 using System.Collections.Generic;
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
 {

@@ -1,4 +1,3 @@
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using Microsoft.Practices.Unity;
 using VELRATOR.ModelModuleProject.ClisModel;

@@ -2,7 +2,6 @@ using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Microsoft.Practices.Unity;
-using VELRATOR.ModelModuleProject.CommonModel.DbModel.ClisModel;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
 {

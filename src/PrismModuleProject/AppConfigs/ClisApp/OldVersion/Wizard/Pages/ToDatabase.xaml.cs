@@ -7,7 +7,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.ClisModel;
     using Microsoft.Practices.Unity;
-    using VELRATOR.DataAccessLayerModuleProject.GenericRepository;
 
     /// <summary>
     /// Interaction logic for ToDatabase.xaml

@@ -11,9 +11,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
     using VELRATOR.ModelModuleProject.ClisModel;
     using Microsoft.Practices.Unity;
     using VELRATOR.ModelModuleProject.CommonModel;
-    using VELRATOR.DataAccessLayerModuleProject.GenericRepository;
     using VELRATOR.ServicesModuleProject.Interfaces;
-    using VELRATOR.ModelModuleProject.ServicesModel;
     using Prism.Logging;
 
     /// <summary>

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
 using System.Runtime.CompilerServices;
-using VELRATOR.SupportModuleProject.Serializator;
 using VELRATOR.ServicesModuleProject.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
