@@ -18,7 +18,7 @@ using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace ModelDataAccess
 {

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Mvvm;
 using VELRATOR.Interfaces.Service;
 using System.Collections.ObjectModel;

@@ -7,7 +7,7 @@ namespace VELRATOR.ServicesModuleProject
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Threading;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using VELRATOR.ServicesModuleProject.Interfaces;
     using Prism.Logging;
     using ModelModuleProject.CommonModel;

@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Threading;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Modularity;
 using Splash.Events;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.Interfaces.Service;
 using Prism.Events;

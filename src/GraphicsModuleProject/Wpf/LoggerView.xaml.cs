@@ -1,7 +1,7 @@
 using System.Windows.Controls;
 using Prism.Mvvm;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ServicesModuleProject;
 using Prism.Commands;
 using log4net.Core;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Mvvm;
 using VELRATOR.ServicesModuleProject;
 using Prism.Commands;

@@ -1,6 +1,6 @@
 using System;
 using System.Windows;
-using Microsoft.Practices.ObjectBuilder2;
+using MoreLinq;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

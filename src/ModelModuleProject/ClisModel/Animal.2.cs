@@ -6,7 +6,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 
 namespace VELRATOR.ModelModuleProject.ClisModel

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interactivity;
 using CsvHelper.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;

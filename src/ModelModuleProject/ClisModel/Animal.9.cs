@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism.Commands;
+using Prism.Commands;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;

@@ -7,7 +7,7 @@ using Prism.Commands;
 using Prism.Interactivity.InteractionRequest;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows;
 using System.Windows.Data;
 using System.Data.Entity;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism.Commands;
+using Prism.Commands;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;

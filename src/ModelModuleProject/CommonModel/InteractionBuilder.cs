@@ -1,6 +1,6 @@
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using Prism.Interactivity.InteractionRequest;
 using System;

@@ -21,7 +21,7 @@ using System.Windows.Threading;
 using System.Windows.Interactivity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Interactivity.InteractionRequest;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;
 using Prism.Events;

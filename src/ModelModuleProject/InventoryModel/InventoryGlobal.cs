@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.CompilerServices;
 

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Logging;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -31,7 +31,7 @@ using System.Windows.Interactivity;
 using System.Windows.Data;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.ModelModuleProject.SpeciesIdentification
 {

@@ -8,7 +8,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
     using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 
     using System;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Events;
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Prism.Events;
 using VELRATOR.ServicesModuleProject;
 using System.Timers;
-using Microsoft.Practices.Unity;
+using Unity;
 using Splash.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.Main

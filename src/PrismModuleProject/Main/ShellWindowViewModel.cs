@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Mvvm;
 using Prism.Regions;
 using Prism.Commands;

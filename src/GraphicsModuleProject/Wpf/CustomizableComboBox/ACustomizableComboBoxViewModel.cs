@@ -1,5 +1,5 @@
-using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using MoreLinq;
+using Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Mvvm;
 using Prism.Unity;

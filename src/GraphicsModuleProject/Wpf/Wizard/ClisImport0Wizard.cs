@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel;
 using VELRATOR.ViewModuleProject.ClisWizardView;

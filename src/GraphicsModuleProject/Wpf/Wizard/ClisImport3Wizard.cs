@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel;
 using VELRATOR.ViewModuleProject.ClisWizardView;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
-using Microsoft.Practices.Unity;
+using Unity;
 using Import = VELRATOR.ViewModuleProject.ClisWizardView.Import;
 	
 		

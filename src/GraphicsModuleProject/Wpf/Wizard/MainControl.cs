@@ -7,7 +7,7 @@ using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
 using VELRATOR.ModelModuleProject;
 
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
 {

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;

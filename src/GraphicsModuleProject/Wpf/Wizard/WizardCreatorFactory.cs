@@ -1,5 +1,5 @@
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
-using Microsoft.Practices.Unity;	
+using Unity;	
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
 {

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.IOModuleProject;

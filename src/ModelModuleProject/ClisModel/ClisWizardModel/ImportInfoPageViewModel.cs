@@ -4,7 +4,7 @@ using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using System.Windows.Input;
 using System.Windows;

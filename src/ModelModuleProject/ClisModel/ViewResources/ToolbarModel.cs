@@ -7,7 +7,7 @@ using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard;
 using VELRATOR.GraphicsModuleProject;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ViewResources
 {

@@ -1,6 +1,6 @@
 using log4net;
 using log4net.Repository.Hierarchy;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls.ConfirmationPopup;

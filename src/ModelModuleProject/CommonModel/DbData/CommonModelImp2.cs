@@ -1,5 +1,5 @@
-using Microsoft.Practices.Prism;
-using Microsoft.Practices.Prism.Commands;
+using Prism;
+using Prism.Commands;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.Services;

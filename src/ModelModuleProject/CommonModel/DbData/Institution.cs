@@ -11,7 +11,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;

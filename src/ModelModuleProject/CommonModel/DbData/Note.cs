@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Win32;
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls.ConfirmationPopup;

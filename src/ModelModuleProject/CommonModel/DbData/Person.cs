@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Interactivity.InteractionRequest;
 using VELRATOR.GraphicsModuleProject;

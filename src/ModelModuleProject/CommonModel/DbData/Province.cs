@@ -1,4 +1,4 @@
-using Microsoft.Practices.Prism;
+using Prism;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.Services;
 using System;

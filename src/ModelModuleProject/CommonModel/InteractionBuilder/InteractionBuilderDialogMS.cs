@@ -6,7 +6,7 @@ using Prism.Interactivity.InteractionRequest;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;
 using System.Windows;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
 {

@@ -8,7 +8,7 @@ using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CMModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;

@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.GraphicsModuleProject.Wpf.SatusBar;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;

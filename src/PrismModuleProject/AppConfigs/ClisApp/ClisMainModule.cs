@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVersion;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.AwaitVersion;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering;

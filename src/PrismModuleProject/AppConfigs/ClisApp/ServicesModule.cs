@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.Interfaces.Service;
 using VELRATOR.ServicesModuleProject;

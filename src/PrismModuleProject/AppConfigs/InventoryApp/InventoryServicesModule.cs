@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ServicesModuleProject.Interfaces;

@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using Prism.Events;
 using Prism.Modularity;
 using VELRATOR.Interfaces.Service;

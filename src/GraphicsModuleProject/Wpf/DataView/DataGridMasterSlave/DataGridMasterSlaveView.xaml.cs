@@ -9,7 +9,7 @@ using VELRATOR.GraphicsModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using System.Windows.Interactivity;

@@ -14,7 +14,7 @@ using System.Windows.Input;
 using System.Windows.Interactivity;
 using Prism.Mvvm;
 using Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 using Xceed.Wpf.Toolkit.Primitives;
 namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 {

@@ -5,7 +5,7 @@ using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.PrismModuleProject.Main;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using Prism.Events;
 using System;

@@ -20,7 +20,7 @@ using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.PrismModuleProject.Main;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Logging;

@@ -4,7 +4,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
     using System.Windows;
     using System.Windows.Threading;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.CsnpModel;

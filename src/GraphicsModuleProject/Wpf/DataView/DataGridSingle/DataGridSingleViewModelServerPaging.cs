@@ -13,7 +13,7 @@ using Prism.Regions;
 using System.Collections.ObjectModel;
 using Prism.Modularity;
 using System.Windows.Data;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System.Windows.Input;
 using System.Windows.Threading;

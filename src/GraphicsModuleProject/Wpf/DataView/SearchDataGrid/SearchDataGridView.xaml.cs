@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.Interfaces.Service;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;

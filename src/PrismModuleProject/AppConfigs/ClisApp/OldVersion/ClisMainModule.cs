@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;

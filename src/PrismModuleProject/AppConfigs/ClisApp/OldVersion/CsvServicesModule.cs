@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;

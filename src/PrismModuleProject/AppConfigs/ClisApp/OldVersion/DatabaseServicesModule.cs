@@ -1,6 +1,6 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Modularity;
 using VELRATOR.ModelModuleProject.ClisModel;
 

@@ -1,4 +1,7 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Injection;
+using Unity.Resolution;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;

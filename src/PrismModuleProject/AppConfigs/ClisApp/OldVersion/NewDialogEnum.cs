@@ -5,7 +5,7 @@ using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using VELRATOR.ModelModuleProject.CommonModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion

@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
 using VELRATOR.IOModuleProject;
 using VELRATOR.IOModuleProject.Interfaces;
 using VELRATOR.Interfaces.Service;

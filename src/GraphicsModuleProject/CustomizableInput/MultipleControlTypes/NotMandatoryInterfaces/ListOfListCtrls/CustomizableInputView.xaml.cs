@@ -11,7 +11,7 @@ using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.ViewHelper;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Commands;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes.NotMandatoryInterfaces.ListOfListCtrls
 {

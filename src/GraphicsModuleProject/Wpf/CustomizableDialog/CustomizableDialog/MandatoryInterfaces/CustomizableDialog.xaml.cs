@@ -1,6 +1,6 @@
 using System.Windows.Automation;
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes.NotMandatoryInterfaces.ListOfListCtrls;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 

@@ -10,7 +10,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
     using System.Windows.Input;
     using System.Windows.Threading;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Events;
     using Prism.Mvvm;
     using Prism.Commands;

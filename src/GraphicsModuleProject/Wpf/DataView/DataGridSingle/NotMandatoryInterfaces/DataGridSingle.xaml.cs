@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Collections.Generic;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using System.Windows.Input;
 using VELRATOR.ModelModuleProject;

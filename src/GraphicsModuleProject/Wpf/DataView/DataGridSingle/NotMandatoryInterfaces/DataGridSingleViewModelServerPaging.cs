@@ -1,6 +1,6 @@
 using CsvHelper;
 using CsvHelper.Configuration;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CMModel;

@@ -4,7 +4,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
     using VELRATOR.ServicesModuleProject.Interfaces;
     using Prism.Logging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Linq;
 using Prism.Interactivity.InteractionRequest;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using ClisModel = VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.ClisModel;

@@ -1,6 +1,6 @@
 using System.Windows;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 using VELRATOR.ModelModuleProject.ClisModel;

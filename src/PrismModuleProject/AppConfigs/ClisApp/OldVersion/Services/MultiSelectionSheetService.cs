@@ -6,7 +6,7 @@ using Prism.Mvvm;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     {

@@ -1,7 +1,7 @@
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Logging;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services

@@ -4,7 +4,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     using System.Collections.ObjectModel;
     using System.Data.Entity;
     using System.Linq;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Logging;
     using ServicesModuleProject.Interfaces;
     using ModelModuleProject.ClisModel;

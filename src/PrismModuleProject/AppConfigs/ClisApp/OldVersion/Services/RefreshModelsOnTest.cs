@@ -5,7 +5,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     using System.Linq;
     using ModelModuleProject.ClisModel;
     using Prism.Logging;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using ServicesModuleProject.Interfaces;
 
     /// <summary>

@@ -3,7 +3,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     using System.Collections.ObjectModel;
     using System.Linq;
     using ModelModuleProject.ClisModel;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Logging;
     using ServicesModuleProject.Interfaces;
 

@@ -1,7 +1,7 @@
 using System.Linq;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.ClisModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ServicesModuleProject.Interfaces;
 

@@ -9,7 +9,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Linq.Expressions;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using System.Data.Entity;
     using ModelModuleProject.Interfaces.TypeBehavior;
     using ModelModuleProject.ClisModel;

@@ -6,7 +6,7 @@ using Prism.Events;
 using VELRATOR.ModelModuleProject.CommonModel;
 using Prism.Regions;
 using VELRATOR.ServicesModuleProject.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Mvvm;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services

@@ -2,7 +2,7 @@ using Prism.Events;
 
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Mvvm;
 using Prism.Regions;
 using VELRATOR.ModelModuleProject.CommonModel;

@@ -3,7 +3,7 @@ using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfa
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using Prism.Mvvm;
 using VELRATOR.ModelModuleProject.CommonModel;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using System.Linq;

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Data.Entity;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 using VELRATOR.ModelModuleProject.ClisModel;

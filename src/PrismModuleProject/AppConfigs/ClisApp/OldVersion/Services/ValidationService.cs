@@ -1,7 +1,7 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using System;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 using Prism.Events;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Interactivity.InteractionRequest;

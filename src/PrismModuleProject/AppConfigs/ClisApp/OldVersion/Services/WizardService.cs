@@ -1,5 +1,5 @@
 using log4net;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.IOModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;

@@ -1,6 +1,6 @@
 using VELRATOR.ServicesModuleProject.Interfaces;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
 using log4net;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views

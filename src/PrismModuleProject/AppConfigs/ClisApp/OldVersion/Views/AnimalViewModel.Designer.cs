@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Forms.Integration;
 using Microsoft.Win32;
-using Microsoft.Practices.Unity;
+using Unity;
 using Microsoft.Reporting.WinForms;
 using Microsoft.ReportingServices.ReportProcessing.OnDemandReportObjectModel;
 using ModelDataAccess;

@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.Interfaces.Service;
 using Prism.Commands;
 using Prism.Events;

@@ -4,7 +4,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
     using System.Windows;
     using System.Windows.Interactivity;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Interactivity.InteractionRequest;
     using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 {

@@ -10,7 +10,7 @@ using Prism.Events;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Microsoft.Practices.Unity;
+using Unity;
 
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views

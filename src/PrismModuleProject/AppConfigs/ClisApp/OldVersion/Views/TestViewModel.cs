@@ -6,7 +6,7 @@ using System.Windows;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using ModelDataAccess;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject;

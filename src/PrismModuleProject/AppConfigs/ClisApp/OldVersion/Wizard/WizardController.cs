@@ -3,7 +3,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
     using System;
     using System.Collections.Generic;
     using System.Windows;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Events;
     using Prism.Interactivity.InteractionRequest;
     using Prism.Logging;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Injection;
 using Prism.Logging;
 using Prism.Modularity;
 using Prism.Regions;

@@ -8,7 +8,7 @@ using System.Windows.Input;
 using System.Windows.Interactivity;
 using Prism;
 using Prism.Events;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

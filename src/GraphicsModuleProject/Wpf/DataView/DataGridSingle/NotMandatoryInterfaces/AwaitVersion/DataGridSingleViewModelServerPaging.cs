@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;

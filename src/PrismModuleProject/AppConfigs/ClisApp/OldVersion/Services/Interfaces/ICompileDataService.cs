@@ -1,5 +1,5 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.Generic;
 using VELRATOR.ModelModuleProject.ClisModel;
 

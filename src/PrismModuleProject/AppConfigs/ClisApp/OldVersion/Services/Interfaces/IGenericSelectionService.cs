@@ -1,5 +1,5 @@
 using VELRATOR.ModelModuleProject.ClisModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces

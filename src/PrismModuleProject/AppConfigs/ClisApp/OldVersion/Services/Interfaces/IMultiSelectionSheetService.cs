@@ -1,6 +1,6 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
 using System.Collections.Generic;
 

@@ -1,6 +1,6 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.Generic;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces

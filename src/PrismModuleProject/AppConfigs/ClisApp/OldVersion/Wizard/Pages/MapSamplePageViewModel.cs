@@ -3,7 +3,7 @@ namespace   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pag
     using   VELRATOR.ModelModuleProject.CommonModel;
     using   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
     using   VELRATOR.ServicesModuleProject.Interfaces;
-    using   Microsoft.Practices.Unity;
+    using   Unity;
     using   Prism.Commands;
     using   Prism.Logging;
     using   System.Collections.ObjectModel;

@@ -5,7 +5,7 @@ namespace   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pag
     using   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
     using   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;
     using   VELRATOR.ServicesModuleProject.Interfaces;
-    using   Microsoft.Practices.Unity;
+    using   Unity;
     using   Prism.Commands;
     using   Prism.Logging;
     using   System;

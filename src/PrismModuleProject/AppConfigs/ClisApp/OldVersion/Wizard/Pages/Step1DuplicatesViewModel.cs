@@ -4,7 +4,7 @@
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
 {
     using System.Collections.ObjectModel;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using Prism.Events;
     using Prism.Regions;
     using System;

@@ -6,7 +6,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
     using Prism;
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ModelModuleProject.ClisModel;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// Interaction logic for ToDatabase.xaml

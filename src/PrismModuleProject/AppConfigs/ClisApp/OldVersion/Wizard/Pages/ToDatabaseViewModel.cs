@@ -9,7 +9,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
     using Prism.Regions;
     using Services.Interfaces;
     using VELRATOR.ModelModuleProject.ClisModel;
-    using Microsoft.Practices.Unity;
+    using Unity;
     using VELRATOR.ModelModuleProject.CommonModel;
     using VELRATOR.ServicesModuleProject.Interfaces;
     using Prism.Logging;
