@@ -13,7 +13,7 @@ namespace VELRATOR.MathModuleProject.Extensions
         {
             if (source == null || source is ValueType || source is string)
                 return source;
-            Type type = source.GetType();
+            System.Type type = source.GetType();
             object copy = Activator.CreateInstance(type);
             foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
             {

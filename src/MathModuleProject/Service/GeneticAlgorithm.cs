@@ -149,6 +149,14 @@ namespace VELRATOR.MathModuleProject.Service
             return group;
         }
 
+        /// <summary>
+        /// Scores every specimen against Inputs and Outputs, in population order.
+        /// </summary>
+        List<Tuple<double, T>> FitnesValue(List<T> population)
+        {
+            return population.Select(s => new Tuple<double, T>(s.Fitnes(Inputs, Outputs, s), s)).ToList();
+        }
+
         bool TargetFitnes(List<Tuple<double, T>> populationFitnes)
         {
             // Exact equality with 1. XorNetwork reaches this only when all four rows are answered

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Linq;
 using Prism.Commands;
-using Prism.Interactivity.DefaultPopupWindows;
 using Prism.Interactivity.InteractionRequest;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;

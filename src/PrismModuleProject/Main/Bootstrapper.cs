@@ -151,7 +151,7 @@ namespace VELRATOR.PrismModuleProject.Main
             ShellWindow sw = (ShellWindow)shell;
             CustomPopupViewModel vvm = (CustomPopupViewModel)sw.CustomMessageBox.DataContext;
             vvm.Confirmation = n;
-            vvm.RaiseCustomPopupViewCommand2.Execute();
+            vvm.RaiseCustomPopupViewCommand2.Execute(null);
         }
     }
 

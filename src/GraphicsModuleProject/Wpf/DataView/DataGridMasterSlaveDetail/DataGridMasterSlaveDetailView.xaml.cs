@@ -15,7 +15,6 @@ using System.Windows.Interactivity;
 using Prism.Mvvm;
 using Prism.Commands;
 using Unity;
-using Xceed.Wpf.Toolkit.Primitives;
 namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 {
     /// <summary>

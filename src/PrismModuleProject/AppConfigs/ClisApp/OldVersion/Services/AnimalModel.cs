@@ -11,7 +11,6 @@ using VELRATOR.ModelModuleProject.CommonModel.MVVM;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism.Logging;
-using Xceed.Wpf.Toolkit.Primitives;
 using VELRATOR.ModelModuleProject.CommonModel;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services

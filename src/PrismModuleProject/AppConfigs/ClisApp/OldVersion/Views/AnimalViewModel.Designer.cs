@@ -10,7 +10,6 @@ using System.Windows.Forms.Integration;
 using Microsoft.Win32;
 using Unity;
 using Microsoft.Reporting.WinForms;
-using Microsoft.ReportingServices.ReportProcessing.OnDemandReportObjectModel;
 using ModelDataAccess;
 using Prism;
 using VELRATOR.GraphicsModuleProject.Wpf;
