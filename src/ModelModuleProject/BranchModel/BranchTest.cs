@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.ModelModuleProject.CommonModel;
-using Utils = VELRATOR.GraphicsModuleProject.Wpf.Utils;
 
 
 namespace VELRATOR.ModelModuleProject.BranchModel

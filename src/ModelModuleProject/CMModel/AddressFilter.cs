@@ -70,5 +70,10 @@ namespace VELRATOR.ModelModuleProject.CMModel
                 return false;
             }
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

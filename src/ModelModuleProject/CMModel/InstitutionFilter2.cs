@@ -73,6 +73,10 @@ namespace VELRATOR.ModelModuleProject.CMModel
 
         #endregion
 
+        public IFilter RegisterNewFilter()
+        {
+            throw new System.NotImplementedException();
+        }
     }
     
 }

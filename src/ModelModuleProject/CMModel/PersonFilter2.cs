@@ -204,5 +204,10 @@ namespace VELRATOR.ModelModuleProject.CMModel
         {
             return item.Address.Street + " " + item.Address.BuildingNr + " " + item.Address.FlatNr + " " + item.Address.PostalCode + " " + item.Address.Locality;
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

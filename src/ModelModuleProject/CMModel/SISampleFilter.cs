@@ -1083,5 +1083,10 @@ namespace VELRATOR.ModelModuleProject.CMModel
             }
             return false;
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -1158,5 +1158,10 @@ namespace VELRATOR.ModelModuleProject.CMModel
             foreach (var item in SISampleFilter2.refreshInfo.RefreshObj)
                 await item.RefreshUI();
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -1363,5 +1363,10 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
         #endregion
 
         #endregion
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

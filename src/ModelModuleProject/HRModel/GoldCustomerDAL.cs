@@ -76,6 +76,39 @@ namespace VELRATOR.ModelModuleProject.HRModel
                 insertcmd?.Dispose();
             }
         }
+        public override void Insert(Person obj)
+        {
+            using (SqlCommand cmd = InsertCmd(obj)) cmd.ExecuteNonQuery();
+        }
+        public override void Delete(int id)
+        {
+            using (SqlCommand cmd = DeleteCmd(id)) cmd.ExecuteNonQuery();
+        }
+        public override void Update(int id, Person obj)
+        {
+            using (SqlCommand cmd = new SqlCommand("Update Customer Set Name = @Name, Surname = @Surname Where Id = @Id", cn))
+            {
+                DefineParams(obj, cmd);
+                cmd.Parameters.Add("@Id", SqlDbType.Int).Value = id;
+                cmd.ExecuteNonQuery();
+            }
+        }
+        /// <summary>
+        /// Null when no row has this Id.
+        /// </summary>
+        public override Person SelectById(int id)
+        {
+            using (SqlCommand cmd = SelectByIdCmd(id))
+            using (SqlDataReader dr = cmd.ExecuteReader())
+                return ParseForObj(dr);
+        }
+        /// <summary>
+        /// Customers have only a numeric key, so the text is that key.
+        /// </summary>
+        public override Person SelectByIdStr(string id)
+        {
+            return SelectById(int.Parse(id));
+        }
         public SqlCommand InsertCmd(Person obj)
         {
             StringBuilder sb = new StringBuilder();

@@ -374,5 +374,10 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
                 return true;
             }
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -524,5 +524,10 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 return false;
             }
         }
+
+        public Interfaces.TypeBehavior.IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
+        }
     }
 }

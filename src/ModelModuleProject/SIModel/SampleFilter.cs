@@ -646,5 +646,10 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 return false;
             }
         }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new System.NotImplementedException();
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
 using VELRATOR.GraphicsModuleProject;
+using VELRATOR.ModelModuleProject.Services.Controls;
 using Prism.Commands;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData

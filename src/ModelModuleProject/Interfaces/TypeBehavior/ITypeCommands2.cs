@@ -7,7 +7,7 @@ namespace VELRATOR.ModelModuleProject.Interfaces.TypeBehavior
     /// </summary>
     public interface ITypeCommands2
     {
-        Dictionary<CommandType, CommandInput2> Commands { get; }
+        Dictionary<CommandType, CommandInput> Commands { get; }
        
     }
 }
