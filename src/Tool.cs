@@ -4,9 +4,18 @@ using VELRATOR.MathModuleProject.Service;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 
 namespace VELRATOR
 {
@@ -143,5 +152,231 @@ namespace VELRATOR
             Console.WriteLine(sb.ToString());
         }
 
+    }
+
+    /// <summary>
+    /// Text parsing and small helpers shared by the model, import, filter and view code. The
+    /// parsers never throw on bad text: they give null or the caller's default instead.
+    /// </summary>
+    public static class Tool
+    {
+        /// <summary>
+        /// A cell or label trimmed; null, empty or whitespace-only text gives null.
+        /// </summary>
+        public static string ParseStr(string value)
+        {
+            return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
+        }
+
+        /// <summary>
+        /// Null (a missing value or an empty Nullable) becomes DBNull for a DataRow or a procedure
+        /// parameter.
+        /// </summary>
+        public static object InsertToDbValue(object value)
+        {
+            return value ?? DBNull.Value;
+        }
+
+        /// <summary>
+        /// Removes every occurrence, e.g. "name=Clis" less "name=" gives "Clis".
+        /// </summary>
+        public static string RemoveFromString(this string value, string toRemove)
+        {
+            return value.Replace(toRemove, "");
+        }
+
+        public static string ReplaceWhiteSpaceWithString(string value, string replacement)
+        {
+            return Regex.Replace(value, @"\s+", replacement);
+        }
+
+        public static bool HasLetters(this string value)
+        {
+            return value.Any(char.IsLetter);
+        }
+
+        /// <summary>
+        /// Appends tabs, then the text (formatted only when args are given, so braces in plain
+        /// text stay as they are), then a line break when newLine is set.
+        /// </summary>
+        public static void Append(StringBuilder sb, string format, int tabs = 0, bool newLine = true, params string[] args)
+        {
+            sb.Append('\t', tabs);
+            if (args.Length == 0)
+                sb.Append(format);
+            else
+                sb.AppendFormat(format, args);
+            if (newLine)
+                sb.AppendLine();
+        }
+
+        public static int? ParseIntNullable(string value)
+        {
+            return int.TryParse(value, out int result) ? result : (int?)null;
+        }
+
+        public static long? ParseLongNullable(string value)
+        {
+            return long.TryParse(value, out long result) ? result : (long?)null;
+        }
+
+        /// <summary>
+        /// Real numbers take a comma or a point as the decimal mark, whatever the culture:
+        /// "12,5" and "12.5" both give 12.5.
+        /// </summary>
+        public static double? ParseDoubleNullable(string value)
+        {
+            return double.TryParse(value?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double result) ? result : (double?)null;
+        }
+
+        public static float? ParseFloatNullable(string value)
+        {
+            return float.TryParse(value?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out float result) ? result : (float?)null;
+        }
+
+        public static decimal? ParseDecimalNullable(string value)
+        {
+            return decimal.TryParse(value?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal result) ? result : (decimal?)null;
+        }
+
+        /// <summary>
+        /// Dates are read in the current culture.
+        /// </summary>
+        public static DateTime? ParseDateNullable(string value)
+        {
+            return DateTime.TryParse(value, out DateTime result) ? result : (DateTime?)null;
+        }
+
+        public static int GetInt32(this string value, int defaultValue = -1)
+        {
+            return ParseIntNullable(value) ?? defaultValue;
+        }
+
+        public static long GetInt64(string value, long defaultValue)
+        {
+            return ParseLongNullable(value) ?? defaultValue;
+        }
+
+        public static double? GetDouble(string value)
+        {
+            return ParseDoubleNullable(value);
+        }
+
+        public static double GetDouble(string value, double defaultValue)
+        {
+            return ParseDoubleNullable(value) ?? defaultValue;
+        }
+
+        public static DateTime GetDateTime(string value, DateTime defaultValue)
+        {
+            return ParseDateNullable(value) ?? defaultValue;
+        }
+
+        public static DateTime? GetDateTime2(string value)
+        {
+            return ParseDateNullable(value);
+        }
+
+        /// <summary>
+        /// "True" or "false" in any case; other text gives defaultValue.
+        /// </summary>
+        public static bool? GetNullableBool(string value, bool? defaultValue = null)
+        {
+            return bool.TryParse(value?.Trim(), out bool result) ? result : defaultValue;
+        }
+
+        /// <summary>
+        /// The server (Data Source) or the database (Initial Catalog) named in a SQL Server
+        /// connection string.
+        /// </summary>
+        public static string ParseDbConnectionStr(string connectionString, DbConn part)
+        {
+            var builder = new SqlConnectionStringBuilder(connectionString);
+            return part == DbConn.Server ? builder.DataSource : builder.InitialCatalog;
+        }
+
+        /// <summary>
+        /// The messages of the exception and its inner exceptions, one a line, innermost (the
+        /// cause) first.
+        /// </summary>
+        public static string AggregateExceptionToStringReverse(Exception exception)
+        {
+            var messages = new List<string>();
+            for (var e = exception; e != null; e = e.InnerException)
+                messages.Insert(0, e.Message);
+            return string.Join(Environment.NewLine, messages);
+        }
+
+        public static void AddRange<T>(this ObservableCollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+                collection.Add(item);
+        }
+
+        /// <summary>
+        /// Adds the entries and returns the same dictionary, so calls can be chained with AddOne.
+        /// </summary>
+        public static Dictionary<K, V> AddRange<K, V>(this Dictionary<K, V> dictionary, IDictionary<K, V> items)
+        {
+            foreach (var item in items)
+                dictionary.Add(item.Key, item.Value);
+            return dictionary;
+        }
+
+        public static Dictionary<K, V> AddOne<K, V>(Dictionary<K, V> dictionary, K key, V value)
+        {
+            dictionary.Add(key, value);
+            return dictionary;
+        }
+
+        /// <summary>
+        /// The mean of the values present; no values give 0.
+        /// </summary>
+        public static double CalcMean<T>(IEnumerable<T> items, Func<T, double?> selector)
+        {
+            return items.Average(selector) ?? 0;
+        }
+
+        /// <summary>
+        /// The store table of T as EF writes it in SQL, e.g. "[dbo].[Animals]".
+        /// </summary>
+        public static string GetTableName<T>(DbContext ctx) where T : class
+        {
+            string sql = ((IObjectContextAdapter)ctx).ObjectContext.CreateObjectSet<T>().ToTraceString();
+            return Regex.Match(sql, "FROM (?<table>.*) AS").Groups["table"].Value;
+        }
+
+        public static void ReadBytes(string path, ref byte[] data)
+        {
+            data = File.ReadAllBytes(path);
+        }
+
+        /// <summary>
+        /// A copied grid row keeps only the current cell, so a copy with full-row selection gives
+        /// the one value under the cursor.
+        /// </summary>
+        public static void RefactorClipboard(DataGrid dataGrid, DataGridRowClipboardEventArgs e)
+        {
+            var currentCell = e.ClipboardRowContent[dataGrid.CurrentCell.Column.DisplayIndex];
+            e.ClipboardRowContent.Clear();
+            e.ClipboardRowContent.Add(currentCell);
+        }
+
+        /// <summary>
+        /// Negative values red, zero white, positive green.
+        /// </summary>
+        public static Color DoubleTo3Color(double value)
+        {
+            return value < 0 ? Colors.Red : value > 0 ? Colors.Green : Colors.White;
+        }
+
+        /// <summary>
+        /// From blue at min to red at max; values outside the range take the end colour.
+        /// </summary>
+        public static Color DoubleToColor(double value, int min, int max)
+        {
+            double t = Math.Max(0, Math.Min(1, (value - min) / (max - min)));
+            return Color.FromRgb((byte)(255 * t), 0, (byte)(255 * (1 - t)));
+        }
     }
 }
