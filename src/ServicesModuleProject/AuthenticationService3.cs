@@ -1,4 +1,5 @@
 using VELRATOR.Interfaces.Service;
+using VELRATOR.ServicesModuleProject.Authentication;
 using Prism.Events;
 using Prism.Logging;
 using System;
@@ -16,7 +17,7 @@ namespace VELRATOR.ServicesModuleProject
     /// Subclasses supply the two group names in DefinePermissions; RunAuth then admits the current
     /// Windows user only if authenticated and directly in one of them.
     /// </summary>
-    public abstract class AuthenticationService3 : IAuthenticationService3
+    public abstract class AuthenticationService3 : IAuthenticationService3, IAuthenticationService2
     {
         /// <summary>
         /// Called from both base constructors, so an override runs before the subclass constructor
@@ -100,12 +101,13 @@ namespace VELRATOR.ServicesModuleProject
             return false;
         }
 
-        private void AuthenticationData()
+        public ADProfile AuthenticationData()
         {
             // Must run before the group checks, since it refills group for the current identity.
             IsWinAuth = IsAuthenticatedInWindows();
             UserName = GetLoginNick();    
             group = GetUserGroups(UserName);
+            return new ADProfile { IsWinAuth = IsWinAuth, UserName = UserName, Group = group };
         }
 
         private bool IsAuthenticatedInWindows()
@@ -132,7 +134,7 @@ namespace VELRATOR.ServicesModuleProject
             else return "";
         }
 
-        private bool CheckGroup(IEnumerable < Principal > groups, string groupName)
+        public bool CheckGroup(IEnumerable < Principal > groups, string groupName)
         {
             // A null list, as GetUserGroups returns when lookup fails, counts as no membership.
             return groups != null && groups.Any(group => group.Name == groupName);

@@ -110,8 +110,8 @@ namespace VELRATOR.ServicesModuleProject
                 {
                     Message1 = string.Format("Selected {0} {1}", Selected.Count.ToString(), typeof(T).Name)
                     ,
-                    Message2 = VELRATOR.ServicesModuleProject.Tool.ParseDbConnectionStr(dbConn, DbConn.Server) + ", " +
-                    VELRATOR.ServicesModuleProject.Tool.ParseDbConnectionStr(dbConn, DbConn.Db)
+                    Message2 = Tool.ParseDbConnectionStr(dbConn, DbConn.Server) + ", " +
+                    Tool.ParseDbConnectionStr(dbConn, DbConn.Db)
                 });
             }
 

@@ -1,6 +1,5 @@
 using CsvHelper.Configuration;
 using Microsoft.Practices.Unity;
-using VELRATOR.ModelModuleProject.ClisModelProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Logging;

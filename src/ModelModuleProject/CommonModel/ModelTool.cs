@@ -175,7 +175,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
             }
         }
 
-        public static void PrintNull(StringBuilder sb)
+        public static void PrintNull(this StringBuilder sb)
         {
             // Format puts the value before the newline, giving "null" followed by a line break.
             sb.AppendFormat("{1}{0}", Environment.NewLine, "null");
@@ -183,14 +183,14 @@ namespace VELRATOR.ModelModuleProject.CommonModel
         /// <summary>
         /// Empty or whitespace-only text prints as "null", the same as a real null.
         /// </summary>
-        public static void PrintStringOrNull(StringBuilder sb, string value)
+        public static void PrintStringOrNull(this StringBuilder sb, string value)
         {
             if (!string.IsNullOrWhiteSpace(value))
                 sb.AppendFormat("{1}{0}", Environment.NewLine, value);
             else
                 sb.AppendFormat("{1}{0}", Environment.NewLine, "null");
         }
-        public static void PrintDictionaryOrNull(StringBuilder sb, DictionaryEntity value)
+        public static void PrintDictionaryOrNull(this StringBuilder sb, DictionaryEntity value)
         {
             if (value != null)
                 sb.AppendFormat("{1}{0}", Environment.NewLine, value);
@@ -201,7 +201,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
         /// A Nullable without a value prints "null"; otherwise the boxed value is written using its
         /// own string form.
         /// </summary>
-        public static void PrintNullableOrNull<T>(StringBuilder sb, T? value) where T : struct
+        public static void PrintNullableOrNull<T>(this StringBuilder sb, T? value) where T : struct
         {
             if (value.HasValue)
                 sb.AppendFormat("{1}{0}", Environment.NewLine, value);

@@ -122,7 +122,7 @@ namespace VELRATOR.PrismModuleProject.Main
 
             // Handled on the UI thread because it touches the shell's popup. The last argument
             // keeps the handler strongly referenced.
-            EventAggregator.GetEvent<ShowCustomMessageBox22>().Subscribe(HandleShowCustomMessageBox2, ThreadOption.UIThread, true);
+            EventAggregator.GetEvent<AppConfigs.ClisApp.OldVersion.ShowCustomMessageBox2>().Subscribe(HandleShowCustomMessageBox2, ThreadOption.UIThread, true);
 
 
             Boot.Container = this.Container;

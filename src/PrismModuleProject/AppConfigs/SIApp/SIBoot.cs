@@ -178,7 +178,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.SIApp
 
 	    public void RegisterAuth()
 	    {
-			var authenticationServices = Container.Resolve<AuthenticationService2>();
+			var authenticationServices = Container.Resolve<SIAuth>();
 			Container.RegisterInstance<IAuthenticationService2>(authenticationServices,
 			    new ContainerControlledLifetimeManager());
 		}
