@@ -1,6 +1,7 @@
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
+using static VELRATOR.ModelModuleProject.CommonModel.DbData.CommonModelImp2;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using Prism.Commands;
 using System;

@@ -49,7 +49,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
                     catch (Exception e) { MessageBox.Show(e.ToString()); }
                 }));
             });
-            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = instance.TriggerActionsFactory(InteractionType.New) };
+            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = instance.TriggerActionsFactory((int)InteractionType.New) };
 
             var interactionPerson = new Dictionary<InteractionType, InteractionInfo<T>>()
             {
@@ -114,7 +114,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
                     catch (Exception e) { MessageBox.Show(e.ToString()); }
                 }));
             });
-            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.New) };
+            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.New) };
 
             InteractionRequest<IConfirmation> editInteraction = new InteractionRequest<IConfirmation>();
             DelegateCommand<T> editCommand = new DelegateCommand<T>((T o) =>
@@ -136,7 +136,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
                     }
                 }));
             });
-            InteractionInfo<T> editInfo = new InteractionInfo<T>() { Command = editCommand, Interaction = editInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.Edit) };
+            InteractionInfo<T> editInfo = new InteractionInfo<T>() { Command = editCommand, Interaction = editInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Edit) };
 
             InteractionRequest<IConfirmation> deleteInteraction = new InteractionRequest<IConfirmation>();
             DelegateCommand<T> deleteCommand = new DelegateCommand<T>((T a) =>
@@ -163,7 +163,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
             // Report gets no TriggerAction, so it stays null, unlike the other three entries.
             InteractionInfo<T> reportInfo = new InteractionInfo<T>() { Command = reportCommand, Interaction = reportInteraction };   // Report
             
-            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.Delete) };
+            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Delete) };
             
             // Each interaction type appears once here; a duplicate key would make this initializer
             // throw ArgumentException.

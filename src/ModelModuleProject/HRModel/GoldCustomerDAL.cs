@@ -26,8 +26,8 @@ namespace VELRATOR.ModelModuleProject.HRModel
         }
         public void ProcessGoldenClient(bool throwEx, int id)
         {
-            SqlCommand selectcmd = base.SelectByIdCmd(id);
-            SqlCommand deletecmd = base.DeleteCmd(id);
+            SqlCommand selectcmd = SelectByIdCmd(id);
+            SqlCommand deletecmd = DeleteCmd(id);
             SqlCommand insertcmd = null;
             SqlTransaction transaction = null;
             try

@@ -28,6 +28,7 @@ using Prism.Events;
 using System.Text;
 using Size = VELRATOR.ModelModuleProject.CommonModel.Size;
 using Image = VELRATOR.ModelModuleProject.CommonModel.Image;
+using ConfirmationPopup = VELRATOR.GraphicsModuleProject.Wpf.Controls.ConfirmationPopup;
 
 
 namespace VELRATOR.ModelModuleProject.InventoryModel

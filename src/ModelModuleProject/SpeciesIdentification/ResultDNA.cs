@@ -110,7 +110,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                     await dal.InsertAsync(obj, ctx);
                     // The audit log is written while the context is still open, because it is
                     // given the same context that performed the insert.
-                    await Loging.LogDbAsync(dal, ctx, obj, "I");
+                    await Loging.LogDbAsync<ResultDNA, RecordLog>(dal, ctx, obj, "I");
                 }
                 Loging.Log(SIGlobal.Logger, "ResultDNA I", obj); 
             }
@@ -138,7 +138,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                 using (SICtx ctx = new SICtx())
                 {
                     await dal.UpdateAsync(obj, ctx);
-                    await Loging.LogDbAsync(dal, ctx, obj, "U");
+                    await Loging.LogDbAsync<ResultDNA, RecordLog>(dal, ctx, obj, "U");
                 }
                 Loging.Log(SIGlobal.Logger, "ResultDNA U", obj);
                 await CommonModelImp.RefreshUIAfterCmdAsync(Commands2, 2); 
@@ -172,7 +172,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                 if (temp != null)
                 {
                     await dal.DeleteAsync(temp, ctx);
-                    await Loging.LogDbAsync(dal, ctx, temp, "D");
+                    await Loging.LogDbAsync<ResultDNA, RecordLog>(dal, ctx, temp, "D");
                     Loging.Log(SIGlobal.Logger, "ResultDNA D", temp);
                 }
             }

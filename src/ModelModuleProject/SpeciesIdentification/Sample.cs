@@ -32,6 +32,7 @@ using System.Windows.Data;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.GraphicsModuleProject.Wpf.Controls;
 using Unity;
+using ConfirmationPopup = VELRATOR.GraphicsModuleProject.Wpf.Controls.ConfirmationPopup;
 
 namespace VELRATOR.ModelModuleProject.SpeciesIdentification
 {

@@ -326,7 +326,7 @@ IDbQueryForMaster2<Address, AddressFilter>, IDbQuery<Address>, IInteractions<Add
 
           Loging.LogDb<Address, RecordLog>(dbService, ctx, obj, "I");
           Loging.Log(SIGlobal.Logger, "Address I", obj);
-          await RefreshUIAfterCmdAsync(Commands2, (int)MIP03.CommandsEnum.Save);
+          await RefreshUIAfterCmdAsync(Commands2, (int)CommandsEnum.Save);
           #endregion
         }
       }
@@ -350,7 +350,7 @@ IDbQueryForMaster2<Address, AddressFilter>, IDbQuery<Address>, IInteractions<Add
           await dbService.UpdateAsync(obj, ctx);
           Loging.LogDb<Address, RecordLog>(dbService, ctx, obj, "U");
           Loging.Log(SIGlobal.Logger, "Address U", obj);
-          await RefreshUIAfterCmdAsync(Commands2, (int)MIP03.CommandsEnum.Update);
+          await RefreshUIAfterCmdAsync(Commands2, (int)CommandsEnum.Update);
         }
       }
       catch (Exception exc)
@@ -390,7 +390,7 @@ IDbQueryForMaster2<Address, AddressFilter>, IDbQuery<Address>, IInteractions<Add
           await dbService.DeleteAsync(cors, ctx);
           Loging.LogDb<Address, RecordLog>(dbService, ctx, cors, "D");
           Loging.Log(SIGlobal.Logger, "Address D", obj);
-          await RefreshUIAfterCmdAsync(Commands2, (int)MIP03.CommandsEnum.Delete);
+          await RefreshUIAfterCmdAsync(Commands2, (int)CommandsEnum.Delete);
         }
       }
       catch (Exception exc)
@@ -415,7 +415,7 @@ IDbQueryForMaster2<Address, AddressFilter>, IDbQuery<Address>, IInteractions<Add
           await dbService.DeleteAsync(dbAdr, ctx);
           Loging.LogDb<Address, RecordLog>(dbService, ctx, dbAdr, "D");
           Loging.Log(SIGlobal.Logger, "Address D", obj);
-          await RefreshUIAfterCmdAsync(Commands2, (int)MIP03.CommandsEnum.Delete);
+          await RefreshUIAfterCmdAsync(Commands2, (int)CommandsEnum.Delete);
         }
       }
       catch (Exception exc)

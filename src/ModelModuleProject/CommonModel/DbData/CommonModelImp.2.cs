@@ -67,8 +67,8 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
         {
             using (var ctx = new C())
             {
-                var result = await Locator.FQFMRev3<T, T>(FilterQuery, OrderByArg(),
-                   FilterList, ctx, start, pageSize);
+                var result = await CommonFunctions.FQFMRev2<T>(start, pageSize, FilterQuery,
+                   FilterList, OrderByArg(), ctx);
 
                 return result;
             }

@@ -51,7 +51,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
             // place if the process starts elsewhere.
             var dir = Environment.CurrentDirectory + "\\ModelModuleProject\\CommonModel\\DbData\\Address\\CountryData.csv";
 
-            importTypeStream.Initialize(dir, ',');
+            importTypeStream.Initialize(dir, ',', 0);
             importTypeStream.ReadHeader();
 
             var i = 0;
@@ -80,7 +80,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 
             var dir = Environment.CurrentDirectory + ppath;
 
-            importTypeStream.Initialize(dir, ',');
+            importTypeStream.Initialize(dir, ',', 0);
             importTypeStream.ReadHeader();
 
             var i = 0;

@@ -1,7 +1,6 @@
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 {
     using GraphicsModuleProject.Wpf.CustomizableDialog;
-    using GraphicsModuleProject.Wpf.CustomizableDialog.CustomizableDialog.MandatoryInterfaces;
     using GraphicsModuleProject.Wpf.CustomizableDialog.CustomizableDialog.NotMandatoryInterfaces;
     using Prism.Interactivity.InteractionRequest;
     using SpeciesIdentification;

@@ -89,6 +89,11 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 			set { this.izooName = value; }
 		}
 		/// <summary>
+		/// The person's user name in the company (DORTETIX) domain, matched against the logged-in
+		/// user.
+		/// </summary>
+		public string DORTETIXName { get; set; }
+		/// <summary>
 		/// Not stored in the database.
 		/// </summary>
 		[NotMapped]

@@ -258,7 +258,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
                     await Loging.LogDbAsync<ReportField, RecordLog>(dal, ctx, obj, "I");
                 }
 
-                SIGlobal.Logger.Log<ReportField>("ReportField I", obj);
+                Loging.Log<ReportField>(SIGlobal.Logger, "ReportField I", obj);
                 // The 1 selects the Save entry in Commands2 (index 0 is the refresh entry added in
                 // the static constructor).
                 await CommonModelImp2.RefreshUIAfterCmdAsync(Commands2, 1);
@@ -298,7 +298,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
                     await Loging.LogDbAsync<ReportField, RecordLog>(dal, ctx, obj, "U");
                 }
 
-                SIGlobal.Logger.Log<ReportField>("ReportField U", obj);
+                Loging.Log<ReportField>(SIGlobal.Logger, "ReportField U", obj);
                 // The 2 selects the Update entry in Commands2, matching the order set in the
                 // static constructor.
                 await CommonModelImp2.RefreshUIAfterCmdAsync(Commands2, 2);
@@ -349,7 +349,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
                 {
                     await dal.DeleteAsync(approLst, ctx);
                     await Loging.LogDbAsync<ReportField, RecordLog>(dal, ctx, approLst, "D");
-                    SIGlobal.Logger.Log<ReportField>("ReportField D", approLst);
+                    Loging.Log<ReportField>(SIGlobal.Logger, "ReportField D", approLst);
                 }
             }
         }

@@ -61,7 +61,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
                     catch (Exception e) { MessageBox.Show(e.ToString()); }
                 }));
             });
-            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.New) };
+            InteractionInfo<T> newInfo = new InteractionInfo<T>() { Command = newCommand, Interaction = newInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.New) };
 
             InteractionRequest<IConfirmation> editInteraction = new InteractionRequest<IConfirmation>();
             DelegateCommand<T> editCommand = new DelegateCommand<T>((T o) =>
@@ -83,7 +83,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
                     }
                 }));
             });
-            InteractionInfo<T> editInfo = new InteractionInfo<T>() { Command = editCommand, Interaction = editInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.Edit) };
+            InteractionInfo<T> editInfo = new InteractionInfo<T>() { Command = editCommand, Interaction = editInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Edit) };
 
             InteractionRequest<IConfirmation> deleteInteraction = new InteractionRequest<IConfirmation>();
             DelegateCommand<T> deleteCommand = new DelegateCommand<T>((T a) =>
@@ -103,7 +103,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
                     }
                 }));
             });
-            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory(InteractionType.Delete) };
+            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Delete) };
 
             Dictionary<InteractionType, InteractionInfo<T>> masterInteraction = new Dictionary<InteractionType, InteractionInfo<T>>()
             {
