@@ -5,6 +5,7 @@ using VELRATOR.ModelModuleProject.ShapesModel;
 using VELRATOR.ServicesModuleProject.Serialization;
 using VELRATOR.ServicesModuleProject.Dialog;
 using VELRATOR;
+using VELRATOR.GraphicsModuleProject.WPF.Controls.CanvasControls.Singles;
 
 namespace CanvasControls
 {

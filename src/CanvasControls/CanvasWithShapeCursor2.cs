@@ -1,6 +1,5 @@
 using VELRATOR.ModelModuleProject.ShapesModel;
 using VELRATOR.ModelModuleProject.ElectronicModel;
-using VELRATOR.GraphicsModuleProject.Wpf.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using VELRATOR.MathModuleProject.Type;
+using VELRATOR.MathModuleProject;
 
 namespace VELRATOR.GraphicsModuleProject
 {
@@ -8,7 +8,7 @@ namespace VELRATOR.GraphicsModuleProject
         Image Image { get; }
         void InitializeCanvas(int width, int height, bool drawing = true);
         /// <summary>
-        /// Rect here comes from MathModuleProject.Type, not System.Windows.
+        /// Rect here comes from MathModuleProject, not System.Windows.
         /// </summary>
         void DrawRects(Rect[] rects);
     }

@@ -92,8 +92,8 @@ namespace PhysicsNamespace
             double distanceAtFrameEnd,
             double collisionDistance)
         {
-            Vector3D worldLoc1 = object1.MC;
-            Vector3D worldLoc2 = object2.MC;
+            Vector3D worldLoc1 = object1.mc;
+            Vector3D worldLoc2 = object2.mc;
             double x1 = worldLoc1.X - object1.v.X * frameDuration;
             double y1 = worldLoc1.Y - object1.v.Y * frameDuration;
             Vector3D middle1 = new Vector3D(x1, y1, 0);

@@ -38,17 +38,32 @@ namespace RenderingWithVisuals
         private Point point = default(Point);
 
         public EditorDialog2(CanvasControls.CanvasControl2 canvasCtrl)
+            : this(canvasCtrl.canvas.Color, canvasCtrl.canvas.UseContext, canvasCtrl.canvas.ShapeType)
+        {
+        }
+
+        /// <summary>
+        /// For the single-list canvas of ShapeEditorView, which has neither shape functions nor
+        /// groups: their controls are hidden, since nothing there handles their events.
+        /// </summary>
+        public EditorDialog2(CanvasControls.CanvasControl canvasCtrl)
+            : this(canvasCtrl.canvas.Color, canvasCtrl.canvas.UseContext, canvasCtrl.canvas.ShapeType)
+        {
+            ComboBoxFunction.Visibility = TextBoxIndex.Visibility = Visibility.Collapsed;
+        }
+
+        private EditorDialog2(Color color, UseContext context, ShapeType shapeType)
         {
             this.InitializeComponent();
             // The colour is set before its handler is attached, so the starting value is not
             // announced to the canvas.
-            ColorPicker.SelectedColor = canvasCtrl.canvas.Color;
+            ColorPicker.SelectedColor = color;
             ColorPicker.SelectedColorChanged += ColorPicker_SelectedColorChanged;
             InitializeComboBoxData();
             // Both selections are made before the SelectionChanged handlers are attached, so setup
             // raises no canvas events. If the canvas value is not in the list, IndexOf gives -1
             // and nothing is selected.
-            InitializeComboBoxSelection(canvasCtrl);
+            InitializeComboBoxSelection(context, shapeType);
             ComboBoxShape.SelectionChanged += ComboBoxShape_SelectionChanged;
             ComboBoxContext.SelectionChanged += ComboBoxContext_SelectionChanged;
             ComboBoxFunction.SelectionChanged += ComboBoxFunction_SelectionChanged;
@@ -59,10 +74,10 @@ namespace RenderingWithVisuals
             UpdateControlsOnShape((ShapeType)ComboBoxShape.SelectedIndex);
         }
 
-        private void InitializeComboBoxSelection(CanvasControls.CanvasControl2 canvasCtrl)
+        private void InitializeComboBoxSelection(UseContext context, ShapeType shapeType)
         {
-            ComboBoxContext.SelectedIndex = ComboBoxContext.Items.IndexOf(canvasCtrl.canvas.UseContext);
-            ComboBoxShape.SelectedIndex = ComboBoxShape.Items.IndexOf(canvasCtrl.canvas.ShapeType);
+            ComboBoxContext.SelectedIndex = ComboBoxContext.Items.IndexOf(context);
+            ComboBoxShape.SelectedIndex = ComboBoxShape.Items.IndexOf(shapeType);
         }
 
         private void InitializeComboBoxData()

@@ -9,14 +9,14 @@ namespace RenderingWithVisuals {
         /// One dialog instance lives as long as the view; Dialog and Exit show and close this same
         /// instance rather than creating new ones.
         /// </summary>
-        private EditorDialog dialog = null;
+        private EditorDialog2 dialog = null;
 
         public ShapeEditorView() {
             InitializeComponent();
             // Init must run before the dialog is built and before any handler is wired, because
             // every subscription below reaches into EditorCanvas.canvas.
             EditorCanvas.Init(CanvasControls.CanvasType.Editor);
-            dialog = new EditorDialog(EditorCanvas);
+            dialog = new EditorDialog2(EditorCanvas);
             dialog.NotifyCanvasOnFlag += new System.EventHandler<System.EventArgs>(EditorCanvas.canvas.FlagChanged);
             dialog.NotifyCanvasOnContext += new System.EventHandler<System.EventArgs>(EditorCanvas.canvas.NotifyCanvasOnContext);
             dialog.NotifyCanvasShapeColor += new System.EventHandler<System.EventArgs>(EditorCanvas.canvas.NotifyCanvasShapeColor);

@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using System.Windows;
 using VELRATOR.GraphicsModuleProject.WPF.Controls.CanvasControls.Singles;
 
-namespace VELRATOR.GraphicsModuleProject.WPF.Controls.CanvasControls.Groups
+namespace CanvasControls
 {
     public partial class CanvasControl2 : UserControl
     {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
+using CanvasControls;
 using VELRATOR.ModelModuleProject.ShapesModel;
 
 namespace VELRATOR.GraphicsModuleProject.WPF.Controls.CanvasControls.Singles
