@@ -154,6 +154,7 @@ namespace MultiSortTest
             dgvSort.TabIndex = 10;
             dgvSort.CellClick += new DataGridViewCellEventHandler(dgvSort_CellClick);
             dgvSort.RowsAdded += new DataGridViewRowsAddedEventHandler(dgvSort_RowsAdded);
+            dgvSort.KeyDown += new KeyEventHandler(dgvSort_KeyDown);
             // 
             // ColumnKolumna
             // 
