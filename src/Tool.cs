@@ -64,9 +64,7 @@ namespace VELRATOR
             }
             for (int i = 0; i < rows; i++)
             {
-                // Array.Copy walks a 2D array in row-major order, so row i starts at flat index i
-                // * cols. For example, with cols = 3, row 1 copies indexes 3..5.
-                Array.Copy(matrix, i * cols, row, 0, cols);
+                for (int j = 0; j < cols; j++) row[j] = matrix[i, j];
                 sb.Append("[");
                 PrintCommaSepareted<T>(sb, row);
                 sb.AppendLine("]");

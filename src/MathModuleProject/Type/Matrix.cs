@@ -483,7 +483,7 @@ namespace VELRATOR.MathModuleProject.Type
             int position = Rows/2;
             for (int i = 0; i < position; i++)
             {
-                int row = generator.RandomInt(0, Rows - 1);
+                int row = generator.RandomInt(0, Rows);
                 // The row getter returns a copy, so the child never shares row arrays with
                 // specimen.
                 pair.Row[row] = specimen.Row[row];
