@@ -194,16 +194,16 @@ namespace VELRATOR
         }
 
         /// <summary>
-        /// Appends tabs, then the text (formatted only when args are given, so braces in plain
-        /// text stay as they are), then a line break when newLine is set.
+        /// Appends tabs, then the text with each {i} replaced by args[i] (other braces, as in the
+        /// generated XAML bindings and "{ get; set; }", stay as they are), then a line break when
+        /// newLine is set.
         /// </summary>
         public static void Append(StringBuilder sb, string format, int tabs = 0, bool newLine = true, params string[] args)
         {
             sb.Append('\t', tabs);
-            if (args.Length == 0)
-                sb.Append(format);
-            else
-                sb.AppendFormat(format, args);
+            for (int i = 0; i < args.Length; i++)
+                format = format.Replace("{" + i + "}", args[i]);
+            sb.Append(format);
             if (newLine)
                 sb.AppendLine();
         }
