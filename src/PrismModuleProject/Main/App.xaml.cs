@@ -33,8 +33,6 @@ namespace VELRATOR.PrismModuleProject.Main
 
                 lang = ConfigurationManager.AppSettings["UILanguage"];
 
-                lang = CultureInfo.CurrentCulture.IetfLanguageTag;
-
                 if (!string.IsNullOrEmpty(lang))
                 {
                     // An unknown tag throws CultureNotFoundException, which is caught below.
@@ -52,6 +50,7 @@ namespace VELRATOR.PrismModuleProject.Main
             }
 
 
+            Bootstrapper.Boot = AppConfigs.Common.Boot.Create(ConfigurationManager.AppSettings["Boot"]);
             Bootstrapper.Run();
 
         }

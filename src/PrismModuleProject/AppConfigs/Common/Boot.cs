@@ -7,6 +7,8 @@ using VELRATOR.ServicesModuleProject;
 using Prism.Events;
 using System.Data.Entity;
 using System.IO;
+using System;
+using VELRATOR.PrismModuleProject.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.Common
 {
@@ -45,6 +47,14 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.Common
             folders.ForEach(x => config.Paths.Add(root + "\\" + x));
 
             config.Create();
+        }
+
+        /// <summary>
+        /// Makes the boot named by its full type name, e.g. the "Boot" setting of App.config.
+        /// </summary>
+        public static IBootModule Create(string typeName)
+        {
+            return (IBootModule)Activator.CreateInstance(Type.GetType(typeName, true));
         }
 
         protected void CreateDb<T>(T record, DbContext ctx) where T : class

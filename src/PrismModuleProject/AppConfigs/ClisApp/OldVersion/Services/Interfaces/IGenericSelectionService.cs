@@ -15,4 +15,14 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Int
 
         T SelectedGrandChild { get; set; }
     }
+
+    /// <summary>
+    /// Names under which the container holds the selection of each grid: animals (with their
+    /// samples and tests), samples (with tests and animal) and tests (with sample and animal).
+    /// </summary>
+    public interface IAnimalGenericSelectionService : IGenericSelectionService<Animal, Sample, Test> { }
+
+    public interface ISampleGenericSelectionService : IGenericSelectionService<Sample, Test, Animal> { }
+
+    public interface ITestGenericSelectionService : IGenericSelectionService<Test, Sample, Animal> { }
 }

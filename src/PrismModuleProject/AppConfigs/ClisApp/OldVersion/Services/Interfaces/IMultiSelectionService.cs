@@ -28,4 +28,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Int
 
         MyDelegateCommand TestSelectionChanged { get; }
     }
+
+    /// <summary>
+    /// Names under which the container holds the multi-row selection of each grid.
+    /// </summary>
+    public interface IAnimalMultiSelectionService : IMultiSelectionService { }
+
+    public interface ISampleMultiSelectionService : IMultiSelectionService { }
+
+    public interface ITestMultiSelectionService : IMultiSelectionService { }
 }

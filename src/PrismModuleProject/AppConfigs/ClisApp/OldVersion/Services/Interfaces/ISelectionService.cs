@@ -37,4 +37,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Int
         string LastTestId { get; set; }
 
     }
+
+    /// <summary>
+    /// Names under which the container holds the selection service of each grid.
+    /// </summary>
+    public interface IAnimalSelectionService : ISelectionService { }
+
+    public interface ISampleSelectionService : ISelectionService { }
+
+    public interface ITestSelectionService : ISelectionService { }
 }
