@@ -35,6 +35,7 @@ namespace VELRATOR.PrismModuleProject.Main
 
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            AppConfigs.ClisApp.OldVersion.Commands.ShutdownCommand.Execute(e);
         }
     }
 }

@@ -10,7 +10,6 @@ using Prism.Regions;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
-using static VELRATOR.PrismModuleProject.AppConfigs.ClisApp.Animal.View.AnimalRegistration;
 using PrismModuleProject = VELRATOR.PrismModuleProject;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
