@@ -19,16 +19,46 @@ using Application = System.Windows.Application;
 using Control = System.Windows.Controls.Control;
 using CheckBox = System.Windows.Controls.CheckBox;
 using DataGrid = System.Windows.Controls.DataGrid;
-using Reporting = VELRATOR.Reporting;
 using SaveFileDialog = System.Windows.Forms.SaveFileDialog;
 using UserControl = System.Windows.Controls.UserControl;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
+using Prism.Commands;
+using Prism.Events;
+using Prism.Logging;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 {
     public class AnimalViewModel : MainViewModelBase, IAnimalViewModel, IActiveAware
     {
+        /// <summary>
+        /// Takes the services the module registers for this view (see ClisMainModule) and adds
+        /// this view's export command to the header commands the base class makes.
+        /// </summary>
+        public AnimalViewModel(IUnityContainer container, IEventAggregator eventAggregator, ILoggerFacade loggerService, IDictionariesService dictionariesService, ISelectionGenericNonGenericBridge selection, IMultiSelectionService multiselection, IAnimalModelService animalModel, ISampleModelService sampleModel, ITestModelService testModel, IAnimalFilterService animalFilterService, ISampleFilterService sampleFilterService, ITestFilterService testFilterService, IErrorHandlerService errorHandler, ISharedScaffoldingService sharedScaffoldingService, ISharedReportingService sharedReportingService, IPathService pathService, IHeaderService gridHeadersService, IRefreshService refreshService, INewDialogsService newDialogService, IEditDialogsService editDialogService, ILabDeleteDialogsService deleteDialogService)
+            : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
+        {
+            ExportAnimalCommand = new DelegateCommand(ExportAnimals);
+        }
+
+        /// <summary>
+        /// Writes the header, then one row per selected animal, to the "Animals" export path
+        /// (the default IExportType&lt;Animal&gt;, an ExportAnimalMultiSelection), and reports it.
+        /// </summary>
+        private async void ExportAnimals()
+        {
+            IExportType<Animal> export = container.Resolve<IExportType<Animal>>();
+            export.Initialize(pathService.ExportPath("Animals"));
+            export.WriteHeader();
+            foreach (var item in MultiSelectionService.SelectedAnimals)
+            {
+                export.WriteObjAsRow(item);
+            }
+            await export.DisposeAsync();
+            RaportExport("Animals");
+        }
+
         private string title;
 
         public string Title

@@ -1,8 +1,6 @@
 using ModelDataAccess;
 using VELRATOR.IOModuleProject;
-using VELRATOR.ModelModuleProject.BusinessServices;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ServicesModuleProject.BackgroundService;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism;
 using Prism.Commands;
@@ -11,12 +9,24 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using Unity;
+using Prism.Logging;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 {
     public class SampleViewModel : MainViewModelBase, ISampleViewModel, IActiveAware
     {
+        /// <summary>
+        /// Takes the services the module registers for this view (see ClisMainModule) and adds
+        /// this view's export command to the header commands the base class makes.
+        /// </summary>
+        public SampleViewModel(IUnityContainer container, IEventAggregator eventAggregator, ILoggerFacade loggerService, IDictionariesService dictionariesService, ISelectionGenericNonGenericBridge selection, IMultiSelectionService multiselection, IAnimalModelService animalModel, ISampleModelService sampleModel, ITestModelService testModel, IAnimalFilterService animalFilterService, ISampleFilterService sampleFilterService, ITestFilterService testFilterService, IErrorHandlerService errorHandler, ISharedScaffoldingService sharedScaffoldingService, ISharedReportingService sharedReportingService, IPathService pathService, IHeaderService gridHeadersService, IRefreshService refreshService, INewDialogsService newDialogService, IEditDialogsService editDialogService, ILabDeleteDialogsService deleteDialogService)
+            : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
+        {
+            ExportSampleCommand = new DelegateCommand(ExportCsv2);
+        }
+
         #region Props
         private string title;
         public string Title
@@ -62,7 +72,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
         private async void ExportCsv2()
         {
          
-            var container = IocKernel.GetContainer();
             var pathService = container.Resolve<IPathService>();
             var exporter = container.Resolve<IExportType<ModelModuleProject.ClisModel.Sample>>("ExportSampleMultiSelectionCsv");
             exporter.Initialize(pathService.ExportPath("Samples"), false);

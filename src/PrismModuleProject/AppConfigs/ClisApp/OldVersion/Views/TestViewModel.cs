@@ -10,11 +10,26 @@ using Unity;
 using ModelDataAccess;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject;
+using Prism.Commands;
+using Prism.Logging;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 {
     public class TestViewModel : MainViewModelBase, ITestViewModel, IActiveAware
     {
+        /// <summary>
+        /// Takes the services the module registers for this view (see ClisMainModule) and adds
+        /// this view's export command to the header commands the base class makes.
+        /// </summary>
+        public TestViewModel(IUnityContainer container, IEventAggregator eventAggregator, ILoggerFacade loggerService, IDictionariesService dictionariesService, ISelectionGenericNonGenericBridge selection, IMultiSelectionService multiselection, IAnimalModelService animalModel, ISampleModelService sampleModel, ITestModelService testModel, IAnimalFilterService animalFilterService, ISampleFilterService sampleFilterService, ITestFilterService testFilterService, IErrorHandlerService errorHandler, ISharedScaffoldingService sharedScaffoldingService, ISharedReportingService sharedReportingService, IPathService pathService, IHeaderService gridHeadersService, IRefreshService refreshService, INewDialogsService newDialogService, IEditDialogsService editDialogService, ILabDeleteDialogsService deleteDialogService)
+            : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
+        {
+            ExportTestCommand = new DelegateCommand<object>(ExportTests);
+        }
+
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(TestViewModel));
+
         private string title;
         private bool _IsActive;
 
