@@ -1,15 +1,14 @@
 using System;
 using System.Windows;
 using System.Windows.Interactivity;
-using Prism.Interactivity.InteractionRequest;
 using VELRATOR.GraphicsModuleProject.Wpf.CustomizableDialog;
-using VELRATOR.GraphicsModuleProject.Wpf.CustomizableDialog.CustomizableDialog.MandatoryInterfaces;
+using Prism.Interactivity.InteractionRequest;
 
 namespace VELRATOR.ModelModuleProject.InventoryModel
 {
     /// <summary>
-    /// Shows the new container dialog, built from Container.DialogInfo, for the raised
-    /// confirmation's container; the request's callback runs once the window has closed.
+    /// Shows the dialog of a new container, with its parent container to choose, in a modal
+    /// window; closing the window answers the request.
     /// </summary>
     public class NewContainerDialogAction : TriggerAction<FrameworkElement>
     {
@@ -17,29 +16,28 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         {
             var args = parameter as InteractionRequestedEventArgs;
             var confirmation = args?.Context as Confirmation;
-            if (confirmation == null)
-                return;
+            if (confirmation != null)
+            {
+                var container = (Container)confirmation.Content;
+                var window = new Window { ResizeMode = ResizeMode.NoResize, Height = 40 * container.DialogInfo.Count, Width = 620 };
 
-            var dialog = new CustomizableDialog();
-            dialog.Initialize((Container)confirmation.Content);
-            var win = new Window
-            {
-                Content = dialog,
-                Title = confirmation.Title,
-                SizeToContent = SizeToContent.WidthAndHeight,
-                ResizeMode = ResizeMode.NoResize
-            };
-            var viewModel = (DialogViewModel)dialog.DataContext;
-            viewModel.Notification = confirmation;
-            viewModel.FinishInteraction = () => win.Close();
-            EventHandler closeHandler = null;
-            closeHandler = (sender, e) =>
-            {
-                win.Closed -= closeHandler;
-                args.Callback();
-            };
-            win.Closed += closeHandler;
-            win.ShowDialog();
+                var dialogView = new ParentSelectionDialogView();
+                dialogView.Initialize<Container, Container>(container);
+                window.Content = dialogView;
+
+                var dialog = (DialogViewModel)dialogView.DataContext;
+                dialog.Notification = confirmation;
+                dialog.FinishInteraction = () => window.Close();
+
+                EventHandler closeHandler = null;
+                closeHandler = (sender, e) =>
+                {
+                    window.Closed -= closeHandler;
+                    args.Callback();
+                };
+                window.Closed += closeHandler;
+                window.ShowDialog();
+            }
         }
     }
 }
