@@ -20,7 +20,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.CheckBoxControls
             {
                 Source = chck2,
                 UpdateSourceTrigger = System.Windows.Data.UpdateSourceTrigger.PropertyChanged,
-                Converter = new BoolToVisabilityConverter01(),
+                Converter = new BooleanToVisibilityConverter(),
                 Path = new System.Windows.PropertyPath("IsChecked"),
             };
 

@@ -11,6 +11,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.CustomizableComboBox
 
     public class FilteredComboBoxData
     {
+        public FilteredComboBoxData() { }
+
         public FilteredComboBoxData(string filterId_, string filter_)
         {
             filterId = filterId_;

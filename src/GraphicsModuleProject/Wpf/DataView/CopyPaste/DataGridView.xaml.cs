@@ -4,7 +4,7 @@ using System.Windows.Markup;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.CopyPaste
 {
-    public partial class DataGridView : UserControl, Interfaces.ISortable
+    public partial class DataGridView : UserControl, GraphicsModuleProject.Interfaces.ISortable
     {
 
         public int SortIndex

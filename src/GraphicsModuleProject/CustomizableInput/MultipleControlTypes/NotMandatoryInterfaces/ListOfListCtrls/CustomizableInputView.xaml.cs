@@ -418,7 +418,7 @@ namespace VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes.
                 {
                     Source = checkBox1,
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged,
-                    Converter = new BoolToVisabilityConverter01(),
+                    Converter = new BooleanToVisibilityConverter(),
                     Path = new PropertyPath("IsChecked")
                 };
                 // The second checkbox's Visibility follows the first checkbox's IsChecked through
