@@ -73,9 +73,7 @@ namespace VELRATOR
             }
             for (int i = 0; i < rows; i++)
             {
-                // Array.Copy walks a 2D array in row-major order, so row i starts at flat index i
-                // * cols. For example, with cols = 3, row 1 copies indexes 3..5.
-                Array.Copy(matrix, i * cols, row, 0, cols);
+                for (int j = 0; j < cols; j++) row[j] = matrix[i, j];
                 sb.Append("[");
                 PrintCommaSepareted<T>(sb, row);
                 sb.AppendLine("]");
@@ -196,16 +194,16 @@ namespace VELRATOR
         }
 
         /// <summary>
-        /// Appends tabs, then the text (formatted only when args are given, so braces in plain
-        /// text stay as they are), then a line break when newLine is set.
+        /// Appends tabs, then the text with each {i} replaced by args[i] (other braces, as in the
+        /// generated XAML bindings and "{ get; set; }", stay as they are), then a line break when
+        /// newLine is set.
         /// </summary>
         public static void Append(StringBuilder sb, string format, int tabs = 0, bool newLine = true, params string[] args)
         {
             sb.Append('\t', tabs);
-            if (args.Length == 0)
-                sb.Append(format);
-            else
-                sb.AppendFormat(format, args);
+            for (int i = 0; i < args.Length; i++)
+                format = format.Replace("{" + i + "}", args[i]);
+            sb.Append(format);
             if (newLine)
                 sb.AppendLine();
         }
@@ -377,6 +375,20 @@ namespace VELRATOR
         {
             double t = Math.Max(0, Math.Min(1, (value - min) / (max - min)));
             return Color.FromRgb((byte)(255 * t), 0, (byte)(255 * (1 - t)));
+        }
+
+        /// <summary>
+        /// The public properties of obj's type, in declaration order: the name as key, the display
+        /// name (a [DisplayName] or else the name) as value.
+        /// </summary>
+        public static IZPackage.AssocTable GetPropertiesByReflection(object obj)
+        {
+            IZPackage.AssocTable table = new IZPackage.AssocTable();
+            foreach (System.ComponentModel.PropertyDescriptor property in System.ComponentModel.TypeDescriptor.GetProperties(obj))
+            {
+                table.Add(property.Name, property.DisplayName);
+            }
+            return table;
         }
     }
 }
