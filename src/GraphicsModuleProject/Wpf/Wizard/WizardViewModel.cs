@@ -1,0 +1,116 @@
+using Prism.Mvvm;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
+using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
+using VELRATOR.ModelModuleProject.CommonModel;
+
+namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
+{
+    /// <summary>
+    /// Walks the steps of a wizard over one business object of type T. The route is the list of
+    /// steps less the view types that a step's OnNext excluded; Next and Previous move along it.
+    /// </summary>
+    public class WizardViewModel<T> : BindableBase, IWizardViewModel where T : IWizardBusinessObject, new()
+    {
+        private List<CompleteStep<T>> steps = new List<CompleteStep<T>>();
+        private readonly List<Type> excludedViewTypes = new List<Type>();
+        private CompleteStep<T> currentStep;
+        private bool executingFinalAction;
+
+        public WizardViewModel()
+        {
+            BusinessObject = new T();
+            MoveNextCommand = new RelayCommand(MoveNext, CanMoveNext);
+            MovePreviousCommand = new RelayCommand(MovePrevious, CanMovePrevious);
+        }
+
+        public T BusinessObject { get; }
+
+        public ICommand MoveNextCommand { get; }
+
+        public ICommand MovePreviousCommand { get; }
+
+        /// <summary>
+        /// The shown step: its ViewModel is the DataContext of a new view of its ViewType.
+        /// </summary>
+        public CompleteStep<T> CurrentStep
+        {
+            get { return currentStep; }
+            private set
+            {
+                value?.ViewModel.BeforeShow();
+                SetProperty(ref currentStep, value);
+                OnPropertyChanged(nameof(IsOnLastStep));
+            }
+        }
+
+        /// <summary>
+        /// The steps that are on the route now, in list order.
+        /// </summary>
+        private List<CompleteStep<T>> Route
+        {
+            get { return steps.Where(s => !excludedViewTypes.Contains(s.ViewType)).ToList(); }
+        }
+
+        public bool IsOnLastStep
+        {
+            get { return CurrentStep != null && Route.Last() == CurrentStep; }
+        }
+
+        public bool ExecutingFinalAction
+        {
+            get { return executingFinalAction; }
+            set { SetProperty(ref executingFinalAction, value); }
+        }
+
+        /// <summary>
+        /// The wizard opens on the first step marked Visited, or on the first step.
+        /// </summary>
+        public void ProvideSteps(List<CompleteStep<T>> steps)
+        {
+            this.steps = steps;
+            excludedViewTypes.Clear();
+            CurrentStep = steps.FirstOrDefault(s => s.Visited) ?? steps.FirstOrDefault();
+        }
+
+        private bool CanMoveNext()
+        {
+            return CurrentStep != null && !IsOnLastStep && CurrentStep.ViewModel.IsValid();
+        }
+
+        private void MoveNext()
+        {
+            var step = CurrentStep.ViewModel;
+            step.PrepareForNext();
+            var modifier = step.OnNext();
+            if (modifier != null)
+            {
+                excludedViewTypes.AddRange(modifier.ExcludeViewTypes ?? new List<Type>());
+                excludedViewTypes.RemoveAll(t => modifier.IncludeViewTypes != null && modifier.IncludeViewTypes.Contains(t));
+            }
+            var route = Route;
+            CurrentStep = route[route.IndexOf(CurrentStep) + 1];
+            CurrentStep.Visited = true;
+        }
+
+        private bool CanMovePrevious()
+        {
+            return CurrentStep != null && Route.First() != CurrentStep;
+        }
+
+        private void MovePrevious()
+        {
+            CurrentStep.ViewModel.PrepareForPrevious();
+            var route = Route;
+            CurrentStep = route[route.IndexOf(CurrentStep) - 1];
+        }
+
+        public void Cancel()
+        {
+            BusinessObject.Cancel();
+        }
+    }
+}
