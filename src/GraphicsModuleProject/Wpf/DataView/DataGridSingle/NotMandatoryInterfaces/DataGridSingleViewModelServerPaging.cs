@@ -37,7 +37,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
     /// </summary>
     public class DataGridSingleViewModelServerPaging<M> : 
         BindableBase, 
-        ServicesModuleProject.Interfaces.IRefreshUI, 
+        GraphicsModuleProject.IRefreshUI, 
         IWaiting
         where M : new()
     {
