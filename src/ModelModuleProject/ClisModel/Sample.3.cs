@@ -372,13 +372,6 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 return ctx.Samples.Where(o => o.LabNr == this.LabNr).FirstOrDefault();
             }
         }
-        public async Task<Sample> SampleByIdAsync()
-        {
-            using (var ctx = new ClisCtx())
-            {
-                return await ctx.Samples.Where(o => o.LabNr == this.LabNr).FirstOrDefaultAsync();
-            }
-        }
 
         public static async Task CalcStatus(IDbService dal, ClisCtx ctx, List<Sample> list)
         {
