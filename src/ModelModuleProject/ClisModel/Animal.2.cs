@@ -57,6 +57,15 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             return results;
         }
 
+        /// <summary>
+        /// Fills this animal from the loaded one with the same Id; Edit copies the data fields.
+        /// </summary>
+        public void LoadItems(List<Animal> items)
+        {
+            var loaded = items.FirstOrDefault(a => a.Id == Id);
+            if (loaded != null) Edit(loaded);
+        }
+
         async public Task<List<Animal>> QueryForMaster()
         {
             var query = QueryAll(CtxGlb.Ctx);

@@ -14,12 +14,9 @@ using Unity;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ModelModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ModelModuleProject.ClisModel.CsvHelper;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
-using VELRATOR.ModelModuleProject.CommonModel.DbService;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
-using VELRATOR.ModelModuleProject.Interfaces.ViewInteractionModule;
 using Prism.Commands;
 using Prism.Interactivity.InteractionRequest;
 using Prism.Logging;
@@ -197,21 +194,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newCommand = new DelegateCommand<Animal>((obj) =>
                 {
                     var newAnimal = new Animal();
-                    // Raise shows the input dialog on the fresh instance; the dialog sets
-                    // Confirmed on it, and only an explicit true queues the insert.
-                    newInteraction.Raise(newAnimal);
-                    if (newAnimal.Confirmed != true) return;
-                    var dbInput = new DbInput
-                    {
-                        Command = newAnimal.InsertCommand,
-                        Value = newAnimal,
-                        Interaction = obj.CloseStateInteraction,
-                    };
-                    // The change is not written here; it goes into DbStateModel.DbInputCollection
-                    // together with the command to run and the interaction of the animal the
-                    // command was invoked with.
-                    DbStateModel.DbInputCollection.Enqueue(dbInput);
-                    
+                    // Raise shows the input dialog on the fresh instance and returns when it
+                    // closes; only an explicit true runs the insert command (Commands2[0]).
+                    var c = new Confirmation { Title = InteractionType.New.ToString(), Content = newAnimal };
+                    newInteraction.Raise(c);
+                    if (c.Confirmed != true) return;
+                    newAnimal.ResetNavigation();
+                    Commands2[0].Command.Execute(newAnimal);
                 });
                 var newInteractionDialog = new InteractionInfo<Animal>
                 {
@@ -224,17 +213,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var editCommand = new DelegateCommand<Animal>((obj) =>
                 {
                     // The dialog edits a clone, so a cancelled edit leaves the shown animal
-                    // unchanged; only a confirmed clone is queued for update.
+                    // unchanged; only a confirmed clone is updated (Commands2[1]).
                     var editAnimal = obj.Clone() as Animal;
-                    editInteraction.Raise(editAnimal);
-                    if (editAnimal.Confirmed != true) return;
-                    var dbInput = new DbInput
-                    {
-                        Command = editAnimal.UpdateCommand,
-                        Value = editAnimal,
-                        Interaction = obj.CloseStateInteraction,
-                    };
-                    DbStateModel.DbInputCollection.Enqueue(dbInput);
+                    var c = new Confirmation { Title = InteractionType.Edit.ToString(), Content = editAnimal };
+                    editInteraction.Raise(c);
+                    if (c.Confirmed != true) return;
+                    editAnimal.ResetNavigation();
+                    Commands2[1].Command.Execute(editAnimal);
                 });
                 var editInteractionDialog = new InteractionInfo<Animal>
                 {
@@ -246,20 +231,14 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newSampleInteraction = new InteractionRequest<IConfirmation>();
                 var newChildCommand = new DelegateCommand<Animal>((obj) =>
                 {
-                    // The dialog receives a two-element array: the owning animal's DbId at index 0
-                    // and the new Sample at index 1, which it fills in and confirms.
-                    var p = new object[] {obj.DbId, new Sample()};
-                    newSampleInteraction.Raise(p);
-                    // The "as" cast gives null if the dialog replaced element 1 with something
-                    // other than a Sample, and reading Confirmed then throws.
-                    if ((p[1] as Sample).Confirmed != true) return;
-                    var dbInput = new DbInput
-                    {
-                        Command = ((Sample)p[1]).InsertCommand,
-                        Value = ((Sample)p[1]),
-                        Interaction = obj.CloseStateInteraction,
-                    };
-                    DbStateModel.DbInputCollection.Enqueue(dbInput);
+                    // The dialog receives the new Sample carrying the owning animal's DbId, which it
+                    // fills in and confirms; the confirmed sample is inserted by Sample.Commands2[0].
+                    var sample = new Sample { AnimalId = obj.DbId };
+                    var c = new Confirmation { Title = InteractionType.NewChild.ToString(), Content = sample };
+                    newSampleInteraction.Raise(c);
+                    if (c.Confirmed != true) return;
+                    sample.ResetNavigation();
+                    Sample.Commands2[0].Command.Execute(sample);
                 });
 
                 var newSampleInteractionDialog = new InteractionInfo<Animal>
@@ -272,8 +251,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var deleteInteraction = new InteractionRequest<IConfirmation>();
                 var deleteCommand = new DelegateCommand<Animal>((obj) =>
                 {
-                    // Deletion needs this confirmation dialog; only Confirmed == true queues the
-                    // delete command for the animal itself.
+                    // Deletion needs this confirmation dialog; only Confirmed == true runs the
+                    // delete command (Commands2[2]) for the animal itself.
                     var c = new Confirmation
                     {
                         Title = "WARNING!!",
@@ -284,13 +263,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                     };
                     deleteInteraction.Raise(c);
                     if (c.Confirmed != true) return;
-                    var dbInput = new DbInput
-                    {
-                        Command = obj.DeleteCommand,
-                        Value = obj,
-                        Interaction = obj.CloseStateInteraction,
-                    };
-                    DbStateModel.DbInputCollection.Enqueue(dbInput);
+                    Commands2[2].Command.Execute(obj);
                 });
                 var deleteAnimalDialog = new InteractionInfo<Animal>
                 {

@@ -157,6 +157,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             newRow[12] = Tool.InsertToDbValue(DadId);
             newRow[13] = Tool.InsertToDbValue(MomId);
         }
+
+        /// <summary>
+        /// Rows are only written (ConvertToDataRow); nothing reads an animal back from one.
+        /// </summary>
+        void IDataRowConverter.ConvertFromDataRow() => throw new NotSupportedException();
         #endregion
         #endregion Method  
         #region Validation
@@ -164,8 +169,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         #region Sex
         private string ValidateSex(Sex sex)
         {
-            // The sex argument is passed on to the key-based check.
-            return SexValidationOnKey(sex);  
+            // The sex argument is passed on to the parents' sex check.
+            return SexValidationOnNavigationProperty(sex);  
         }
 
         private string SexValidationOnNavigationProperty(Sex sex)

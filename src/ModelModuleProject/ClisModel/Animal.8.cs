@@ -12,7 +12,6 @@ using VELRATOR.ToolModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using System.Threading.Tasks;
 using System.Windows;
-using static VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.LabTypesUtility;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {

@@ -1,6 +1,7 @@
 using CsvHelper.Configuration;
 using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
+using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using Prism.Logging;
 using System;
@@ -41,12 +42,12 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         #region Commands
 
-        [NotMapped] public static List<CommandInput> Commands2;
-        [NotMapped] public static AsyncDelegateCommand InsertCommand2;
-        [NotMapped] public static AsyncDelegateCommand UpdateCommand2;
-        [NotMapped] public static AsyncDelegateCommand DeleteCommand2;
+        [NotMapped] public static List<CommandInput> Commands2 = new List<CommandInput>();
+        [NotMapped] public static AsyncDelegateCommand InsertCommand2 = new AsyncDelegateCommand(p => ((Animal)p).ExecuteInsertAsync(p), CanInsert2);
+        [NotMapped] public static AsyncDelegateCommand UpdateCommand2 = new AsyncDelegateCommand(p => ((Animal)p).ExecuteUpdateAsync(p), CanUpdate);
+        [NotMapped] public static AsyncDelegateCommand DeleteCommand2 = new AsyncDelegateCommand(DeleteSelfAsync, CanDelete);
 
-        [NotMapped] public static AsyncDelegateCommand RefreshUICommand2;
+        [NotMapped] public static AsyncDelegateCommand RefreshUICommand2 = new AsyncDelegateCommand(RefreshUIAsync2, CanRefreshUI2);
 
 
 
@@ -54,13 +55,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         #region IDataErrorInfo Error Strings
 
-        public static readonly string IdStrEmptyError;
-        public static readonly string IdStrRegexError;
-        public static readonly string IdStrSameError;
+        public static readonly string IdStrEmptyError = ValidationErrors.StringNullEmptyWhiteSpace;
+        public static readonly string IdStrRegexError = ValidationErrors.StringRegexError;
+        public static readonly string IdStrSameError = ValidationErrors.StringsCanotBeEqual;
        
 
-        public static readonly string SireAgeError;
-        public static readonly string DamAgeError;
+        public static readonly string SireAgeError = ValidationErrors.ShouldBeYoungerThanSire;
+        public static readonly string DamAgeError = ValidationErrors.ShouldBeYoungerThanDam;
 
 
         public static readonly string SireSexError;
@@ -73,9 +74,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         #region IHeaderService Serializable
 
 
-        public static IHeaderService import0Headers;
-        public static IHeaderService import1Headers;
-        public static IHeaderService import3Headers;
+        public static IHeaderService import0Headers = new AnimalImport0Headers();
+        public static IHeaderService import1Headers = new AnimalImport1Headers();
+        public static IHeaderService import3Headers = new AnimalImport3Headers();
 
         public static IHeaderService AnimalDbColumns;
 
@@ -394,6 +395,30 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         {
             return await await Task.Factory
                 .StartNew(() => this.GetAdditionalThingys());
+        }
+
+        /// <summary>
+        /// Loads the lookup lists (GetAll) for GetAllAsync.
+        /// </summary>
+        private async Task<string> GetAllReferenceThings()
+        {
+            await Task.Run(() => GetAll());
+            return "References retrieved";
+        }
+
+        /// <summary>
+        /// Seeds the names in sexes, races and breeders into their tables when those are empty.
+        /// </summary>
+        private async Task<string> GetAdditionalThingys()
+        {
+            IODbService dal = new IZPackage();
+            using (ClisCtx ctx = new ClisCtx())
+            {
+                await ModelTool.InsertDictionariesAsync<Sex, RecordLog>(nameof(Sex), sexes, dal, ctx, Logger);
+                await ModelTool.InsertDictionariesAsync<Race, RecordLog>(nameof(Race), races, dal, ctx, Logger);
+                await ModelTool.InsertDictionariesAsync<Breeder, RecordLog>(nameof(Breeder), breeders, dal, ctx, Logger);
+            }
+            return "done";
         }
 
 

@@ -678,5 +678,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         }
         #endregion
+
+        /// <summary>
+        /// This filter cannot create further filters. Callers always get NotSupportedException.
+        /// </summary>
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

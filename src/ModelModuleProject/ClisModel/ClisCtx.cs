@@ -34,6 +34,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         {
         }
 
+        /// <summary>
+        /// A new context on each read, for one-off queries (e.g. Animal.PotentialMParents).
+        /// </summary>
+        public static ClisCtx Db => new ClisCtx();
+
         public DbSet<Animal> Animals { get; set; }
         public DbSet<Sample> Samples { get; set; }
         public DbSet<Test> Tests { get; set; }

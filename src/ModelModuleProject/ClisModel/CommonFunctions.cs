@@ -54,6 +54,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             return 0;
         }
 
+        /// <summary>
+        /// Drops trailing commas and spaces, e.g. "a, b, " gives "a, b".
+        /// </summary>
+        public static string TrimEndingComma(this string value) => value.TrimEnd(' ', ',');
+
         public static string NameOfTypeRev1<T>()
         {
             if (typeof(T) == typeof(Animal))

@@ -340,17 +340,17 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             if (!String.IsNullOrWhiteSpace(filters[1].WaterEqual))
             {
                 double? watrE = Tool.GetDouble(filters[1].WaterEqual, -1);
-                results = results.Where(s => s.Animal.BirthDate == null || (DateTime)converter.Convert(watrE, typeof(DateTime), s.Animal.BirthDate, null) == (DateTime)s.Animal.BirthDate).ToList();
+                results = results.Where(s => s.Animal.DateOfBirth == null || (DateTime)converter.Convert(watrE, typeof(DateTime), s.Animal.DateOfBirth, null) == (DateTime)s.Animal.DateOfBirth).ToList();
             }
             if (!String.IsNullOrWhiteSpace(filters[1].WaterLess))
             {
                 double? watrL = Tool.GetDouble(filters[1].WaterLess, -1);
-                results = results.Where(s => s.Animal.BirthDate == null || (DateTime)converter.Convert(watrL, typeof(DateTime), s.Animal.BirthDate, null) < (DateTime)s.Animal.BirthDate).ToList();
+                results = results.Where(s => s.Animal.DateOfBirth == null || (DateTime)converter.Convert(watrL, typeof(DateTime), s.Animal.DateOfBirth, null) < (DateTime)s.Animal.DateOfBirth).ToList();
             }
             if (!String.IsNullOrWhiteSpace(filters[1].WaterGreater))
             {
                 double? watrG = Tool.GetDouble(filters[1].WaterGreater, -1);
-                results = results.Where(s => s.Animal.BirthDate == null || (DateTime)converter.Convert(watrG, typeof(DateTime), s.Animal.BirthDate, null) > (DateTime)s.Animal.BirthDate).ToList();
+                results = results.Where(s => s.Animal.DateOfBirth == null || (DateTime)converter.Convert(watrG, typeof(DateTime), s.Animal.DateOfBirth, null) > (DateTime)s.Animal.DateOfBirth).ToList();
             }
             return results;
         }

@@ -417,10 +417,10 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         public static async Task CalcStatusCond(IDbService dal, ClisCtx ctx,
             ObservableCollection<UpdateDecision<Sample>> list)
         {
-            // The Ids come from each decision's UpdatingList. After that the logic matches
+            // The Ids come from each decision's FromDb sample. After that the logic matches
             // CalcStatus.
             var samples = await ctx.Samples
-                .Where(o => list.Select(oo => oo.UpdatingList.Id).Contains(o.Id)).ToListAsync();
+                .Where(o => list.Select(oo => oo.FromDb.Id).Contains(o.Id)).ToListAsync();
             var tests = await ctx.Tests
                 .Where(o => samples.Select(oo => oo.Id).Contains(o.SampleId)).ToListAsync();
             foreach (var s in samples)

@@ -762,6 +762,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 return TestEntity;
             }
         }
+
+        [NotMapped]
+        public List<Sample> Family => new List<Sample> { SampleTestAnimal() };
         #endregion Entity with data for debugging & Testing
 
 

@@ -137,7 +137,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             }
         }
 
-        public async Task<List<Sample>> QueryFMCOrderedAsync(int start, int pageSize)
+        public async Task<List<Sample>> FilterQueryForMaster(int start, int pageSize)
         {
             return await CommonFunctions.FQFMRev2<Sample>(
                 start,

@@ -29,6 +29,12 @@ namespace VELRATOR.ModelModuleProject.ClisModel
          * Implement ITypeCommands
          */
 
+        // One request per dialog, raised by the Invoke* methods below (as Animal keeps its own).
+        InteractionRequest<IConfirmation> newInteraction = new InteractionRequest<IConfirmation>();
+        InteractionRequest<IConfirmation> editInteraction = new InteractionRequest<IConfirmation>();
+        InteractionRequest<IConfirmation> newTestInteraction = new InteractionRequest<IConfirmation>();
+        InteractionRequest<IConfirmation> deleteInteraction = new InteractionRequest<IConfirmation>();
+
         public void InvokeOnDialogClosed()
         {
             newInteraction.Raise(new Confirmation

@@ -67,6 +67,34 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         }
 
         /// <summary>
+        /// Inserts the sample with its lookups reduced to keys, then logs it as "I".
+        /// </summary>
+        static async Task InsertSample(Sample obj, IDbService dal)
+        {
+            using (var ctx = new ClisCtx())
+            {
+                ResetDictNavi(obj);
+                await dal.InsertAsync(obj, ctx);
+                await ToolModuleProject.Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, obj, "I");
+                ToolModuleProject.Loging.Log(Animal.Logger, $"{Name} I", obj);
+            }
+        }
+
+        /// <summary>
+        /// Updates the sample with its lookups reduced to keys, then logs it as "U".
+        /// </summary>
+        static async Task UpdateSample(Sample obj, IDbService dal)
+        {
+            using (var ctx = new ClisCtx())
+            {
+                ResetDictNavi(obj);
+                await dal.UpdateAsync(obj, ctx);
+                await ToolModuleProject.Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, obj, "U");
+                ToolModuleProject.Loging.Log(Animal.Logger, $"{Name} U", obj);
+            }
+        }
+
+        /// <summary>
         /// Loads the sample again through this method's own context so the delete and its log entry
         /// act on an entity tracked by that context. If the row is already gone, nothing is deleted
         /// or logged and no error is raised.

@@ -31,28 +31,29 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// them. Adding a rule means adding its name here as well.
         /// </summary>
         static readonly string[] ValidatedProperties = { "LabNr", "CollectionDate" };
-        public static IHeaderService import0Headers = new Sampleimport0();
-        public static IHeaderService import1Headers = new Sampleimport1();
-        public static IHeaderService import2Headers = new Sampleimport2();
-        public static IHeaderService import3Headers = new Sampleimport3();
+        public static IHeaderService import0Headers = new SampleImport0Headers();
+        public static IHeaderService import1Headers = new SampleImport1Headers();
+        public static IHeaderService import2Headers = new SampleImport2Headers();
+        public static IHeaderService import3Headers = new SampleImport3Headers();
+        public static readonly string Name = nameof(Sample);
         [NotMapped]
-        public static List<CommandInput> Commands2;
+        public static List<CommandInput> Commands2 = new List<CommandInput>();
         [NotMapped]
-        public static AsyncDelegateCommand InsertCommand2;
+        public static AsyncDelegateCommand InsertCommand2 = new AsyncDelegateCommand(CrudCommandHandlerAsync, CanInsert2);
         [NotMapped]
-        public static AsyncDelegateCommand UpdateCommand2;
+        public static AsyncDelegateCommand UpdateCommand2 = new AsyncDelegateCommand(UniversalUpdateAsync, CanUpdate2);
         [NotMapped]
-        public static AsyncDelegateCommand DeleteCommand2;
-        public static List<SampleFilter> filters;
-        public static SampleFilter filter;
+        public static AsyncDelegateCommand DeleteCommand2 = new AsyncDelegateCommand(UniversalDeleteAsync, CanDelete2);
+        public static List<SampleFilter> filters = new List<SampleFilter>();
+        public static SampleFilter filter = new SampleFilter();
 
         #endregion Public Properties
 
         #region Private Fields
 
-        private static List<string> sampleTypes;
-        private static List<string> sampleStatuses;
-        private static List<string> sampleQuantities;
+        private static List<string> sampleTypes = SampleType.Names;
+        private static List<string> sampleStatuses = SampleStatus.Names;
+        private static List<string> sampleQuantities = Quantity.Names;
         private static List<SampleType> typesDb;
         private static List<SampleStatus> statusDb;
         private static List<Quantity> quantityDb;

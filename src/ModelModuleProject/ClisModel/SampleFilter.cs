@@ -760,5 +760,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel {
                 return false;
             }
         }
+
+        /// <summary>
+        /// This filter cannot create further filters. Callers always get NotSupportedException.
+        /// </summary>
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

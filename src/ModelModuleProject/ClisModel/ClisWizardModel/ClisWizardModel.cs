@@ -9,6 +9,7 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 
 using VELRATOR.ToolModuleProject;
+using Prism.Logging;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 
 using VELRATOR.ModelModuleProject.CommonModel;
@@ -1166,8 +1167,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                     string info = $"Import report was generated to {filePath}";
 
                     IDbService dbService = new DbService();
-                    await dbService.LogDbAsync<RecordLog>(ctx, "Export", info);
-                    Animal.Logger.Log(info);
+                    await Loging.LogDbAsync<RecordLog>(dbService, ctx, "Export", info);
+                    Animal.Logger.Log(info, Category.Info, Priority.None);
                 }
             }
 

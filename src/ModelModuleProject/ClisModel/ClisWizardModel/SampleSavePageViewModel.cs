@@ -97,7 +97,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
           ReplaceValues(item.FromFile, newItem);
           await dal.UpdateAsync(newItem, ctx);
           await Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, newItem, "CU");
-          Animal.Logger.Log("Sample CU", newItem);
+          Loging.Log(Animal.Logger, "Sample CU", newItem);
           updated++;
         }
       }
@@ -115,7 +115,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         ReplaceValues(item, newItem);
         await dal.UpdateAsync(newItem, ctx);
         await Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, newItem, "U");
-        Animal.Logger.Log("Sample U", newItem);
+        Loging.Log(Animal.Logger, "Sample U", newItem);
         updated++;
       }
     }
@@ -131,7 +131,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         UpdateValuesOnStep2(item, newItem);
         await dal.UpdateAsync(newItem, ctx);
         await Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, newItem, "U");
-        Animal.Logger.Log("Sample U", newItem);
+        Loging.Log(Animal.Logger, "Sample U", newItem);
         updated++;
       }
     }
@@ -144,7 +144,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         SetParentId(item);
         await dal.InsertAsync(item, ctx);
         await Loging.LogDbAsync<Sample, RecordLog>(dal, ctx, item, "I");
-        Animal.Logger.Log("Sample I", item);
+        Loging.Log(Animal.Logger, "Sample I", item);
         inserted++;
       }
     }

@@ -6,6 +6,7 @@ using System.Windows;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.IOModuleProject;
 using VELRATOR.ToolModuleProject;
+using VELRATOR.ModelModuleProject.CommonModel.DbData;
 
 namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 {
@@ -108,7 +109,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                     var itemDb = await ctx.Tests.FirstOrDefaultAsync(a => a.TestId == item.FromFile.TestId);
                     ReplaceValues(item.FromFile, itemDb);
                     await dal.UpdateAsync(itemDb, ctx);
-                    await Loging.LogDbAsync(dal, ctx, itemDb, "CU");
+                    await Loging.LogDbAsync<Test, RecordLog>(dal, ctx, itemDb, "CU");
                     Loging.Log(Animal.Logger, "Test CU", itemDb);
                     updated++;
                 }
@@ -126,7 +127,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 var itemDb = await ctx.Tests.FirstOrDefaultAsync(a => a.TestId == item.TestId);
                 ReplaceValues(item, itemDb);
                 await dal.UpdateAsync(itemDb, ctx);
-                await Loging.LogDbAsync(dal, ctx, itemDb, "U");
+                await Loging.LogDbAsync<Test, RecordLog>(dal, ctx, itemDb, "U");
                 Loging.Log(Animal.Logger, "Test U", itemDb);
                 updated++;
             }
@@ -140,7 +141,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 
                 //execute
                 await dal.InsertAsync(item, ctx);
-                await Loging.LogDbAsync(dal, ctx, item, "I");
+                await Loging.LogDbAsync<Test, RecordLog>(dal, ctx, item, "I");
                 Loging.Log(Animal.Logger, "Test I", item);
                 inserted++;
             }
@@ -193,7 +194,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 
                 UpdateValuesOnStep3(item, itemDb);
                 await dal.UpdateAsync(itemDb, ctx);
-                await Loging.LogDbAsync(dal, ctx, itemDb, "U");
+                await Loging.LogDbAsync<Test, RecordLog>(dal, ctx, itemDb, "U");
                 Loging.Log(Animal.Logger, "Test U", itemDb);
                 updated++;
             }
