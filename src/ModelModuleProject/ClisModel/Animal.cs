@@ -13,7 +13,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
-using IZPackage = VELRATOR.IOModuleProject.DbService;
+using IZDbService = VELRATOR.IOModuleProject.DbService;
 using IODbService = VELRATOR.IOModuleProject.IDbService;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
@@ -411,7 +411,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// </summary>
         private async Task<string> GetAdditionalThingys()
         {
-            IODbService dal = new IZPackage();
+            IODbService dal = new IZDbService();
             using (ClisCtx ctx = new ClisCtx())
             {
                 await ModelTool.InsertDictionariesAsync<Sex, RecordLog>(nameof(Sex), sexes, dal, ctx, Logger);
@@ -428,7 +428,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// </summary>
         public void GetAll()
         {
-            IODbService dal = new IZPackage();
+            IODbService dal = new IZDbService();
             using (ClisCtx ctx = new ClisCtx())
             {
                 LoadSexes(dal, ctx);

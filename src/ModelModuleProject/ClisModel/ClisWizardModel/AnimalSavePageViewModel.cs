@@ -22,7 +22,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         private int done;
 
         public AnimalSavePageViewModel(ClisWizardModel model, IUnityContainer container)
-            : base(model, container)
+            : base(model)
         {
             ResetCounters();
         }

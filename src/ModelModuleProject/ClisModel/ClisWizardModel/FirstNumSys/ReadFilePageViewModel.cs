@@ -64,7 +64,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
                         done = 1;
                         // Command state is re-evaluated once done changes, so the Next button
                         // picks up the new IsValid result.
-                        WizardStepViewModelBase<ClisWizardModel>.InvalidateCommandsOnUI();
+                        InvalidateCommandsOnUI();
                         BusinessObject.IsBusy = false;
                     };
                     var t1 = new Task(bio);
@@ -114,7 +114,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
             {
                 task4();
                 done = 1;
-                WizardStepViewModelBase<ClisWizardModel>.InvalidateCommandsOnUI();
+                InvalidateCommandsOnUI();
                 BusinessObject.IsBusy = false;
             });
 
@@ -152,7 +152,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
             {
                 task4();
                 done = 1;
-                WizardStepViewModelBase<ClisWizardModel>.InvalidateCommandsOnUI();
+                InvalidateCommandsOnUI();
                 BusinessObject.IsBusy = false;
             });
 
