@@ -209,7 +209,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 PlatePosition = Tool.ParseStr(row[6]);
                 Sentrix = Tool.ParseStr(row[7]);
                 SentrixPosition = Tool.ParseStr(row[8]);
-                IsSend = Tool.GetNullableBool(Tool.ParseStr(row[9]));
+                IsSend = BooleanValue(Tool.ParseStr(row[9]));
             }
             else if (step == 3)
             {
@@ -223,6 +223,13 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         }
 
         public void FromTable(string[] row, int step, int counter) => FromTable(row, step);
+
+        /// <summary>
+        /// The import's yes and no words (DictionaryEntity), as Animal and Sample read them; other
+        /// text gives null.
+        /// </summary>
+        private static bool? BooleanValue(string cell) =>
+            DictionaryEntity.TrueDictionary.Contains(cell) ? true : DictionaryEntity.FalseDictionary.Contains(cell) ? false : (bool?)null;
 
         #endregion
 
