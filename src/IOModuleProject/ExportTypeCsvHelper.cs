@@ -2,7 +2,9 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading.Tasks;
 using CsvHelper;
+using CsvHelper.Configuration;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 
 namespace VELRATOR.IOModuleProject
@@ -37,18 +39,13 @@ namespace VELRATOR.IOModuleProject
             {
                 fileStream = new FileStream(path,FileMode.Append);
             }
-            // The StreamWriter holds the UTF-8 encoding; the Encoding value set on the
-            // configuration below does not change what this writer emits.
+            // The StreamWriter holds the UTF-8 encoding of what this writer emits.
             stream = new StreamWriter(fileStream, Encoding.UTF8);
             csvWriter = new CsvWriter(stream);
-            csvWriter.Configuration.TrimHeaders = true;
-            csvWriter.Configuration.TrimFields = true;
+            csvWriter.Configuration.TrimOptions = TrimOptions.Trim;
             csvWriter.Configuration.HasHeaderRecord = true;
             csvWriter.Configuration.Delimiter = ",";
-            csvWriter.Configuration.Encoding = Encoding.Default;
             csvWriter.Configuration.CultureInfo = CultureInfo.CurrentCulture;
-            // Records with no content are skipped.
-            csvWriter.Configuration.SkipEmptyRecords = true;
         }
 
         /// <summary>
@@ -70,6 +67,12 @@ namespace VELRATOR.IOModuleProject
             csvWriter.Dispose();
             stream.Dispose();
             fileStream.Dispose();
+        }
+
+        protected override async Task CleanUpAsync()
+        {
+            await csvWriter.FlushAsync();
+            CleanUp();
         }
 
         /// <summary>
