@@ -9,8 +9,9 @@ namespace VELRATOR.ServicesModuleProject
     public class MailService : IMailService
     {
         /// <summary>
-        /// Sends one plain-text message to a single recipient through a fixed SMTP host; a null
-        /// attachmentFilename sends no attachment.
+        /// Sends one plain-text message to a single recipient through the SMTP host (or pickup
+        /// folder) that the system.net/mailSettings section names; a null attachmentFilename sends
+        /// no attachment.
         /// </summary>
         public void SendMail(string recipient, string subject, string body, string attachmentFilename)
         {
@@ -20,7 +21,6 @@ namespace VELRATOR.ServicesModuleProject
             MailMessage message = new MailMessage();
             MailAddress fromAddress = new MailAddress("lab.sender@mail.example");
 
-            mailClient.Host = "smtp.mail.example";
             mailClient.UseDefaultCredentials = false;
             mailClient.Credentials = basicCredential;
             // Milliseconds: 300000 ms is five minutes, and Send blocks the caller until done or

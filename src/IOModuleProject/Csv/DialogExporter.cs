@@ -12,6 +12,7 @@ namespace VELRATOR.IOModuleProject.Csv
         {
             // Path is taken from the dialog. If it is null, or Data is null, nothing is written
             // and it throws.
+            dialog.ConfigureDialog();
             dialog.RunDialog();
 
             if (dialog.Path == null || Data == null) throw new Exception("Path or Data is null");

@@ -17,6 +17,7 @@ namespace VELRATOR.IOModuleProject.Csv.Import
         /// </summary>
         public override void Import()
         {
+            dialog.ConfigureDialog();
             dialog.RunDialog();
             if (dialog.Path == null) throw new Exception("Path is null");
             Path = dialog.Path;
