@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
 
@@ -9,23 +8,24 @@ namespace Enterprise.Tests
     /// Mono has no WPF and will not compile a method that names MessageBox (or build a class with
     /// a SaveFileDialog field) even where the call is never reached. Under Mono only, this answers
     /// the load of PresentationFramework with an in-memory assembly holding just those names:
-    /// MessageBox.Show(string) records the text, SaveFileDialog can only be created.
+    /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none),
+    /// SaveFileDialog can only be created.
     /// </summary>
     public static class WpfOnMono
     {
-        public static readonly List<string> Shown = new List<string>();
-        private static bool installed;
+        private static readonly Lazy<Assembly> Built = new Lazy<Assembly>(Build);
 
-        public static void Install()
+        static WpfOnMono()
         {
-            if (installed || Type.GetType("Mono.Runtime") == null) return;
-            installed = true;
-            Assembly built = null;
-            AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
-                new AssemblyName(e.Name).Name == "PresentationFramework" ? built ?? (built = Build()) : null;
+            if (Type.GetType("Mono.Runtime") != null)
+                AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+                    new AssemblyName(e.Name).Name == "PresentationFramework" ? Built.Value : null;
         }
 
-        public static void Record(string text) { lock (Shown) Shown.Add(text); }
+        /// <summary>Call before the code under test runs; the first call puts the loader in place.</summary>
+        public static void Install() { }
+
+        public static void Reached(string text) => throw new InvalidOperationException("MessageBox reached: " + text);
 
         private static Assembly Build()
         {
@@ -38,7 +38,7 @@ namespace Enterprise.Tests
             var show = box.DefineMethod("Show", MethodAttributes.Public | MethodAttributes.Static, resultType, new[] { typeof(string) });
             var il = show.GetILGenerator();
             il.Emit(OpCodes.Ldarg_0);
-            il.Emit(OpCodes.Call, typeof(WpfOnMono).GetMethod(nameof(Record)));
+            il.Emit(OpCodes.Call, typeof(WpfOnMono).GetMethod(nameof(Reached)));
             il.Emit(OpCodes.Ldc_I4_0);
             il.Emit(OpCodes.Ret);
             box.CreateType();
