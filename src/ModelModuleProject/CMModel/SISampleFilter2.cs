@@ -1,6 +1,7 @@
 using VELRATOR.GraphicsModuleProject;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
+using static VELRATOR.ModelModuleProject.CommonModel.DbData.CommonModelImp2;
 using VELRATOR.ModelModuleProject.SpeciesIdentification;
 using Prism.Commands;
 using System;
@@ -1157,6 +1158,11 @@ namespace VELRATOR.ModelModuleProject.CMModel
 
             foreach (var item in SISampleFilter2.refreshInfo.RefreshObj)
                 await item.RefreshUI();
+        }
+
+        public IFilter RegisterNewFilter()
+        {
+            throw new NotImplementedException();
         }
     }
 }
