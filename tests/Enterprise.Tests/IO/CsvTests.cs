@@ -57,6 +57,23 @@ namespace Enterprise.Tests.IO
         }
 
         [Fact]
+        public void DistinctValuesAreCollectedPerColumnInFirstSeenOrder()
+        {
+            // Set up as the import wizard's dictionary check does; step 3 reads columns 4 and 0.
+            var distinct = new CsvDistinctInColumn();
+            var importer = (DistinctInColumnImporter)distinct.import;
+            importer.Delimiter = ';';
+            importer.Step = 3;
+            importer.ConfigureProcesor();
+            importer.Path = Write("in.csv", "PL1;x;x;x;HF\nPL2;x;x;x; HF \nPL1;x;x;x;\nPL3;x;x;x;JE\n");
+            distinct.Run();
+
+            Assert.Equal(new[] { "HF", "JE" }, distinct.Result(0));
+            Assert.Equal(new[] { "PL1", "PL2", "PL3" }, distinct.Result(1));
+            Assert.Null(distinct.Result(2));
+        }
+
+        [Fact]
         public void MergeRejectsAColumnOutsideTheRow()
         {
             var merge = new ColumnMerge { ColumnId1 = 0, ColumnId2 = 2, Input = new[] { "a", "b" } };

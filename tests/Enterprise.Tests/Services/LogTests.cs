@@ -71,6 +71,18 @@ namespace Enterprise.Tests.Services
         }
 
         [Fact]
+        public void TimedOperationIsReported()
+        {
+            var logger = new Log4NetService();
+            var operation = "Import " + Guid.NewGuid();
+            bool ran = false;
+            new SharedScaffoldingService(new StopwatchService(), logger, null, new SharedReportingService(logger)).TryCatch_Timer(() => ran = true, operation);
+
+            Assert.True(ran);
+            Assert.Matches($@"operation {operation} took \d+ ms\.$", appender.GetEvents().Single(e => e.RenderedMessage.Contains(operation)).RenderedMessage);
+        }
+
+        [Fact]
         public void ReportOfAnUnknownKindFails()
         {
             Assert.Throws<Exception>(() => new SharedReportingService(new Log4NetService()).Report((SharedMessageType)9, 1));
