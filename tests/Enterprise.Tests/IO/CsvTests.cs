@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using VELRATOR.IOModuleProject;
 using VELRATOR.IOModuleProject.Csv;
 using VELRATOR.IOModuleProject.Csv.Import;
 using VELRATOR.IOModuleProject.Parser;
+using VELRATOR.ModelModuleProject.CommonModel.DbData;
 using Xunit;
 
 namespace Enterprise.Tests.IO
@@ -38,6 +41,21 @@ namespace Enterprise.Tests.IO
 
             Assert.Equal(new[] { "Id", "Name", "Note" }, header.Header);
             Assert.Equal(new[] { new[] { "Id", "Name", "Note" }, new[] { "1", "Smith; John", "" }, new[] { "2", "Doe", "ok" } }, back.Data);
+        }
+
+        [Fact]
+        public void TypedImportSkipsTheHeaderAndFillsOneObjectPerRow()
+        {
+            // As the address seeders read countries: header first, then ReadType until null.
+            var importer = new ImportTypeStream<Country>(new CountryCsvSequenceHardCoded());
+            importer.Initialize(Write("countries.csv", "NamePL,NameEN,Alpha2Code\nPolska,Poland,PL\nNiemcy,Germany, DE \n"), ',', 0);
+            importer.ReadHeader();
+            var countries = new List<Country>();
+            Country country;
+            while ((country = importer.ReadType()) != null) countries.Add(country);
+            importer.Dispose();
+
+            Assert.Equal(new[] { "Polska|Poland|PL", "Niemcy|Germany|DE" }, countries.Select(c => $"{c.NamePL}|{c.NameEN}|{c.Alpha2Code}"));
         }
 
         [Fact]
