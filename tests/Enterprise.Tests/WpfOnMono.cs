@@ -1,0 +1,51 @@
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// Mono has no WPF and will not compile a method that names MessageBox (or build a class with
+    /// a SaveFileDialog field) even where the call is never reached. Under Mono only, this answers
+    /// the load of PresentationFramework with an in-memory assembly holding just those names:
+    /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none),
+    /// SaveFileDialog can only be created.
+    /// </summary>
+    public static class WpfOnMono
+    {
+        private static readonly Lazy<Assembly> Built = new Lazy<Assembly>(Build);
+
+        static WpfOnMono()
+        {
+            if (Type.GetType("Mono.Runtime") != null)
+                AppDomain.CurrentDomain.AssemblyResolve += (s, e) =>
+                    new AssemblyName(e.Name).Name == "PresentationFramework" ? Built.Value : null;
+        }
+
+        /// <summary>Call before the code under test runs; the first call puts the loader in place.</summary>
+        public static void Install() { }
+
+        public static void Reached(string text) => throw new InvalidOperationException("MessageBox reached: " + text);
+
+        private static Assembly Build()
+        {
+            var ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationFramework"), AssemblyBuilderAccess.Run);
+            var mb = ab.DefineDynamicModule("PresentationFramework");
+            var result = mb.DefineEnum("System.Windows.MessageBoxResult", TypeAttributes.Public, typeof(int));
+            result.DefineLiteral("None", 0);
+            var resultType = result.CreateType();
+            var box = mb.DefineType("System.Windows.MessageBox", TypeAttributes.Public | TypeAttributes.Sealed | TypeAttributes.Abstract);
+            var show = box.DefineMethod("Show", MethodAttributes.Public | MethodAttributes.Static, resultType, new[] { typeof(string) });
+            var il = show.GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Call, typeof(WpfOnMono).GetMethod(nameof(Reached)));
+            il.Emit(OpCodes.Ldc_I4_0);
+            il.Emit(OpCodes.Ret);
+            box.CreateType();
+            var dialog = mb.DefineType("Microsoft.Win32.SaveFileDialog", TypeAttributes.Public);
+            dialog.DefineDefaultConstructor(MethodAttributes.Public);
+            dialog.CreateType();
+            return ab;
+        }
+    }
+}
