@@ -9,7 +9,7 @@ namespace Enterprise.Tests
     /// a SaveFileDialog field) even where the call is never reached. Under Mono only, this answers
     /// the load of PresentationFramework with an in-memory assembly holding just those names:
     /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none),
-    /// SaveFileDialog can only be created.
+    /// SaveFileDialog can only be created, and the few types the Clis entities name are empty.
     /// </summary>
     public static class WpfOnMono
     {
@@ -26,6 +26,13 @@ namespace Enterprise.Tests
         public static void Install() { }
 
         public static void Reached(string text) => throw new InvalidOperationException("MessageBox reached: " + text);
+
+        private static Type Class(ModuleBuilder mb, string name, Type parent)
+        {
+            var type = mb.DefineType(name, TypeAttributes.Public, parent);
+            type.DefineDefaultConstructor(MethodAttributes.Public);
+            return type.CreateType();
+        }
 
         private static Assembly Build()
         {
@@ -45,6 +52,17 @@ namespace Enterprise.Tests
             var dialog = mb.DefineType("Microsoft.Win32.SaveFileDialog", TypeAttributes.Public);
             dialog.DefineDefaultConstructor(MethodAttributes.Public);
             dialog.CreateType();
+            // The Clis entities (Animal, Sample, Test) name these in their members' signatures and
+            // fields, so Mono needs them to load those classes; none of them does anything here.
+            var element = Class(mb, "System.Windows.FrameworkElement", typeof(System.Windows.DependencyObject));
+            Class(mb, "System.Windows.Controls.MenuItem", element);
+            Class(mb, "System.Windows.DataTemplate", typeof(object));
+            Class(mb, "System.Windows.Style", typeof(object));
+            var converter = mb.DefineType("System.Windows.Data.IValueConverter", TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
+            foreach (var name in new[] { "Convert", "ConvertBack" })
+                converter.DefineMethod(name, MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.NewSlot | MethodAttributes.HideBySig,
+                    typeof(object), new[] { typeof(object), typeof(Type), typeof(object), typeof(System.Globalization.CultureInfo) });
+            converter.CreateType();
             return ab;
         }
     }

@@ -14,6 +14,8 @@ namespace Enterprise.Tests.ClisModel
 {
     public class ClisModelTests
     {
+        public ClisModelTests() => WpfOnMono.Install();
+
         private static readonly Sex Male = new Sex { Id = 2, Name = "M" };
         private static readonly Sex Female = new Sex { Id = 1, Name = "F" };
 
@@ -25,7 +27,7 @@ namespace Enterprise.Tests.ClisModel
             Mom = new Animal { Id = 2, IdStr = "PL00002", Name = "Zofia", Sex = Female, Dad = new Animal { IdStr = "PL00001", Name = "Antoni" } },
         };
 
-        [WpfTheory]
+        [Theory]
         [InlineData("PL00004", null)]
         [InlineData("123456", null)]
         [InlineData("ABC-DEF-G12345", null)]
@@ -40,7 +42,7 @@ namespace Enterprise.Tests.ClisModel
             Assert.Equal(error, animal["IdStr"]);
         }
 
-        [WpfFact]
+        [Fact]
         public void Animal_ParentsMustBeOlderAndOfTheirSex()
         {
             var animal = Calf();
@@ -54,7 +56,7 @@ namespace Enterprise.Tests.ClisModel
                 animal.Error.Split(new[] { ", " }, StringSplitOptions.None).OrderBy(m => m, StringComparer.Ordinal));
         }
 
-        [WpfTheory]
+        [Theory]
         [InlineData("SPG12", null, null)]
         [InlineData("12", null, "Numer nie pasuje do wzoru (trzy litery, i numer).")]
         [InlineData("SPG12", -1, "Przyjęto przed pobraniem!")]
@@ -66,7 +68,7 @@ namespace Enterprise.Tests.ClisModel
             Assert.Equal(error == null, sample.IsValid);
         }
 
-        [WpfFact]
+        [Fact]
         public void Clones_AreDuplicatesUntilADataFieldDiffers_AndAnAnimalNeedsItsId()
         {
             var animal = Calf();
@@ -87,7 +89,7 @@ namespace Enterprise.Tests.ClisModel
             Assert.Equal("Animal id data corrupted", Assert.Throws<Exception>(() => animal.ToStringForDuplicate()).Message);
         }
 
-        [WpfTheory]
+        [Theory]
         [InlineData("AnimalIdEqual", "PL00004", true)]
         [InlineData("AnimalIdEqual", "PL00005", false)]
         [InlineData("AnimalIdGreater", "PL00003", true)]
@@ -101,7 +103,7 @@ namespace Enterprise.Tests.ClisModel
             Assert.Equal(passes, filter.Filter(Calf()));
         }
 
-        [WpfFact]
+        [Fact]
         public void Animal_ToTableAndDataRow()
         {
             var cells = Calf().ToTable();
@@ -125,7 +127,7 @@ namespace Enterprise.Tests.ClisModel
         /// The wizard's ReadTests: ImportTypeStream maps each file row by the fixed test columns,
         /// then Test.FromTable (step 0) fills the test and the ids of its sample and animal.
         /// </summary>
-        [WpfFact]
+        [Fact]
         public void TestImport_ReadsTheTestsOfACsv()
         {
             var cells = Enumerable.Range(1, 32).Select(i => "").ToArray();
