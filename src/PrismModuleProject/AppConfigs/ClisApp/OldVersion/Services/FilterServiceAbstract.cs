@@ -224,6 +224,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
 		public abstract bool Filter(object obj);
 
+		public bool IsMatch(Animal cand) => Filter(cand);
+		public bool IsMatch(Sample cand) => Filter(cand);
+		public bool IsMatch(Test cand) => Filter(cand);
+
 		
 	}
 }

@@ -14,7 +14,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         protected string[] sampleHeaders;
         protected string[] testHeaders;
 
-        public string[] Animal
+        string[] IHeaderService.Animal
         {
             get
             {
@@ -27,7 +27,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 return animalHeaders;
             }
         }
-        public string[] Sample
+        string[] IHeaderService.Sample
         {
             get
             {
@@ -38,7 +38,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 return sampleHeaders;
             }
         }
-        public string[] Test
+        string[] IHeaderService.Test
         {
             get
             {

@@ -30,7 +30,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         protected override void OnSelection(Sample entry)
         {
-            sampleRefresher.RefreshModels(entry, refreshRemarkColumns: true, refreshBatchNumberColumns: false);
+            sampleRefresher.RefreshModels(entry, isNew: true, isDeleted: false);
         }
 
         protected override void LogInfo(Sample entry)

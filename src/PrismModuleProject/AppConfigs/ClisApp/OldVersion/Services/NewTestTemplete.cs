@@ -30,7 +30,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         protected override void OnSelection(Test entry)
         {
-            testRefresher.RefreshModels(entry, refreshRemarkColumns: true);
+            testRefresher.RefreshModels(entry, isNew: true);
         }
 
         protected override void LogInfo(Test entry)

@@ -1,5 +1,7 @@
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using CsvHelper;
+using CsvHelper.Configuration;
+using System.Linq;
 using System.IO;
 using System.Text;
 
@@ -23,11 +25,12 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
             {
                 CsvReader csv = new CsvReader(sw);
                 ConfigureCsvReader(csv, delimiter);
-                // FieldHeaders is filled only after the first Read, so this call must come before
-                // it.
+                // The header record is filled only by ReadHeader after the first Read, so these
+                // calls must come before it.
                 csv.Read();
+                csv.ReadHeader();
                 retVal = new List<string>();
-                retVal.AddRange(csv.FieldHeaders);
+                retVal.AddRange(csv.Context.HeaderRecord);
             }
             return retVal;
         }
@@ -36,10 +39,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         {
             // Needed because the header row is the only thing read from the file.
             csv.Configuration.HasHeaderRecord = true;
-            csv.Configuration.TrimHeaders = true; //must specify this otherwise tab delimited column with spaces is not trimmed
+            csv.Configuration.TrimOptions = TrimOptions.Trim; //must specify this otherwise tab delimited column with spaces is not trimmed
             csv.Configuration.Delimiter = delimiter;
             csv.Configuration.Encoding = Encoding.Default;
-            csv.Configuration.SkipEmptyRecords = true;
+            csv.Configuration.ShouldSkipRecord = record => record.All(string.IsNullOrEmpty);
         }
 
     }

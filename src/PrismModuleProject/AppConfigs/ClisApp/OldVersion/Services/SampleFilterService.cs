@@ -1,4 +1,5 @@
 using VELRATOR.ModelModuleProject.ClisModel;
+using VELRATOR.ModelModuleProject.ClisModel.ViewResources;
 using VELRATOR.ModelModuleProject.CommonModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 

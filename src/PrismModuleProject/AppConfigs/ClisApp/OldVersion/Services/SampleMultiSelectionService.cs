@@ -46,6 +46,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
             }
         }
 
+        public List<Sample> SelectedAS { get; set; }
+
         private List<Test> selectedTests;
 
         public List<Test> SelectedTests

@@ -1,6 +1,5 @@
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
     using Interfaces;
-    using Interfaces.ForReferences;
     using Prism.Logging;
     using Prism.Mvvm;
     using ServicesModuleProject.Interfaces;
@@ -95,6 +94,18 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
             }
             return duplicatedList;
         }
+
+        /// <summary>
+        /// File items whose id is stored with the same data.
+        /// </summary>
+        public List<T> SetWithSameIdAndData(List<T> fileDataSet, List<T> dbDataSet) =>
+            fileDataSet.Where(f => dbDataSet.Any(d => d.ReadIdStr == f.ReadIdStr && f.EqualsForDuplicate(d))).ToList();
+
+        /// <summary>
+        /// Pairs (imported, stored) that share an id but differ in data.
+        /// </summary>
+        public List<Tuple<T, T>> SetWithSameIdAndDifrentData(List<T> fileDataSet, List<T> dbDataSet) =>
+            fileDataSet.SelectMany(f => dbDataSet.Where(d => d.ReadIdStr == f.ReadIdStr && !f.EqualsForDuplicate(d)).Select(d => Tuple.Create(f, d))).ToList();
 
         /// <summary>
         /// Replaces the matched item in place. The index is read before Remove so the new record

@@ -122,15 +122,15 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             }
             set
             {
-                // Acts only on a real change. Activation publishes ShowStatusBar with the current
-                // progress bar visibility. Deactivation publishes HideStatusBar. IsActiveChanged
+                // Acts only on a real change. Activation publishes ShowStatusBar with 2, the sample
+                // status bar. Deactivation publishes HideStatusBar. IsActiveChanged
                 // is raised in both cases.
                 if (_IsActive != value)
                 {
                     _IsActive = value;
                     if (_IsActive)
                     {
-                        eventAggregator.GetEvent<ShowStatusBar>().Publish(ProgressBarValue.IsVisible);
+                        eventAggregator.GetEvent<ShowStatusBar>().Publish(2);
                     }
                     else
                     {

@@ -1,9 +1,7 @@
 using ModelDataAccess;
 using VELRATOR;
 using VELRATOR.GraphicsModuleProject.Interfaces;
-using VELRATOR.ModelModuleProject.BusinessServices;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ServicesModuleProject.BackgroundService;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism;
 using Prism.Commands;

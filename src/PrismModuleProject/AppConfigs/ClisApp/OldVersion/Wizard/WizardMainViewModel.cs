@@ -104,7 +104,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
             this.IsBusy = false;
 
             //sumarry buttons are not showing without this
-            this.eventAggregator.GetEvent<Event.Commands.IsBusyCommand>().Subscribe((busy) => { IsBusyCmd(busy); }, ThreadOption.UIThread, true);
+            this.eventAggregator.GetEvent<IsBusyCommand>().Subscribe((busy) => { IsBusyCmd(busy); }, ThreadOption.UIThread, true);
         }
         private void IsBusyCmd(bool busy)
         {
@@ -165,7 +165,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
             // wizard; the event carries no payload.
             this.RequestClose += (o, k) =>
             {
-                eventAggregator.GetEvent<Event.HideWizardEvent>().Publish(null);
+                eventAggregator.GetEvent<HideWizardEvent>().Publish(null);
             };
 
             // Must come after Step is set, because CreatePages switches on Step.

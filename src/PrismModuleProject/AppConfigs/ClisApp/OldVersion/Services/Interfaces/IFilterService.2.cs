@@ -2,7 +2,7 @@ using VELRATOR.ModelModuleProject.ClisModel;
 
 namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces
 {
-    public interface IFilterService
+    public partial interface IFilterService
     {
         /// <summary>
         /// One match check per record type, so a single filter service can serve animals, samples

@@ -6,7 +6,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Int
     /// <summary>
     /// Filter attached to a collection view.
     /// </summary>
-    public interface IFilterService
+    public partial interface IFilterService
     {
         ICollectionView CollectionView { get; set; }
 

@@ -12,13 +12,17 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
     /// </summary>
     public abstract class PageViewModelAbstract : BindableBase
     {
+        protected readonly IUnityContainer container;
         protected readonly IWizardService wizardService;
+        protected readonly ILoggerFacade loggerService;
         protected readonly IErrorHandlerService errorHandlerService;
         private bool isCurrentPage;
 
         protected PageViewModelAbstract(IUnityContainer container, IWizardService wizardService, ILoggerFacade loggerService, IErrorHandlerService errorHandlerService)
         {
+            this.container = container;
             this.wizardService = wizardService;
+            this.loggerService = loggerService;
             this.errorHandlerService = errorHandlerService;
         }
 

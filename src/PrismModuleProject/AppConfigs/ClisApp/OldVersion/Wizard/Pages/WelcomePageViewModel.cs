@@ -30,6 +30,27 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
         private string newCsvDbMappingName;
         #endregion
 
+        #region Constructor
+
+        public WelcomePageViewModel(IUnityContainer container, IWizardService wizardService, ILoggerFacade loggerService, IErrorHandlerService errorHandlerService)
+            : base(container, wizardService, loggerService, errorHandlerService)
+        {
+            // Through the setter, so the first separator reaches the wizard and CSV mapping
+            // services from the start.
+            separators = new SeparatorModel();
+            SelectedSeparator = SeparatorModel[0];
+        }
+
+        /// <summary>
+        /// The stored mapping names of the wizard's step, read each time the page is shown.
+        /// </summary>
+        protected override async void Initilize()
+        {
+            CsvDbMappingNames = await new MappingCsv().QueryStepNames(wizardService.Step);
+        }
+
+        #endregion
+
         #region Commands
 
         /// <summary>
