@@ -1,3 +1,4 @@
+using ModelDataAccess;
 using VELRATOR.ModelModuleProject.ClisModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -111,6 +112,15 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 
                 }
             }
+        }
+
+        /// <summary>
+        /// Hands the grid's selected rows to the view model's multi-selection, which the export
+        /// command writes out.
+        /// </summary>
+        private void AnimalDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as MainViewModelBase)?.MultiSelectionService.AnimalSelectionChanged.Execute(AnimalDataGrid.SelectedItems);
         }
 
         private void AnimalDataGrid_CopyingRowClipboardContent(object sender, DataGridRowClipboardEventArgs e)

@@ -1,3 +1,4 @@
+using ModelDataAccess;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -111,6 +112,15 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
                 }
 
             }
+        }
+
+        /// <summary>
+        /// Hands the grid's selected rows to the view model's multi-selection, which the export
+        /// command writes out.
+        /// </summary>
+        private void SampleDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as MainViewModelBase)?.MultiSelectionService.SampleSelectionChanged.Execute(SampleDataGrid.SelectedItems);
         }
 
         private void SampleDataGrid_CopyingRowClipboardContent(object sender, DataGridRowClipboardEventArgs e)

@@ -1,3 +1,4 @@
+using ModelDataAccess;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -117,6 +118,15 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
         }
 
         #endregion
+
+        /// <summary>
+        /// Hands the grid's selected rows to the view model's multi-selection, which the export
+        /// command writes out.
+        /// </summary>
+        private void TestDataGrid_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as MainViewModelBase)?.MultiSelectionService.TestSelectionChanged.Execute(TestDataGrid.SelectedItems);
+        }
 
         private void TestDataGrid_CopyingRowClipboardContent(object sender, DataGridRowClipboardEventArgs e)
         {
