@@ -144,9 +144,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
             container.RegisterType<IRefreshService, RefreshAnimalModelAndViewService>("RefreshAnimal",
                 InjectRefreshService(animalGenericSelection, container.Resolve<IGenericModelService<Animal, Sample, Test>>()));
             container.RegisterType<IRefreshService, RefreshSampleModelAndViewService>("RefreshSample",
-                InjectRefreshService(animalGenericSelection, container.Resolve<IGenericModelService<Sample, Test, Animal>>()));
+                InjectRefreshService(sampleGenericSelection, container.Resolve<IGenericModelService<Sample, Test, Animal>>()));
             container.RegisterType<IRefreshService, RefreshTestModelAndViewService>("RefreshTest",
-                InjectRefreshService(animalGenericSelection, container.Resolve<IGenericModelService<Test, Sample, Animal>>()));
+                InjectRefreshService(testGenericSelection, container.Resolve<IGenericModelService<Test, Sample, Animal>>()));
 
         }
 

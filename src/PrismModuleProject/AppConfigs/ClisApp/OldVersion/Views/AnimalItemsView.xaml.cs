@@ -35,6 +35,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
             this.viewModel = viewModel;
             this.DataContext = viewModel;
+            // The refresh rebinds the grids once it has reloaded the models.
+            viewModel.refreshService.RefreshItemSources = RefreshItemsSources;
             // This must come after DataContext so the view model receives the initial true. Set
             // earlier, it would find no view model, and the equality guard would block repeating
             // it.
@@ -43,6 +45,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 
         public void RefreshItemsSources()
         {
+            AnimalCtrl.AnimalGrid.ItemsSource = viewModel.AnimalsView;
+            SampleCtrl.SampleGrid.ItemsSource = viewModel.SamplesView;
+            TestCtrl.TestGrid.ItemsSource = viewModel.TestsView;
         }
 
         /// <summary>

@@ -40,6 +40,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportAnimalCommand = new DelegateCommand(ExportAnimals);
+            // The grids' views over this view's model, each with its filter (see CreateFilter2).
+            CreateFilter2(AnimalModel.Collection);
+            CreateFilter2(AnimalModel.Child);
+            CreateFilter2(AnimalModel.GrandChild);
         }
 
         /// <summary>

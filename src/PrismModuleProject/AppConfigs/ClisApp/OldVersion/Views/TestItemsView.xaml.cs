@@ -26,6 +26,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             this.Loaded += new RoutedEventHandler(MainWindow_Loaded);
             this.viewModel = viewModel;
             this.DataContext = this.viewModel;
+            // The refresh rebinds the grids once it has reloaded the models.
+            viewModel.refreshService.RefreshItemSources = RefreshItemsSources;
         }
 
         /// <summary>

@@ -26,6 +26,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportTestCommand = new DelegateCommand<object>(ExportTests);
+            // The grids' views over this view's model, each with its filter (see CreateFilter2).
+            CreateFilter2(TestModel.Collection);
+            CreateFilter2(TestModel.Child);
+            CreateFilter2(TestModel.GrandChild);
         }
 
         private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(TestViewModel));
