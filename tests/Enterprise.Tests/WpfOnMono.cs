@@ -9,7 +9,7 @@ namespace Enterprise.Tests
     /// a SaveFileDialog field) even where the call is never reached. Under Mono only, this answers
     /// the load of PresentationFramework with an in-memory assembly holding just those names:
     /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none),
-    /// SaveFileDialog can only be created, and the few types the Clis entities name are empty.
+    /// SaveFileDialog can only be created, and the few types the Clis entities and screens name are empty.
     /// </summary>
     public static class WpfOnMono
     {
@@ -58,6 +58,8 @@ namespace Enterprise.Tests
             Class(mb, "System.Windows.Controls.MenuItem", element);
             Class(mb, "System.Windows.DataTemplate", typeof(object));
             Class(mb, "System.Windows.Style", typeof(object));
+            // The Clis screens' base (MainViewModelBase) keeps its grids' view sources in fields.
+            Class(mb, "System.Windows.Data.CollectionViewSource", typeof(System.Windows.DependencyObject));
             var converter = mb.DefineType("System.Windows.Data.IValueConverter", TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
             foreach (var name in new[] { "Convert", "ConvertBack" })
                 converter.DefineMethod(name, MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.NewSlot | MethodAttributes.HideBySig,

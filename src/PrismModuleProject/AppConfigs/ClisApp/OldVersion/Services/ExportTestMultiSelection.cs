@@ -41,12 +41,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         public string[] SelectData(string[] fullRow)
         {
-            // The length matches the eleven captions in Header, so fullRow must hold at least
-            // eleven values or the copy throws.
+            // The length matches the eleven captions in Header. Test.ToTable holds the sample's lab
+            // number after the test id, which this export leaves out, so fullRow must hold at least
+            // twelve values or the copy throws.
             string[] currentRow = new string[11];
             for (int i = 0; i < currentRow.Length; i++)
             {
-                currentRow[i] = fullRow[i];
+                currentRow[i] = fullRow[i == 0 ? 0 : i + 1];
             }
 
             return currentRow;
