@@ -25,6 +25,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportSampleCommand = new DelegateCommand(ExportCsv2);
+            // The grids' views over this view's model, each with its filter (see CreateFilter2).
+            CreateFilter2(SampleModel.Collection);
+            CreateFilter2(SampleModel.Child);
+            CreateFilter2(SampleModel.GrandChild);
         }
 
         #region Props
@@ -122,15 +126,15 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             }
             set
             {
-                // Acts only on a real change. Activation publishes ShowStatusBar with the current
-                // progress bar visibility. Deactivation publishes HideStatusBar. IsActiveChanged
+                // Acts only on a real change. Activation publishes ShowStatusBar with 2, the sample
+                // status bar. Deactivation publishes HideStatusBar. IsActiveChanged
                 // is raised in both cases.
                 if (_IsActive != value)
                 {
                     _IsActive = value;
                     if (_IsActive)
                     {
-                        eventAggregator.GetEvent<ShowStatusBar>().Publish(ProgressBarValue.IsVisible);
+                        eventAggregator.GetEvent<ShowStatusBar>().Publish(2);
                     }
                     else
                     {

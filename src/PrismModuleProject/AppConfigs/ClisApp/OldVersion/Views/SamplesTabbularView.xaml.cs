@@ -1,9 +1,7 @@
 using ModelDataAccess;
 using VELRATOR;
 using VELRATOR.GraphicsModuleProject.Interfaces;
-using VELRATOR.ModelModuleProject.BusinessServices;
 using VELRATOR.ModelModuleProject.ClisModel;
-using VELRATOR.ServicesModuleProject.BackgroundService;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Prism;
 using Prism.Commands;
@@ -30,6 +28,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             this.Loaded += new System.Windows.RoutedEventHandler(MainWindow_Loaded);
             this.viewModel = viewModel;
             this.DataContext = this.viewModel;
+            // The refresh rebinds the grids once it has reloaded the models.
+            viewModel.refreshService.RefreshItemSources = RefreshItemsSources;
         }
 
         #endregion
