@@ -13,6 +13,7 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Regions;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;
+using ViewHelper = VELRATOR.ModelModuleProject.CommonModel.ViewHelper;
 
 namespace VELRATOR.ModelModuleProject.SpeciesIdentification.ViewResources
 {

@@ -22,6 +22,7 @@ using VELRATOR.PrismModuleProject.Interfaces;
 using VELRATOR.PrismModuleProject.Main;
 using Sample = VELRATOR.ModelModuleProject.SpeciesIdentification.Sample;
 using Expertise = VELRATOR.ModelModuleProject.SpeciesIdentification.Expertise;
+using Permissions = VELRATOR.ModelModuleProject.SpeciesIdentification.Permissions;
 using Splash.Events;
 using Splash.Interfaces;
 
