@@ -1820,8 +1820,8 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                     filter.FromFilterDate.HasValue && filter.ToFilterDate.HasValue)
                 {
                     results = FilterDate(results,
-                        Date11,
                         Date12,
+                        Date11,
                         filter.ToFilterDate.ToString(),
                         filter.FromFilterDate.ToString());
                 }
