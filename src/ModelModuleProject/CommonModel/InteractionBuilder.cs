@@ -163,7 +163,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
             // Report gets no TriggerAction, so it stays null, unlike the other three entries.
             InteractionInfo<T> reportInfo = new InteractionInfo<T>() { Command = reportCommand, Interaction = reportInteraction };   // Report
             
-            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Delete) };
+            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory(2) /* the entities give their delete confirmation as 2 */ };
             
             // Each interaction type appears once here; a duplicate key would make this initializer
             // throw ArgumentException.

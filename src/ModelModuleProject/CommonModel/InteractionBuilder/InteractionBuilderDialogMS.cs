@@ -103,7 +103,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
                     }
                 }));
             });
-            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory((int)InteractionType.Delete) };
+            InteractionInfo<T> deleteInfo = new InteractionInfo<T>() { Command = deleteCommand, Interaction = deleteInteraction, TriggerAction = parentInstance.TriggerActionsFactory(2) /* the entities give their delete confirmation as 2 */ };
 
             Dictionary<InteractionType, InteractionInfo<T>> masterInteraction = new Dictionary<InteractionType, InteractionInfo<T>>()
             {
