@@ -63,6 +63,19 @@ namespace Enterprise.Tests
                 converter.DefineMethod(name, MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.NewSlot | MethodAttributes.HideBySig,
                     typeof(object), new[] { typeof(object), typeof(Type), typeof(object), typeof(System.Globalization.CultureInfo) });
             converter.CreateType();
+            // The Graphics pieces: DialogInfo and ControlInfo hold Bindings, ControlListInfo an
+            // Orientation, and the bar graph's converters are IMultiValueConverters.
+            Class(mb, "System.Windows.Data.Binding", typeof(object));
+            var orientation = mb.DefineEnum("System.Windows.Controls.Orientation", TypeAttributes.Public, typeof(int));
+            orientation.DefineLiteral("Horizontal", 0);
+            orientation.DefineLiteral("Vertical", 1);
+            orientation.CreateType();
+            var multi = mb.DefineType("System.Windows.Data.IMultiValueConverter", TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
+            multi.DefineMethod("Convert", MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.NewSlot | MethodAttributes.HideBySig,
+                typeof(object), new[] { typeof(object[]), typeof(Type), typeof(object), typeof(System.Globalization.CultureInfo) });
+            multi.DefineMethod("ConvertBack", MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.NewSlot | MethodAttributes.HideBySig,
+                typeof(object[]), new[] { typeof(object), typeof(Type[]), typeof(object), typeof(System.Globalization.CultureInfo) });
+            multi.CreateType();
             return ab;
         }
     }
