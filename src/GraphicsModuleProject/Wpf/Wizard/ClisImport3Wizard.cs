@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel;
 using VELRATOR.ViewModuleProject.ClisWizardView;
+using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
 using Unity;
 using Import = VELRATOR.ViewModuleProject.ClisWizardView.Import;

@@ -219,7 +219,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
         {
             get
             {
-                return Container.filter;
+                return ModelModuleProject.InventoryModel.Container.filter;
             }
         }
 

@@ -315,6 +315,18 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
 
         private async void LoadedAction()
         {
+            if (!loaded)
+            {
+                if (TestDataSwitch)
+                {
+                    await RefreshUIWithTestModel();
+                }
+                else
+                {
+                    await RefreshUI();
+                }
+                loaded = true;
+            }
         }
 
         public int PageSize
