@@ -43,30 +43,51 @@ namespace Enterprise.Tests.Start
             Assert.Throws<TypeLoadException>(() => Boot.Create("VELRATOR.PrismModuleProject.AppConfigs.NoSuchBoot"));
         }
 
-        [Fact]
-        public void ServicesModule_RegistersOneSelectionPerViewAndRole()
+        /// <summary>
+        /// The modules' log watcher puts an appender on log4net's root; each test takes its own off.
+        /// </summary>
+        private static void KeepingTheLogRoot(Action action)
         {
             var root = ((Hierarchy)log4net.LogManager.GetRepository()).Root;
-            var appenders = root.Appenders.ToArray().ToList();
-            var container = new UnityContainer();
-            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            var before = root.Appenders.ToArray();
             try
             {
-                new ServicesModule(container).Initialize();
-
-                var cattle = container.Resolve<IMultiSelectionService<Animal>>("CattleMaster");
-                Assert.Same(cattle, container.Resolve<IMultiSelectionService<Animal>>("CattleMaster"));
-                Assert.NotSame(cattle, container.Resolve<IMultiSelectionService<Animal>>("SampleDetail"));
-                Assert.NotNull(container.Resolve<IMultiSelectionService<Test>>("TestMaster"));
-                Assert.NotNull(container.Resolve<IMultiSelectionService<SampleStats>>());
-                Assert.Same(container.Resolve<ILogModelService>(), container.Resolve<ILogModelService>());
+                action();
             }
             finally
             {
-                foreach (var added in root.Appenders.ToArray().Except(appenders))
+                foreach (var added in root.Appenders.ToArray().Except(before))
                     root.RemoveAppender(added);
             }
         }
+
+        [Fact]
+        public void ServicesModule_RegistersOneSelectionPerViewAndRole() => KeepingTheLogRoot(() =>
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            new ServicesModule(container).Initialize();
+
+            var cattle = container.Resolve<IMultiSelectionService<Animal>>("CattleMaster");
+            Assert.Same(cattle, container.Resolve<IMultiSelectionService<Animal>>("CattleMaster"));
+            Assert.NotSame(cattle, container.Resolve<IMultiSelectionService<Animal>>("SampleDetail"));
+            Assert.NotNull(container.Resolve<IMultiSelectionService<Test>>("TestMaster"));
+            Assert.NotNull(container.Resolve<IMultiSelectionService<SampleStats>>());
+            Assert.Same(container.Resolve<ILogModelService>(), container.Resolve<ILogModelService>());
+        });
+
+        [Fact]
+        public void OldVersionSharedServices_AreOneEachWhereTheViewsShareThem() => KeepingTheLogRoot(() =>
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<global::Prism.Logging.ILoggerFacade>(new Log4NetService());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            new SharedServicesModule(container).Initialize();
+
+            Assert.Same(container.Resolve<ISharedScaffoldingService>(), container.Resolve<ISharedScaffoldingService>());
+            Assert.NotSame(container.Resolve<IStopwatchService>(), container.Resolve<IStopwatchService>());
+            Assert.IsType<FtpService>(container.Resolve<IOutputService>());
+        });
 
         private static async Task<string[]> Export<T>(IUnityContainer container, string name, params T[] rows)
             where T : VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.IStringTableConverter
