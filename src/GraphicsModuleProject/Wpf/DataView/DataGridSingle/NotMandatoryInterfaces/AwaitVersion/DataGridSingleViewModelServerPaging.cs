@@ -6,6 +6,7 @@ using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;
 using VELRATOR.PrismModuleProject.Main;
 using VELRATOR.ServicesModuleProject.Interfaces;
+using VELRATOR.ServicesModuleProject;
 using Prism;
 using Prism.Commands;
 using Prism.Events;
@@ -14,6 +15,7 @@ using Prism.Mvvm;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
@@ -73,6 +75,47 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         private NotifyTaskCompletion<List<M>> itemsListTask;
         private NotifyTaskCompletion<int> itemsCountTask;
         private ObservableCollection<int> pageSizes;
+
+        /// <summary>
+        /// As the other grids' view models: the services from the container (the selection service
+        /// registered as title + "Master"), a filter of type F over the view of MasterFilterItems,
+        /// the page sizes (18 by default), the Loaded command and the copy header's language.
+        /// </summary>
+        public DataGridSingleViewModelServerPaging(IUnityContainer conatainer, string title, Dispatcher dispatcher = null, bool pl = false)
+        {
+            try
+            {
+                if (conatainer != null)
+                {
+                    this.conatainer = conatainer;
+                    eventAggregator = conatainer.Resolve<IEventAggregator>();
+                    logger = conatainer.Resolve<ILoggerFacade>();
+                    timer = new StopwatchService();
+                    MasterMultiSelectionService = conatainer.Resolve<IMultiSelectionService<M>>(title + "Master");
+                }
+                this.title = title;
+                this.dispatcher = dispatcher;
+                MasterInstance = new M();
+                masterFilter = new F();
+                MasterFilterItems = new ObservableCollection<M>();
+                MasterPageItems = new ObservableCollection<M>();
+                collectionViewSourceMaster = new CollectionViewSource { Source = MasterFilterItems };
+                viewMaster = collectionViewSourceMaster.View;
+                viewMaster.Filter = masterFilter.Filter;
+                // A change of the filter goes back to the first page of the filtered query.
+                masterFilter.Refresh = RefreshMasterView;
+                MasterMenuCommands = new List<DelegateCommand<M>>();
+                MasterGroupMenuCommands = new List<DelegateCommand<List<M>>>();
+                PageSizes = new ObservableCollection<int> { 18, 30, 50, 100, 200, 3000 };
+                pageSize = PageSizes.First(IsDefaultPageSize);
+                LoadedCommand = new DelegateCommand(LoadedAction);
+                CopyHeader = pl ? "Kopiuj" : "Copy";
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+            }
+        }
 
         // Properties
 
