@@ -1,7 +1,5 @@
 using Unity;
 using Unity.Lifetime;
-using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVersion;
-using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.AwaitVersion;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering;
 using VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail;
 using VELRATOR.GraphicsModuleProject.Wpf;
