@@ -24,6 +24,8 @@ namespace Enterprise.Tests.Graphics
         {
             public RouteStep(BranchTest m) : base(m) { }
             public Type Skip, Take;
+            public int Prepared;
+            public override void PrepareForNext() => Prepared++;
             public override RouteModifier OnNext() => Skip == null ? null
                 : new RouteModifier { ExcludeViewTypes = new List<Type> { Skip }, IncludeViewTypes = new List<Type> { Take } };
         }
@@ -73,9 +75,10 @@ namespace Enterprise.Tests.Graphics
             var wizard = new WizardViewModel<BranchTest>();
             var m = wizard.BusinessObject;
             var first = new RouteStep(m) { Skip = typeof(ViewC), Take = typeof(ViewB) };
+            var second = new RouteStep(m);
             wizard.ProvideSteps(new List<CompleteStep<BranchTest>>
             {
-                Step(first, typeof(ViewA), true), Step(new RouteStep(m), typeof(ViewB)),
+                Step(first, typeof(ViewA), true), Step(second, typeof(ViewB)),
                 Step(new RouteStep(m), typeof(ViewC)), Step(new FinishModel(m), typeof(ViewD)),
             });
             var path = new List<Type> { wizard.CurrentStep.ViewType };
@@ -88,6 +91,8 @@ namespace Enterprise.Tests.Graphics
 
             Assert.Equal(new[] { typeof(ViewA), typeof(ViewB), typeof(ViewD), typeof(ViewB), typeof(ViewA), typeof(ViewC), typeof(ViewD) }, path);
             Assert.True(wizard.IsOnLastStep);
+            Assert.Equal(4, m.PageNr); // the Clis import pages read their place from it
+            Assert.Equal(new[] { 0, 1 }, new[] { first.Prepared, second.Prepared }); // the page reached prepares itself
         }
     }
 }

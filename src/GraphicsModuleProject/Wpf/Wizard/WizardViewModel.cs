@@ -73,7 +73,17 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
         {
             this.steps = steps;
             excludedViewTypes.Clear();
-            CurrentStep = steps.FirstOrDefault(s => s.Visited) ?? steps.FirstOrDefault();
+            ShowStep(steps.FirstOrDefault(s => s.Visited) ?? steps.FirstOrDefault());
+        }
+
+        /// <summary>
+        /// The business object's PageNr is the shown step's 1-based place in the step list; the
+        /// Clis import pages read it to know which page they are.
+        /// </summary>
+        private void ShowStep(CompleteStep<T> step)
+        {
+            BusinessObject.PageNr = steps.IndexOf(step) + 1;
+            CurrentStep = step;
         }
 
         private bool CanMoveNext()
@@ -81,19 +91,22 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
             return CurrentStep != null && !IsOnLastStep && CurrentStep.ViewModel.IsValid();
         }
 
+        /// <summary>
+        /// The page left decides the route ahead (OnNext); the page reached prepares itself
+        /// (PrepareForNext), which is where the Clis pages do their work and become valid.
+        /// </summary>
         private void MoveNext()
         {
-            var step = CurrentStep.ViewModel;
-            step.PrepareForNext();
-            var modifier = step.OnNext();
+            var modifier = CurrentStep.ViewModel.OnNext();
             if (modifier != null)
             {
                 excludedViewTypes.AddRange(modifier.ExcludeViewTypes ?? new List<Type>());
                 excludedViewTypes.RemoveAll(t => modifier.IncludeViewTypes != null && modifier.IncludeViewTypes.Contains(t));
             }
             var route = Route;
-            CurrentStep = route[route.IndexOf(CurrentStep) + 1];
+            ShowStep(route[route.IndexOf(CurrentStep) + 1]);
             CurrentStep.Visited = true;
+            CurrentStep.ViewModel.PrepareForNext();
         }
 
         private bool CanMovePrevious()
@@ -101,11 +114,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
             return CurrentStep != null && Route.First() != CurrentStep;
         }
 
+        /// <summary>
+        /// The page left backwards gets PrepareForPrevious while PageNr is still its own.
+        /// </summary>
         private void MovePrevious()
         {
             CurrentStep.ViewModel.PrepareForPrevious();
             var route = Route;
-            CurrentStep = route[route.IndexOf(CurrentStep) - 1];
+            ShowStep(route[route.IndexOf(CurrentStep) - 1]);
         }
 
         public void Cancel()
