@@ -14,6 +14,7 @@ using System.Windows.Threading;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
+using CommonFunctions = VELRATOR.ModelModuleProject.ClisModel.CommonFunctions;
 using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

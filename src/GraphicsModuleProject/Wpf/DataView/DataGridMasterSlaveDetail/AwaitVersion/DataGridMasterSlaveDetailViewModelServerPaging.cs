@@ -18,6 +18,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
     using ModelModuleProject.ClisModel;
     using ModelModuleProject.CsnpModel;
     using ModelModuleProject.CommonModel;
+    using CommonFunctions = VELRATOR.ModelModuleProject.ClisModel.CommonFunctions;
     using ModelModuleProject.InventoryModel;
     using ModelModuleProject.Interfaces.TypeBehavior;
     using ServicesModuleProject.Interfaces;

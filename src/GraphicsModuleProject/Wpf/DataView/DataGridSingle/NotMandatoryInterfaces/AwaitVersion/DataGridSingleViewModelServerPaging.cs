@@ -2,6 +2,7 @@ using Unity;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
+using CommonFunctions = VELRATOR.ModelModuleProject.CommonModel.CommonFunctions;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 using VELRATOR.PrismModuleProject.AppConfigs.SIApp;
 using VELRATOR.PrismModuleProject.Main;
