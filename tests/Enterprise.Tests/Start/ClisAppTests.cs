@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -31,10 +32,20 @@ namespace Enterprise.Tests.Start
         public ClisAppTests() => WpfOnMono.Install();
 
         [Theory]
+        [InlineData("VELRATOR.PrismModuleProject.AppConfigs.ClisApp.ClisBoot")]
         [InlineData("VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.ClisBootOldVersion")]
+        [InlineData("VELRATOR.PrismModuleProject.AppConfigs.InventoryApp.InventoryBoot")]
+        [InlineData("VELRATOR.PrismModuleProject.AppConfigs.SIApp.SIBoot")]
         public void BootSetting_CreatesTheNamedBoot(string name)
         {
             Assert.Equal(name, Boot.Create(name).GetType().FullName);
+        }
+
+        [Fact]
+        public void AppConfig_StartsTheClisBoot()
+        {
+            var settings = ConfigurationManager.OpenExeConfiguration(typeof(Boot).Assembly.Location).AppSettings.Settings;
+            Assert.IsType<ClisBoot>(Boot.Create(settings["Boot"].Value));
         }
 
         [Fact]
