@@ -6,6 +6,7 @@ using Prism.Mvvm;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
+using CommonFunctions = VELRATOR.ModelModuleProject.ClisModel.CommonFunctions;
 using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;

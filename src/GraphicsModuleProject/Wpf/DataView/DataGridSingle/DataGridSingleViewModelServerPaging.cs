@@ -23,6 +23,7 @@ using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
+using CommonFunctions = VELRATOR.ModelModuleProject.CommonModel.CommonFunctions;
 using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.PrismModuleProject.Main;
 using VELRATOR.ModelModuleProject.InventoryModel;

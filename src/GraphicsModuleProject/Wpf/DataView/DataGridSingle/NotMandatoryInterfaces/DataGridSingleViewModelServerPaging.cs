@@ -5,6 +5,7 @@ using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CMModel;
 using VELRATOR.ModelModuleProject.CommonModel;
+using CommonFunctions = VELRATOR.ModelModuleProject.CommonModel.CommonFunctions;
 using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.ModelModuleProject.InventoryModel;
 using VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
