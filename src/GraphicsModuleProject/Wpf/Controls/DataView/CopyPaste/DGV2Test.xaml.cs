@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.Import.DictionariesConflicts;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf.Controls.DataView.CopyPaste
 {
