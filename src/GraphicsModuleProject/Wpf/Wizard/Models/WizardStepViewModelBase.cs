@@ -9,8 +9,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard.Models
 {
     /// <summary>
     /// Base of a wizard page's view model. All pages of a wizard share one business object T.
-    /// The wizard asks IsValid before moving on, calls PrepareForNext/PrepareForPrevious when the
-    /// page is left, BeforeShow when it is shown, and OnNext for a change of the route ahead.
+    /// The wizard asks IsValid before moving on, calls PrepareForNext on the page that Next
+    /// reaches and PrepareForPrevious on the page that Previous leaves, BeforeShow when a page is
+    /// shown, and OnNext for a change of the route ahead.
     /// </summary>
     public abstract class WizardStepViewModelBase<T> : BindableBase where T : IWizardBusinessObject
     {
