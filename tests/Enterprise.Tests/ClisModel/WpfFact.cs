@@ -4,7 +4,7 @@ using Xunit;
 namespace Enterprise.Tests.ClisModel
 {
     /// <summary>
-    /// A fact for .NET only: building an EF model makes EF look at every type of Enterprise.dll,
+    /// A fact for .NET only: building an EF model makes EF look at every type of VELRATOR.dll,
     /// and Mono cannot load the WPF views among them (it has no PresentationFramework).
     /// </summary>
     public sealed class WpfFactAttribute : FactAttribute
@@ -12,7 +12,7 @@ namespace Enterprise.Tests.ClisModel
         public WpfFactAttribute()
         {
             if (Type.GetType("Mono.Runtime") != null)
-                Skip = "Mono cannot load the WPF types EF's model discovery reaches in Enterprise.dll";
+                Skip = "Mono cannot load the WPF types EF's model discovery reaches in VELRATOR.dll";
         }
     }
 }
