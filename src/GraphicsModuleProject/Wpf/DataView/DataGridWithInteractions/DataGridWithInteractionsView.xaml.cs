@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Interactivity;
 using Prism.Regions;
@@ -54,6 +55,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridWithInteractions
                 DataGridWithInteractionsViewModel<T> ctx = new DataGridWithInteractionsViewModel<T>();
                 ctx.Title = title;
                 T temp = new T();
+                // The rows are shown through their default view, filtered by T's filter, which
+                // the column headers edit.
+                var view = CollectionViewSource.GetDefaultView(ctx.Items);
+                view.Filter = temp.Filter;
+                temp.Refresh = view.Refresh;
                 CreateColumns(temp);
                 CreateMenu(temp);
                 CreateInteractions(temp, ctx);
