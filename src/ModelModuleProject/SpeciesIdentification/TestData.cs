@@ -141,7 +141,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                 StateOk             = true,
                 StateNotOk          = false,
                 ProtocolNr          = "TESTPL009922",
-                NormId              = Sample.NormDb.FirstOrDefault(s => s.Name == "NORMPL01").Id,
+                NormId              = Sample.NormDb.FirstOrDefault(s => s.Name == "NormPL01").Id,
                 SamplerId           = person.PersonId
             };
 
@@ -166,8 +166,8 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
             };
 
 
-            // Throws if no max time span is named "20 DNI".
-            var maxid = Expertise.MaxTimeSpanDb.FirstOrDefault(s => s.Name == "20 DNI").Id;
+            // Throws if no max time span is named "20 dni".
+            var maxid = Expertise.MaxTimeSpanDb.FirstOrDefault(s => s.Name == "20 dni").Id;
 
 
             var expertise = new Expertise()
