@@ -91,6 +91,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
             // is re-added to the visual tree. If Init finishes after the control is already
             // loaded, the command waits until the next Loaded.
             Loaded += (sender, arg) => ctx.LoadedCommand.Execute();
+            // Each grid hands its selected rows to its selection service: UpdateSlave narrows the
+            // grid below it, and the group commands read Selected.
+            MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(MasterDataGrid.SelectedItems);
+            SlaveDataGrid.SelectionChanged += (sender, arg) => ctx.SlaveMultiSelectionService?.SelectionChanged.Execute(SlaveDataGrid.SelectedItems);
             // DataContext is assigned last, after the menu command lists and triggers have been
             // filled in.
             DataContext = ctx;

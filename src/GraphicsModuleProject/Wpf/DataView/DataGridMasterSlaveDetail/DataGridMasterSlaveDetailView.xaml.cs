@@ -140,6 +140,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
             // the view is re-added to the visual tree. If Init runs after the view has already
             // loaded, nothing loads until the next Loaded.
             Loaded += (sender,arg) => ctx.LoadedCommand.Execute();
+            // Each grid hands its selected rows to its selection service: UpdateSlave narrows the
+            // grid below it, and the group commands read Selected.
+            MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(MasterDataGrid.SelectedItems);
+            SlaveDataGrid.SelectionChanged += (sender, arg) => ctx.SlaveMultiSelectionService?.SelectionChanged.Execute(SlaveDataGrid.SelectedItems);
+            DetailDataGrid.SelectionChanged += (sender, arg) => ctx.DetailMultiSelectionService?.SelectionChanged.Execute(DetailDataGrid.SelectedItems);
             DataContext = ctx;
         }
 

@@ -57,6 +57,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
             // Loaded can fire again when the control re-enters the visual tree, and each time it
             // runs the command again.
             Loaded += (sender, arg) => ctx.LoadedCommand.Execute();
+            // The grid hands its selected rows to its selection service (the group commands read Selected).
+            MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(MasterDataGrid.SelectedItems);
             this.DataContext = ctx;
         }
 

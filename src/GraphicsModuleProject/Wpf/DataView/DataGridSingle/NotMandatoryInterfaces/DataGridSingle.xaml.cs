@@ -96,6 +96,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
             {
                 ctx.LoadedCommand.Execute();
             };
+            // The grid hands its selected rows to its selection service (the group commands read Selected).
+            MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(MasterDataGrid.SelectedItems);
 
             DataContext = ctx;
         }

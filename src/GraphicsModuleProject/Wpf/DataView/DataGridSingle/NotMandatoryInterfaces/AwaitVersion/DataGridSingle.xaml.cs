@@ -106,6 +106,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
             {
                 ctx.LoadedCommand.Execute();
             };
+            // The grid hands its selected rows to its selection service (the group commands read Selected).
+            this.MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(this.MasterDataGrid.SelectedItems);
 
             this.DataContext = ctx;
         }
