@@ -11,12 +11,13 @@ using System.Windows.Media;
 namespace Xceed.Wpf.Toolkit
 {
     /// <summary>
-    /// A drop-down list of colour swatches. The chosen colour is <see cref="SelectedColor"/>
+    /// A plain control (not a ComboBox, as the canvases tell their senders apart by type) showing
+    /// a drop-down list of colour swatches. The chosen colour is <see cref="SelectedColor"/>
     /// (null when none); every change of it raises <see cref="SelectedColorChanged"/>, whether it
     /// came from the list or from code. Setting a colour that is not in the list adds a swatch for
     /// it at the top.
     /// </summary>
-    public class ColorPicker : ComboBox
+    public class ColorPicker : ContentControl
     {
         public static readonly DependencyProperty SelectedColorProperty = DependencyProperty.Register(
             nameof(SelectedColor), typeof(Color?), typeof(ColorPicker),
@@ -38,11 +39,16 @@ namespace Xceed.Wpf.Toolkit
         // selection change does not write the colour back.
         private bool syncingSelection;
 
+        // The swatch list shown as the content.
+        private readonly ComboBox list = new ComboBox();
+
         public ColorPicker()
         {
             foreach (var named in NamedColors)
-                Items.Add(CreateSwatch(named.Value, named.Key));
-            SelectedIndex = -1;
+                list.Items.Add(CreateSwatch(named.Value, named.Key));
+            list.SelectedIndex = -1;
+            list.SelectionChanged += OnSelectionChanged;
+            Content = list;
         }
 
         /// <summary>The chosen colour, or null when none is chosen.</summary>
@@ -74,12 +80,13 @@ namespace Xceed.Wpf.Toolkit
             picker.RaiseEvent(args);
         }
 
-        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        private void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            base.OnSelectionChanged(e);
+            // The list's own change is not the picker's: it does not reach the picker's parents.
+            e.Handled = true;
             if (syncingSelection)
                 return;
-            if (SelectedItem is ComboBoxItem item && item.Tag is Color color)
+            if (list.SelectedItem is ComboBoxItem item && item.Tag is Color color)
                 SelectedColor = color;
         }
 
@@ -90,21 +97,21 @@ namespace Xceed.Wpf.Toolkit
             {
                 if (color == null)
                 {
-                    SelectedIndex = -1;
+                    list.SelectedIndex = -1;
                     return;
                 }
 
                 // Some names share a colour (Aqua and Cyan): keep the swatch the user picked.
-                if (SelectedItem is ComboBoxItem current && current.Tag is Color picked && picked == color.Value)
+                if (list.SelectedItem is ComboBoxItem current && current.Tag is Color picked && picked == color.Value)
                     return;
 
-                var swatch = Items.OfType<ComboBoxItem>().FirstOrDefault(i => i.Tag is Color c && c == color.Value);
+                var swatch = list.Items.OfType<ComboBoxItem>().FirstOrDefault(i => i.Tag is Color c && c == color.Value);
                 if (swatch == null)
                 {
                     swatch = CreateSwatch(color.Value, color.Value.ToString(CultureInfo.InvariantCulture));
-                    Items.Insert(0, swatch);
+                    list.Items.Insert(0, swatch);
                 }
-                SelectedItem = swatch;
+                list.SelectedItem = swatch;
             }
             finally
             {

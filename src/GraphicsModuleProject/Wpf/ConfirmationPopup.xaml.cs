@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using System.Windows.Interactivity;
 
 namespace VELRATOR.GraphicsModuleProject.Wpf
 {
@@ -9,8 +10,12 @@ namespace VELRATOR.GraphicsModuleProject.Wpf
 		/// </summary>
 		public ConfirmationPopup()
 		{
-			// Only loads the XAML, an empty grid.
+			// Loads the XAML, which gives the control its ConfirmationPopupViewModel; the view
+			// model's request opens the confirmation window (ConfirmationPopupAction).
 			this.InitializeComponent();
+			var trigger = new EventTrigger { EventName = "Raised", SourceObject = ((ConfirmationPopupViewModel)this.DataContext).ConfirmationPopupViewRequest };
+			trigger.Actions.Add(new ConfirmationPopupAction());
+			trigger.Attach(this);
 		}
 	}
 }

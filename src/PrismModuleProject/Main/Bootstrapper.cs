@@ -4,6 +4,9 @@ using Prism.Logging;
 using Prism.Modularity;
 using Prism.Unity;
 using System;
+using System.Linq;
+using Prism.Regions;
+using VELRATOR.PrismModuleProject.Configs;
 using System.Threading.Tasks;
 using System.Windows;
 using Splash.Interfaces;
@@ -146,10 +149,10 @@ namespace VELRATOR.PrismModuleProject.Main
 
         private void HandleShowCustomMessageBox2(Confirmation n)
         {
-            // Assumes the shell is a ShellWindow. Any other IShell throws InvalidCastException
-            // here.
-            ShellWindow sw = (ShellWindow)shell;
-            CustomPopupViewModel vvm = (CustomPopupViewModel)sw.CustomMessageBox.DataContext;
+            // The Clis shell (ShellWindow) holds the popup itself; the SI and Inventory shells
+            // have it in their MessageRegion.
+            CustomPopup popup = shell is ShellWindow sw ? sw.CustomMessageBox : Container.Resolve<IRegionManager>().Regions[RegionNames.MessageRegion].Views.OfType<CustomPopup>().First();
+            CustomPopupViewModel vvm = (CustomPopupViewModel)popup.DataContext;
             vvm.Confirmation = n;
             vvm.RaiseCustomPopupViewCommand2.Execute(null);
         }
