@@ -44,7 +44,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                     },
                         c =>
                         {
-
+                            // As Sample.8's Invoke* do: only a confirmed dialog runs the command.
+                            if (c.Confirmed) { obj.ResetNavigation(); Commands2[(int)enCommand.InsertCommand].Command.Execute(obj); }
                         });
                 });
                 // New and Edit both use dialog action 0, the sample input dialog, and differ only
@@ -64,7 +65,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                         Title = "Edit",
                         Content = obj,
                     },
-                        c => { });
+                        c => { if (c.Confirmed) { obj.ResetNavigation(); Commands2[(int)enCommand.UpdateCommand].Command.Execute(obj); } });
                 });
                 InteractionInfo<Sample> editInfo = new InteractionInfo<Sample>
                 {
@@ -102,7 +103,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                     },
                         c =>
                         {
-
+                            if (c.Confirmed) { obj.ResetNavigation(); Commands2[(int)enCommand.DeleteCommand].Command.Execute(obj); }
                         });
                 });
                 InteractionInfo<Sample> deleteInfo = new InteractionInfo<Sample>
