@@ -38,6 +38,7 @@ namespace VELRATOR.AlgorithmModuleProject.DocDistance
                 FileIn.Path = Path;
                 Parser.Text = await FileIn.ReadTxt();
                 WordFreq = Parser.WordFreq;
+                Words = new List<string>(WordFreq.Keys);
 
                 return "done";
             }

@@ -18,6 +18,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             // entries.
             SetConfigNames("ClisCtx");
             cnStrNm = InitBaseVersion(null);
+            Database.SetInitializer(new ClisInitializer());
         }
 
         public ClisCtx(string cnStrNm)
