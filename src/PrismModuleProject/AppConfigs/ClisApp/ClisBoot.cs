@@ -32,14 +32,11 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp
         public NotifyTaskCompletion<string> TestDictionariesGet { get; private set; }
 
         /// <summary>
-        /// The app type and connection type are set before folders and modules, which may read
-        /// them.
+        /// The app type and connection type are set already (RegisterAuth), before folders and
+        /// modules, which may read them.
         /// </summary>
         public void InitModule()
         {
-            AppInfo.Instance.AppType = ApplicationType.LocalVersion;
-            AppInfo.Instance.DbConnectionType = DbConnectionType.WinAuth;
-
             // Creates C:\Clis with its Exports, Log and Report subfolders before any module can
             // write logs or exports there.
             InitFolders(@"C:\Clis", new[] { "Exports", "Log", "Report" });
@@ -172,6 +169,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp
 
         public void RegisterAuth()
         {
+            // Set here, before the Bootstrapper reads the app type to skip sign-in.
+            AppInfo.Instance.AppType = ApplicationType.LocalVersion;
+            AppInfo.Instance.DbConnectionType = DbConnectionType.WinAuth;
+
             // The concrete service is resolved once and registered as the single
             // IAuthenticationService2 instance used by RunAuth.
             var IAS = Container.Resolve<AuthenticationService2>();

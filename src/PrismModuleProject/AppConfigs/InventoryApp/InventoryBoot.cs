@@ -16,18 +16,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.InventoryApp
         #region Implementation of IBootModule
 
         /// <summary>
-        /// Order matters: the static container and the app type and connection type are set before
-        /// any module is resolved, and services are initialized before the main module that may use
-        /// them.
+        /// Order matters: the static container is set before any module is resolved (the app type
+        /// and connection type already are, in RegisterAuth), and services are initialized before
+        /// the main module that may use them.
         /// </summary>
         public void InitModule()
         {
             GlobalStaticVars();
-
-            // ustal na samym początku.
-            AppInfo.Instance.AppType = ApplicationType.LocalVersion;
-            AppInfo.Instance.DbConnectionType = DbConnectionType.WinAuth;
-
 
             // Each splash message is published before the module it names is resolved, so the
             // splash shows which module is loading if that step hangs or throws.
@@ -66,7 +61,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.InventoryApp
 
         public void RegisterAuth()
         {
-
+            // ustal na samym początku.
+            AppInfo.Instance.AppType = ApplicationType.LocalVersion;
+            AppInfo.Instance.DbConnectionType = DbConnectionType.WinAuth;
         }
 
         /// <summary>

@@ -43,13 +43,12 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.SIApp
 
 
 		/// <summary>
-		/// Order matters: app settings and folders come first, static globals must be set before
+		/// Order matters: app settings (set in RegisterAuth) and folders come first, static globals must be set before
 		/// the dictionaries load, and modules are initialized before the status bar event is
 		/// published.
 		/// </summary>
 		public void InitModule()
 		{
-			ConfigureApp();
 			InitFolders("C:\\SI", new[] { "Log", "Report"});
 			GlobalStaticVars();
 			DictionariesLoading();
@@ -180,6 +179,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.SIApp
 
 	    public void RegisterAuth()
 	    {
+			// The app type and login type are read before InitModule: by the Bootstrapper and RunAuth.
+			ConfigureApp();
 			var authenticationServices = Container.Resolve<SIAuth>();
 			Container.RegisterInstance<IAuthenticationService2>(authenticationServices,
 			    new ContainerControlledLifetimeManager());

@@ -26,11 +26,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
         /// </summary>
         public async void InitModule()
         {
-            // These global settings are written before any module is resolved, so services built
-            // below see production mode and password database access.
-            AppInfo.Instance.AppType = ApplicationType.Production;
-            AppInfo.Instance.DbConnectionType = DbConnectionType.Password;
-            
             //Module that registers internal services.
             var ea = Container.Resolve<IEventAggregator>();
             // Each splash message is published before its module starts, so a hang or failure
@@ -100,6 +95,11 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
         /// </summary>
         public void RegisterAuth()
         {
+            // These global settings are written before the sign-in and before any module is
+            // resolved, so both see production mode and password database access.
+            AppInfo.Instance.AppType = ApplicationType.Production;
+            AppInfo.Instance.DbConnectionType = DbConnectionType.Password;
+
             // The concrete service is built once by the container and then registered as the
             // singleton for its interface, so every later resolve gets this same object.
             var auth = Container.Resolve<AuthenticationService2>();
