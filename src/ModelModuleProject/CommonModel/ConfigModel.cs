@@ -1,16 +1,19 @@
 using System;
+using System.IO;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
+using VELRATOR.ServicesModuleProject.Serialization;
 
 namespace VELRATOR.ModelModuleProject.CommonModel
 {
     /// <summary>
     /// User settings of the Clis app, one instance for the whole program; the config view edits it
-    /// and saves it as XML.
+    /// and saves it as XML (ConfigViewModel), read back here when the program starts.
     /// </summary>
     [Serializable]
     public class ConfigModel
     {
-        public static ConfigModel Instance { get; } = new ConfigModel();
+        public static ConfigModel Instance { get; } = File.Exists("C:\\clis\\config.xml")
+            ? DataSerialization.Deserialize<ConfigModel>("C:\\clis\\config.xml") : new ConfigModel();
 
         public GraphicStyle GraphicStyle { get; set; }
     }
