@@ -60,11 +60,12 @@ namespace VELRATOR.ServicesModuleProject.Mail
         }
 
         /// <summary>
-        /// The message is built only when both From and To are valid; otherwise msg keeps its
-        /// earlier value, null before any success, and Send then throws.
+        /// The message is built only when both From and To are valid; otherwise msg is null and
+        /// Send throws, so an earlier message is never sent again.
         /// </summary>
         private void SetMsg()
         {
+            msg = null;
             if (fromMA != null && toMA != null)
             {
                 msg = new MailMessage(fromMA, toMA);

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.ModelModuleProject.CommonModel;
@@ -59,6 +60,9 @@ namespace Enterprise.Tests.Model
         public void SavedStyle_IsTheNextRunsStyle()
         {
             Run(Save);
+            // With MONO_IOMAP File.Open finds C:\clis\config.xml at C:/clis/config.xml but
+            // File.Exists looks for the name as written: a link joins the two, as on Windows.
+            Process.Start(new ProcessStartInfo("ln", "-s \"C:/clis/config.xml\" \"C:\\clis\\config.xml\"") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true }).WaitForExit();
 
             Assert.Equal(nameof(GraphicStyle.SecondIteration), Run(Read));
         }

@@ -1,6 +1,5 @@
-using Unity;
 using VELRATOR.ModelModuleProject.CommonModel;
-using VELRATOR.PrismModuleProject.AppConfigs.ClisApp;
+using VELRATOR.PrismModuleProject.AppConfigs.InventoryApp;
 using Xunit;
 
 namespace Enterprise.Tests.Start
@@ -10,16 +9,16 @@ namespace Enterprise.Tests.Start
         /// <summary>
         /// The Bootstrapper reads the app type after ConfigureContainer (which calls RegisterAuth)
         /// and before InitModule: the local edition must be known by then to skip the sign-in.
+        /// (The Clis boot's RegisterAuth resolves the directory service, which Mono cannot load.)
         /// </summary>
         [Fact]
-        public void ClisBoot_IsTheLocalEditionBeforeTheSignIn()
+        public void LocalEdition_IsKnownBeforeTheSignIn()
         {
-            WpfOnMono.Install();
             var before = AppInfo.Instance.AppType;
             AppInfo.Instance.AppType = ApplicationType.Production;
             try
             {
-                new ClisBoot { Container = new UnityContainer() }.RegisterAuth();
+                new InventoryBoot().RegisterAuth();
 
                 Assert.Equal(ApplicationType.LocalVersion, AppInfo.Instance.AppType);
             }
