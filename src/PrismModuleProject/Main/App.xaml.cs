@@ -33,6 +33,8 @@ namespace VELRATOR.PrismModuleProject.Main
 
                 lang = ConfigurationManager.AppSettings["UILanguage"];
 
+                lang = CultureInfo.CurrentCulture.IetfLanguageTag;
+
                 if (!string.IsNullOrEmpty(lang))
                 {
                     // An unknown tag throws CultureNotFoundException, which is caught below.
