@@ -43,9 +43,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.SIApp
 
 
 		/// <summary>
-		/// Order matters: app settings (set in RegisterAuth) and folders come first, static globals must be set before
-		/// the dictionaries load, and modules are initialized before the status bar event is
-		/// published.
+		/// Order matters: app settings (set in RegisterAuth) and folders come first, static globals
+		/// must be set before the dictionaries load, and modules are initialized before the status
+		/// bar event is published.
 		/// </summary>
 		public void InitModule()
 		{
