@@ -18,15 +18,18 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
         }
 
         /// <summary>
-        /// Shorter flow than ClisImport0Wizard: no column merging, sample dictionaries or test
-        /// pages, and the file is read with the ReadFileStep1 page.
+        /// Shorter flow than ClisImport0Wizard: no column merging, sample dictionaries, test
+        /// conflicts or test saving, and the file is read with the ReadFileStep1 page. The pages
+        /// read their place (PageNr): animal, sample and test mapping at 2, 3 and 4, dictionaries
+        /// at 5.
         /// </summary>
         protected override List<CompleteStep<ClisWizardModel>> CreateSteps(ClisWizardModel m)
         {
             ImportInfoPageViewModel importInfoModel = new ImportInfoPageViewModel(m);
-            // Two map type pages use one view type with separate view model instances.
+            // Three map type pages use one view type with separate view model instances.
             MapTypePageViewModel mapTypeM2 = new MapTypePageViewModel(m);
             MapTypePageViewModel mapTypeFormat = new MapTypePageViewModel(m);
+            MapTypePageViewModel mapTypeTest = new MapTypePageViewModel(m);
             DictionariesPageViewModel animalDict = new DictionariesPageViewModel(m);
             ReadFileStep1PageViewModel readFile = new ReadFileStep1PageViewModel(m);
             AnimalConflictsPageViewModel animalConflicts = new AnimalConflictsPageViewModel(m);
@@ -41,6 +44,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
                 new CompleteStep<ClisWizardModel>{ViewModel = importInfoModel, ViewType = typeof(ImportInfoPageView), Visited = true },
                 new CompleteStep<ClisWizardModel>{ViewModel = mapTypeM2, ViewType = typeof(MapTypePageView)},
                 new CompleteStep<ClisWizardModel>{ViewModel = mapTypeFormat, ViewType = typeof(MapTypePageView)},
+                new CompleteStep<ClisWizardModel>{ViewModel = mapTypeTest, ViewType = typeof(MapTypePageView)},
                 new CompleteStep<ClisWizardModel>{ViewModel = animalDict, ViewType = typeof(AnimalDictionariesPageView)},
                 new CompleteStep<ClisWizardModel>{ViewModel = readFile, ViewType = typeof(ReadFileStep1PageView)},
                 new CompleteStep<ClisWizardModel>{ViewModel = animalConflicts, ViewType = typeof(AnimalConflictsPageView)},

@@ -6,6 +6,8 @@ using System.Windows.Controls;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Interfaces;
 using VELRATOR.GraphicsModuleProject.Wpf.Wizard.Views;
 using VELRATOR.ModelModuleProject;
+using VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel;
+using VELRATOR.ModelModuleProject.ClisWizardModel.Dictionaries;
 
 using Unity;
 
@@ -65,12 +67,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Wizard
             // The hosted wizard is the canvas's only child because HostWizard clears it first;
             // BusinessObject is resolved at run time.
             dynamic selectedItem = ((dynamic)wizardHost.Children[0]).DataContext.BusinessObject;
-            // ExportOnImport1 runs only at import step 1; the close callback runs either way, if
-            // one was given.
-            if (((dynamic)selectedItem.ImportStep) == 1)
+            // ExportOnImport1 runs only at import step 1 of an import wizard (the other wizards'
+            // business objects have no ImportStep); the dictionaries wizard saves the races and
+            // breeders entered; the close callback runs either way, if one was given.
+            if (selectedItem is ClisWizardModel && ((dynamic)selectedItem.ImportStep) == 1)
             {
                 selectedItem.ExportOnImport1();
             }
+            (selectedItem as DictionariesModel)?.SaveToDb();
             close?.Invoke();
         }
 

@@ -9,7 +9,8 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class AnimalDictionariesPageView : UserControl
     {
         /// <summary>
-        /// Empty page markup. The constructor does nothing beyond InitializeComponent.
+        /// The markup binds the dictionaries page (DictionariesPageViewModel). The constructor does
+        /// nothing beyond InitializeComponent.
         /// </summary>
         public AnimalDictionariesPageView()
         {

@@ -9,7 +9,7 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class MergeColumnPageView : UserControl
     {
         /// <summary>
-        /// Only InitializeComponent runs, and the markup defines no controls.
+        /// Only InitializeComponent runs; the markup binds the merge columns and command.
         /// </summary>
         public MergeColumnPageView()
         {

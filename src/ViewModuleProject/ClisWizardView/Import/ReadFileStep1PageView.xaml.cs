@@ -9,8 +9,8 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class ReadFileStep1PageView : UserControl
     {
         /// <summary>
-        /// The markup holds only a DatePicker named MyDatePicker, and there is no code-behind
-        /// logic.
+        /// The markup's DatePicker MyDatePicker sets the admission date (MasterDate); there is no
+        /// code-behind logic.
         /// </summary>
         public ReadFileStep1PageView()
         {

@@ -9,7 +9,7 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class ReadFileStep3PageView : UserControl
     {
         /// <summary>
-        /// Its markup is empty, and the constructor only loads the XAML.
+        /// The constructor only loads the XAML, which binds ReadFileStep3PageViewModel.
         /// </summary>
         public ReadFileStep3PageView()
         {

@@ -9,7 +9,7 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class SampleConflictsPageView : UserControl
     {
         /// <summary>
-        /// The constructor only loads XAML, and the markup has no content.
+        /// The constructor only loads XAML, which binds the sample decisions.
         /// </summary>
         public SampleConflictsPageView()
         {

@@ -9,7 +9,7 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class SavePageView : UserControl
     {
         /// <summary>
-        /// The markup is empty, and the DataContext comes from the hosting element.
+        /// The markup shows the save summary; the DataContext comes from the hosting element.
         /// </summary>
         public SavePageView()
         {

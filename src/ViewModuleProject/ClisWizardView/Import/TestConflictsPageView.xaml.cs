@@ -9,7 +9,8 @@ namespace VELRATOR.ViewModuleProject.ClisWizardView.Import
     public partial class TestConflictsPageView : UserControl
     {
         /// <summary>
-        /// Empty markup. The DataContext is inherited from the hosting element.
+        /// The markup binds the test decisions. The DataContext is inherited from the hosting
+        /// element.
         /// </summary>
         public TestConflictsPageView()
         {
