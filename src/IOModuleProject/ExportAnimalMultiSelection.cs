@@ -15,9 +15,10 @@ namespace VELRATOR.IOModuleProject
                 // The header is built on first use and the same array is returned afterwards.
                 if (header == null)
                 {
+                    // In the order of Animal.ToTable, whose rows are written as they come.
                     header = new string[] { 
-                        "Animal Id", "Animal Name", "Date of Birth", "Race","Sex", "Embriotransfer" , "Breeder" , 
-                        "Twin", "Printed Pedigree", "Blood", "Note", "Sire Id", "Sire Name", "Dam Id", "Dam Name",
+                        "Animal Id", "Animal Name", "Blood", "Note", "Date of Birth", "Twin", "Printed Pedigree",
+                        "Embriotransfer", "Race", "Sex", "Breeder", "Sire Id", "Sire Name", "Dam Id", "Dam Name",
                         "Sire dam Id","Sire dam Name"  };
                 }
                 return header;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace VELRATOR.IOModuleProject
 {
     /// <summary>
-    /// Sample list export with thirteen headers.
+    /// Sample list export with twelve headers.
     /// </summary>
     public class ExportSampleMultiSelection : IExportDefinitionService
     {
@@ -15,18 +15,18 @@ namespace VELRATOR.IOModuleProject
             {
                 if (header == null)
                 {
+                    // In the order of Sample.ToTable, whose twelve cells SelectData copies.
                     header = new string[] { 
                         "Sample Id", 
                         "Breeder Id", 
+                        "Animal Id", 
                         "Type", 
-                        "Status", 
+                        "Animal Name", 
                         "Collection Date",
                         "Admission Date" , 
-                        "Isolation Date",
+                        "Deadline Date",
                         "Quantity",  
                         "DNA Concentration", 
-                        "260280", 
-                        "Isolate Validation", 
                         "Isolate Quantity", 
                         "Note" ,
                     };
@@ -37,10 +37,10 @@ namespace VELRATOR.IOModuleProject
 
         public string[] SelectData(string[] fullRow)
         {
-            // The array matches the 13 headers. The loop copies indexes 0 to 11, so the row needs
-            // at least 12 values, and index 12 stays null.
-            var row =new string[13];
-            for (int i = 0; i < row.Length-1; i++)
+            // The array matches the 12 headers. The loop copies indexes 0 to 11, so the row needs
+            // at least 12 values.
+            var row =new string[12];
+            for (int i = 0; i < row.Length; i++)
             {
                 row[i] = fullRow[i];
             }

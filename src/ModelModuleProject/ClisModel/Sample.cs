@@ -449,9 +449,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         private string ToString02()
         {
             // Any LabNr for which HasLetters is true gives an empty string. Equals and GetHashCode
-            // are built on this result, so all such samples compare equal to each other. A null
-            // LabNr would throw here, and ToString turns that into a message box.
-            if (LabNr.HasLetters()) return "";
+            // are built on this result, so all such samples compare equal to each other. A sample
+            // with no LabNr yet (an imported one while it is read) counts as an empty LabNr.
+            if ((LabNr ?? "").HasLetters()) return "";
             // The Id is appended directly with no separator, so LabNr "123" with Id 4 and LabNr
             // "12" with Id 34 both give "1234".
             string trimedString = (LabNr + Id).Trim();

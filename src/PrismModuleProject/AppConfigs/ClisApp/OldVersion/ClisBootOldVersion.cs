@@ -30,6 +30,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
             // below see production mode and password database access.
             AppInfo.Instance.AppType = ApplicationType.Production;
             AppInfo.Instance.DbConnectionType = DbConnectionType.Password;
+            // The grids' exports go to C:\Clis\Exports and the import reports to C:\Clis\Report.
+            InitFolders(@"C:\Clis", new[] { "Exports", "Log", "Report" });
             
             //Module that registers internal services.
             var ea = Container.Resolve<IEventAggregator>();

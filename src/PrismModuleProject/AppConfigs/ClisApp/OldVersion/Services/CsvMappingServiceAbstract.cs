@@ -255,7 +255,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         AssignedFileColumnsNr.Clear();
         for (int i = 0; i < titles.Length; i++)
         {
-          mapping.Add(titles[i], AssignedFileColumns[i]);
+          // A page mapped again (Back, then Next) replaces its titles' entries.
+          mapping[titles[i]] = AssignedFileColumns[i];
           // The name is stored as its position in FileColumns, so the restore follows column
           // order, not column names.
           int temp = FileColumns.IndexOf(AssignedFileColumns[i]);

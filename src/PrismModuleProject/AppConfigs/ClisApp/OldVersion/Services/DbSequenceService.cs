@@ -15,6 +15,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
     {
 
         private ISerializationService serializationService;
+        private IWizardService wizardService;
         private MappingCsv mappingData;
 
         private ObservableCollection<int> animalSequence;
@@ -26,9 +27,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         private bool refreshSampleNeeded = true;
         private bool refreshTestNeeded = true;
         //ctor
-        public DbSequenceService(ISerializationService serializationService)
+        public DbSequenceService(ISerializationService serializationService, IWizardService wizardService)
         {
             this.serializationService = serializationService;
+            this.wizardService = wizardService;
             
         }
 
@@ -36,9 +38,12 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         MappingCsv AquireDbMappingData(int step)
         {
+            // The mapping chosen on the welcome page, or the new one named there, under which the
+            // wizard saved it when the test mapping page was left.
+            string name = string.IsNullOrWhiteSpace(wizardService.NewCsvDbMapping) ? wizardService.CsvDbMapping : wizardService.NewCsvDbMapping;
             // A short-lived context is opened per load; a step with no saved mapping yields null.
             using (var ctx = new ClisCtx())
-                return ctx.Mappings.FirstOrDefault(m=>m.Step == step);
+                return ctx.Mappings.FirstOrDefault(m=>m.Step == step && m.Name == name);
         }
 
         

@@ -16,7 +16,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 {
                     // Sample and test are linked only when the sample carries exactly this
                     // validation message, and on any other outcome they are dropped.
-                    if (sample.Error == "Numer nie pasuje do wzoru (trzy litery i numer).")
+                    if (sample.Error == "Numer nie pasuje do wzoru (trzy litery, i numer).")
                     {
                         sample.Animal = animal;
                         samples.Add(sample);
@@ -43,7 +43,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 }
                 else
                 {
-                    if (sample.Error == "Numer nie pasuje do wzoru (trzy litery i numer).")
+                    if (sample.Error == "Numer nie pasuje do wzoru (trzy litery, i numer).")
                     {
                         sample.Animal = a;
                         samples.Add(sample);

@@ -19,10 +19,11 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         }
 
         /// <summary>
-        /// Going back returns to animal mapping without running its initialization again.
+        /// Going back shows the animal mapping again, as MapAnimal kept it.
         /// </summary>
         public void RunPrevious()
         {
+            context.MappingService.InitializeAnimalMapping();
             context.MappingState = context.MappingAnimal;
         }
     }

@@ -79,8 +79,12 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
             context.MappingService.MapTest();
             }
 
+        /// <summary>
+        /// Going back shows the sample mapping again, as MapSample kept it.
+        /// </summary>
         public void RunPrevious()
             {
+            context.MappingService.InitializeSampleMapping();
             context.MappingState = context.MappingSample;
             }
         }

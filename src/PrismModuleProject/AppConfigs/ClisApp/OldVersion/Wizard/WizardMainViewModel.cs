@@ -274,6 +274,17 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
         {
             if (this.CanMoveToPreviousPage)
             {
+                // Back on a mapping page, the mapping state steps back to that page's (showing its
+                // mapping again); back on the welcome page the mapping starts anew. Next then maps
+                // the page again.
+                var page = this.Pages[this.CurrentPageIndex - 1];
+                var pageState = page is MapAnimalPageViewModel ? mappingStateService.MappingAnimal
+                    : page is MapSamplePageViewModel ? mappingStateService.MappingSample
+                    : page is MapTestPageViewModel ? mappingStateService.MappingTest : null;
+                if (page is WelcomePageViewModel)
+                    mappingStateService.MappingState = mappingStateService.MappingInitial;
+                else if (pageState != null && mappingStateService.MappingState != pageState)
+                    mappingStateService.RunPrevious();
                 this.CurrentPage = this.Pages[this.CurrentPageIndex - 1];
             }
         }
