@@ -114,6 +114,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard {
                             )
                     });
 
+                // The sheet page's selection, handed in through its MultiSelectionService property.
+                container.RegisterType<IMultiSelectionSheetService, MultiSelectionSheetService>();
                 // The header service here is the one named "HeadersService", not one of the
                 // per-step ones.
                 container.RegisterType<SampleSheetDataViewModel>(
@@ -125,7 +127,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard {
                             new ResolvedParameter<IErrorHandlerService>(), 
                             new ResolvedParameter<IDictionariesService>(), 
                             new ResolvedParameter<IHeaderService>("HeadersService")
-                        )
+                        ),
+                        new InjectionProperty("MultiSelectionService")
                     });
 
                 // Resolving the controller last means it can depend on every registration made

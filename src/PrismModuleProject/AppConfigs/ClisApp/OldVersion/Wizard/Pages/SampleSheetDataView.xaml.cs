@@ -16,11 +16,20 @@ namespace   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pag
     public partial class SampleSheetDataView : UserControl
     {
         /// <summary>
-        /// Only loads the markup; no logic lives in this code-behind.
+        /// Only loads the markup.
         /// </summary>
         public SampleSheetDataView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The sheet grid's selection (not that of a row's sample details) is the animals chosen.
+        /// </summary>
+        private void Sheet_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (e.OriginalSource == Sheet.SampleSheetDataGrid)
+                ((SampleSheetDataViewModel)DataContext).MultiSelectionService.AnimalSelectionChanged.Execute(Sheet.SampleSheetDataGrid.SelectedItems);
         }
     }
 }
