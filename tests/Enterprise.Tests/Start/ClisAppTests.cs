@@ -114,13 +114,33 @@ namespace Enterprise.Tests.Start
             return lines;
         }
 
+        /// <summary>Each cell of the row under its caption; a row of another length fails.</summary>
+        private static Dictionary<string, string> ByHeader(string header, string row)
+        {
+            var captions = header.Split(',');
+            var cells = row.Split(',');
+            Assert.Equal(captions.Length, cells.Length);
+            return captions.Zip(cells, (h, c) => new { h, c }).ToDictionary(x => x.h, x => x.c);
+        }
+
         [Fact]
         public async Task OldVersionExports_WriteTheSelectedRowsUnderTheirHeader()
         {
             var container = new UnityContainer();
             new CsvServicesModule(container).Initialize();
-            var adam = new Animal { IdStr = "PL00004", Name = "Adam", Note = "masa" };
-            var sample = new Sample { LabNr = "SPG17", Nr = "B-3", Animal = adam };
+            var adam = new Animal
+            {
+                IdStr = "PL00004", Name = "Adam", BloodTypeTestNr = "BT9", Note = "masa", DateOfBirth = new DateTime(2020, 3, 1),
+                IsTwin = true, IsOriginOnPaper = false, Race = new Race { Name = "HF" }, Sex = new Sex { Name = "M" },
+                Breeder = new Breeder { Name = "Kowalski" }, Dad = new Animal { IdStr = "PL00003", Name = "Edward" },
+                Mom = new Animal { IdStr = "PL00002", Name = "Zofia", Dad = new Animal { IdStr = "PL00001", Name = "Antoni" } },
+            };
+            var sample = new Sample
+            {
+                LabNr = "SPG17", Nr = "B-3", Animal = adam, SampleType = new SampleType { Name = "KREW" }, CollectionDate = new DateTime(2021, 1, 2),
+                AdmissionDate = new DateTime(2021, 1, 3), DeadlineDate = new DateTime(2021, 2, 4), Quantity = new Quantity { Name = "BRAK" },
+                DNAConcentration = 12.5, IzolatQuantity = new Quantity { Name = "MAŁO" }, Note = "pilne",
+            };
             var test = new Test
             {
                 TestId = "T17|1", Sample = sample, ChipType = new ChipType { Name = "50K" }, IsOk = true, CallRate = 0.98,
@@ -129,19 +149,26 @@ namespace Enterprise.Tests.Start
 
             var animals = await Export(container, null, adam, new Animal { IdStr = "PL00005", Name = "Ewa" });
             Assert.Equal(3, animals.Length);
-            Assert.StartsWith("Animal Id,Animal Name,", animals[0]);
-            Assert.StartsWith("PL00004,Adam,", animals[1]);
+            Assert.Equal(new Dictionary<string, string>
+            {
+                ["Animal Id"] = "PL00004", ["Animal Name"] = "Adam", ["Date of Birth"] = adam.DateOfBirth.ToString(), ["Race"] = "HF",
+                ["Sex"] = "M", ["Embriotransfer"] = "", ["Breeder"] = "Kowalski", ["Twin"] = true.ToString(), ["Printed Pedigree"] = false.ToString(),
+                ["Blood"] = "BT9", ["Note"] = "masa", ["Sire Id"] = "PL00003", ["Sire Name"] = "Edward", ["Dam Id"] = "PL00002",
+                ["Dam Name"] = "Zofia", ["Sire dam Id"] = "PL00001", ["Sire dam Name"] = "Antoni",
+            }, ByHeader(animals[0], animals[1]));
             Assert.StartsWith("PL00005,Ewa,", animals[2]);
 
             var samples = await Export(container, "ExportSampleMultiSelectionCsv", sample);
-            Assert.StartsWith("Sample Id,Breeder Id,", samples[0]);
-            Assert.StartsWith("SPG17,B-3,", samples[1]);
+            Assert.Equal(new Dictionary<string, string>
+            {
+                ["Sample Id"] = "SPG17", ["Breeder Id"] = "B-3", ["Animal Id"] = "PL00004", ["Type"] = "KREW", ["Animal Name"] = "Adam",
+                ["Collection Date"] = sample.CollectionDate.ToString(), ["Admission Date"] = sample.AdmissionDate.ToString(),
+                ["Deadline Date"] = sample.DeadlineDate.ToString(), ["Quantity"] = "BRAK", ["DNA Concentration"] = 12.5.ToString(),
+                ["Isolate Quantity"] = "MAŁO", ["Note"] = "pilne",
+            }, ByHeader(samples[0], samples[1]));
 
             var tests = await Export(container, "ExportTestMultiSelectionCsv", test);
-            var header = tests[0].Split(',');
-            var cells = tests[1].Split(',');
-            Assert.Equal(header.Length, cells.Length);
-            var byHeader = header.Zip(cells, (h, c) => new { h, c }).ToDictionary(x => x.h, x => x.c);
+            var byHeader = ByHeader(tests[0], tests[1]);
             Assert.Equal("T17|1", byHeader["Test Id"]);
             Assert.Equal("50K", byHeader["Chip Type"]);
             Assert.Equal(0.98.ToString(), byHeader["Call Rate"]);
