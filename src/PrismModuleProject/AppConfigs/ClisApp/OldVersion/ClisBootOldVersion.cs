@@ -26,6 +26,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
         /// </summary>
         public async void InitModule()
         {
+            // The grids' exports go to C:\Clis\Exports and the import reports to C:\Clis\Report.
+            InitFolders(@"C:\Clis", new[] { "Exports", "Log", "Report" });
+            
             //Module that registers internal services.
             var ea = Container.Resolve<IEventAggregator>();
             // Each splash message is published before its module starts, so a hang or failure
