@@ -52,6 +52,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
                 var headerController = container.Resolve<AppHeaderModuleController>();
                 regionManager.RegisterViewWithRegion(RegionNames.HeaderRegion, typeof(AppHeaderView));
 
+                //StatusBar events, subscribed before the body views publish them
+                eventAggregator.GetEvent<ShowStatusBar>().Subscribe(OnShowStatusBar, true);
+                eventAggregator.GetEvent<HideStatusBar>().Subscribe(OnHideStatusBar, true);
+
                 //Body Modules
                 var logger = RegisterAnimalView(regionManager);
                 RegisterSampleView(regionManager, logger);
@@ -69,8 +73,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
                 regionManager.RegisterViewWithRegion(RegionNames.LogTabRegion, typeof(LogErrorView)); //Error Logs tab
 
                 //StatusBar
-                eventAggregator.GetEvent<ShowStatusBar>().Subscribe(OnShowStatusBar, true);
-                eventAggregator.GetEvent<HideStatusBar>().Subscribe(OnHideStatusBar, true);
                 regionManager.RegisterViewWithRegion(RegionNames.StatusBarRegion, typeof(StatusBarView));
                 logger.Log("StatusBar view Initialized", Category.Debug, Priority.None);
             }

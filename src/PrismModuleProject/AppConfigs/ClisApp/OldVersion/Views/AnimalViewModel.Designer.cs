@@ -40,6 +40,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportAnimalCommand = new DelegateCommand(ExportAnimals);
+            eventAggregator.GetEvent<RefreshAnimalDataGridEvent>().Subscribe(OnRefreshAnimalDataGrid);
             // The grids' views over this view's model, each with its filter (see CreateFilter2).
             CreateFilter2(AnimalModel.Collection);
             CreateFilter2(AnimalModel.Child);
@@ -96,7 +97,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             }
         }
 
-        public event EventHandler IsActiveChanged;
+        public event EventHandler IsActiveChanged = delegate { };
 
         private static bool dictionariesLoaded = false;
 

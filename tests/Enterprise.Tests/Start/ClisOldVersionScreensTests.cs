@@ -1,0 +1,101 @@
+using System;
+using System.ComponentModel;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading.Tasks;
+using ModelDataAccess;
+using Prism.Events;
+using Unity;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;
+using VELRATOR.ServicesModuleProject;
+using Xunit;
+
+namespace Enterprise.Tests.Start
+{
+    /// <summary>
+    /// The old Clis version's three screens (cattle, samples, tests) as ClisMainModule builds them:
+    /// their activation and the header's Refresh.
+    /// </summary>
+    public class ClisOldVersionScreensTests
+    {
+        public ClisOldVersionScreensTests() => WpfOnMono.Install();
+
+        private class Refresh : IRefreshService
+        {
+            public int Runs;
+
+            public Action RefreshItemSources { get; set; }
+
+            public Task RefreshView(ICollectionView animalView, ICollectionView sampleView, ICollectionView testView)
+            {
+                Runs++;
+                return Task.CompletedTask;
+            }
+        }
+
+        /// <summary>
+        /// Runs the screen's constructor. Mono has no CollectionViewSource, so there the constructor
+        /// stops where it makes the grids' views (CreateFilter2), after its commands and subscriptions.
+        /// </summary>
+        private static T Screen<T>(IEventAggregator events, IRefreshService refresh) where T : MainViewModelBase
+        {
+            var scaffolding = new SharedScaffoldingService(new StopwatchService(), new Log4NetService(), null, null);
+            var screen = (T)FormatterServices.GetUninitializedObject(typeof(T));
+            try
+            {
+                typeof(T).GetConstructors()[0].Invoke(screen, new object[]
+                {
+                    new UnityContainer(), events, new Log4NetService(), null, null, null,
+                    new AnimalModel(), new SampleModel(), new TestModel(null, null, new Log4NetService(), null, null, null),
+                    new AnimalFilterService(null, null, scaffolding), new SampleFilterService(), new TestFilterService(),
+                    null, scaffolding, null, null, null, refresh, null, null, null,
+                });
+            }
+            catch (TargetInvocationException e) when (e.InnerException is MissingMethodException)
+            {
+            }
+            return screen;
+        }
+
+        [Fact]
+        public void CattleScreen_ActivationShowsAndHidesItsStatusBar()
+        {
+            var events = new EventAggregator();
+            var shown = new System.Collections.Generic.List<object>();
+            events.GetEvent<ShowStatusBar>().Subscribe(i => shown.Add(i));
+            events.GetEvent<HideStatusBar>().Subscribe(o => shown.Add("hidden"));
+            var screen = Screen<AnimalViewModel>(events, new Refresh());
+            int changes = 0;
+
+            screen.IsActive = true;
+            screen.IsActiveChanged += (s, e) => changes++;
+            screen.IsActive = false;
+
+            Assert.Equal(new object[] { 1, "hidden" }, shown);
+            Assert.Equal(1, changes);
+        }
+
+        [Fact]
+        public void RefreshEvents_EachReloadItsOwnScreen()
+        {
+            // The cattle screen reads its dictionaries on its first load only; this is a later refresh.
+            typeof(AnimalViewModel).GetField("dictionariesLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+            var events = new EventAggregator();
+            Refresh animals = new Refresh(), samples = new Refresh(), tests = new Refresh();
+            var screens = new object[]
+            {
+                Screen<AnimalViewModel>(events, animals), Screen<SampleViewModel>(events, samples), Screen<TestViewModel>(events, tests),
+            };
+
+            events.GetEvent<RefreshSampleDataGridEvent>().Publish(null);
+            Assert.Equal(new[] { 0, 1, 0 }, new[] { animals.Runs, samples.Runs, tests.Runs });
+            events.GetEvent<RefreshAnimalDataGridEvent>().Publish(null);
+            events.GetEvent<RefreshTestDataGridEvent>().Publish(null);
+            Assert.Equal(new[] { 1, 1, 1 }, new[] { animals.Runs, samples.Runs, tests.Runs });
+            GC.KeepAlive(screens);
+        }
+    }
+}
