@@ -10,8 +10,9 @@ namespace System.Windows.Interactivity
     /// <summary>
     /// Runs its actions whenever the event named <see cref="EventName"/> is raised on
     /// <see cref="SourceObject"/>, or on the element the trigger is attached to when no source is
-    /// set. The event may be any public CLR event (the project listens to Prism's
-    /// InteractionRequest "Raised") or a routed event of a UIElement or ContentElement. Each
+    /// set (a bound SourceObject that is still null listens to nothing). The event may be any
+    /// public CLR event (the project listens to Prism's InteractionRequest "Raised") or a routed
+    /// event of a UIElement or ContentElement. Each
     /// action gets the event's arguments (the handler's last parameter) as its parameter.
     /// </summary>
     public class EventTrigger : TriggerBase
@@ -73,7 +74,8 @@ namespace System.Windows.Interactivity
 
         private void Subscribe(object sourceObject, string name)
         {
-            object source = sourceObject ?? AssociatedObject;
+            // A SourceObject that is bound but still null (no DataContext yet) means no source.
+            object source = sourceObject ?? (ReadLocalValue(SourceObjectProperty) == DependencyProperty.UnsetValue ? AssociatedObject : null);
             if (source == null || string.IsNullOrEmpty(name))
                 return;
 

@@ -7,9 +7,10 @@ namespace System.Windows.Interactivity
 {
     /// <summary>
     /// A trigger: attached to an element, it runs its <see cref="Actions"/> when its condition
-    /// occurs (for <see cref="EventTrigger"/>, when an event is raised).
+    /// occurs (for <see cref="EventTrigger"/>, when an event is raised). A Freezable, so that in an
+    /// element's <see cref="Interaction"/> triggers it sees the element's DataContext.
     /// </summary>
-    public abstract class TriggerBase : DependencyObject
+    public abstract class TriggerBase : Freezable
     {
         private DependencyObject associatedObject;
 
@@ -80,6 +81,8 @@ namespace System.Windows.Interactivity
         }
 
         internal DependencyObject AttachedElement => associatedObject;
+
+        protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
     }
 
     /// <summary>
