@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -6,18 +7,20 @@ using System.Threading.Tasks;
 using ModelDataAccess;
 using Prism.Events;
 using Unity;
+using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;
 using VELRATOR.ServicesModuleProject;
+using VELRATOR.ServicesModuleProject.Interfaces;
 using Xunit;
 
 namespace Enterprise.Tests.Start
 {
     /// <summary>
     /// The old Clis version's three screens (cattle, samples, tests) as ClisMainModule builds them:
-    /// their activation and the header's Refresh.
+    /// their activation, the header's Refresh and the grids' selection.
     /// </summary>
     public class ClisOldVersionScreensTests
     {
@@ -64,7 +67,7 @@ namespace Enterprise.Tests.Start
         public void CattleScreen_ActivationShowsAndHidesItsStatusBar()
         {
             var events = new EventAggregator();
-            var shown = new System.Collections.Generic.List<object>();
+            var shown = new List<object>();
             events.GetEvent<ShowStatusBar>().Subscribe(i => shown.Add(i));
             events.GetEvent<HideStatusBar>().Subscribe(o => shown.Add("hidden"));
             var screen = Screen<AnimalViewModel>(events, new Refresh());
@@ -96,6 +99,45 @@ namespace Enterprise.Tests.Start
             events.GetEvent<RefreshTestDataGridEvent>().Publish(null);
             Assert.Equal(new[] { 1, 1, 1 }, new[] { animals.Runs, samples.Runs, tests.Runs });
             GC.KeepAlive(screens);
+        }
+    
+        /// <summary>
+        /// Runs on the calling thread what the program hands to the WPF dispatcher.
+        /// </summary>
+        private class OnThisThread : SharedScaffoldingService, ISharedScaffoldingService
+        {
+            public OnThisThread() : base(new StopwatchService(), new Log4NetService(), null, null) { }
+
+            void ISharedScaffoldingService.UIThread2(Action action) => action();
+        }
+
+        [Fact]
+        public void CattleGridSelection_NarrowsTheSampleAndTestGrids()
+        {
+            // Numeric ids: the entities compare by ToString, which is empty for every id with letters.
+            var t1 = new Test { Id = 1, TestId = "T1|1" };
+            var t2 = new Test { Id = 2, TestId = "T2|1" };
+            var s1 = new Sample { Id = 1, LabNr = "17", Tests = new List<Test> { t1 } };
+            var s2 = new Sample { Id = 2, LabNr = "18", Tests = new List<Test> { t2 } };
+            var adam = new Animal { Id = 1, IdStr = "005000001", Samples = new List<Sample> { s1, s2 } };
+            var ewa = new Animal { Id = 2, IdStr = "005000002", Samples = new List<Sample>() };
+            var model = new AnimalModel();
+            model.Collection.Add(adam);
+            model.Collection.Add(ewa);
+            // The cattle screen's SelectionService2; its grids' SelectedItem bind SelectedAnimal and
+            // SelectedSample, and its sample and test grids show the model's Child and GrandChild.
+            var selection = new AnimalGenericSelectionService(model, new OnThisThread());
+
+            selection.SelectedAnimal = adam;
+            Assert.Equal(new[] { s1, s2 }, model.Child);
+            Assert.Equal(new[] { t1 }, model.GrandChild);
+
+            selection.SelectedSample = s2;
+            Assert.Equal(new[] { t2 }, model.GrandChild);
+
+            selection.SelectedAnimal = ewa;
+            Assert.Empty(model.Child);
+            Assert.Empty(model.GrandChild);
         }
     }
 }

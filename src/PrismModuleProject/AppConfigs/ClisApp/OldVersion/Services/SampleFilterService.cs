@@ -140,8 +140,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
 
         /// <summary>
-        /// Filters on IzolatQuantity by the selected quantity's name. IsolateQuantities filters the
-        /// same field, so both must match when both are set.
+        /// Filters on the sample's Quantity by the selected quantity's name; IsolateQuantities
+        /// filters IzolatQuantity.
         /// </summary>
         private Quantity quantities;
         public Quantity QuantitiesFilter {
@@ -374,7 +374,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 FilterDate(s.IsolationDate, IsolationDate, (x, f) => x == f) &&
                 FilterDate(s.IsolationDate, IsolationDateMin, (x, f) => x >= f) &&
                 FilterDate(s.IsolationDate, IsolationDateMax, (x, f) => x <= f) &&
-                FilterNullableDictionary(s.IzolatQuantity,(QuantitiesFilter == null ? "" : QuantitiesFilter.Name)) &&
+                FilterNullableDictionary(s.Quantity,(QuantitiesFilter == null ? "" : QuantitiesFilter.Name)) &&
                 FilterDouble(s.DNAConcentration, DNAConcentration, (x, f) => x.ToString().Contains(f.ToString())) &&
                 FilterDouble(s.DNAConcentration, DNAConcentrationMin, (x, f) => x >= f) &&
                 FilterDouble(s.DNAConcentration, DNAConcentrationMax, (x, f) => x <= f) &&
