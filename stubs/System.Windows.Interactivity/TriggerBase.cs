@@ -2,6 +2,7 @@
 // Written for this project from what its callers need; not the library's own source.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Windows.Markup;
 
 namespace System.Windows.Interactivity
 {
@@ -10,6 +11,7 @@ namespace System.Windows.Interactivity
     /// occurs (for <see cref="EventTrigger"/>, when an event is raised). A Freezable, so that in an
     /// element's <see cref="Interaction"/> triggers it sees the element's DataContext.
     /// </summary>
+    [ContentProperty(nameof(Actions))]
     public abstract class TriggerBase : Freezable
     {
         private DependencyObject associatedObject;

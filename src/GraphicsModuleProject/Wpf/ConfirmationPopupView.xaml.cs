@@ -21,6 +21,21 @@ namespace VELRATOR.GraphicsModuleProject.Wpf
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Yes confirms and closes; No closes leaving Confirmed false. ConfirmationPopupAction hands
+        /// the confirmation back once the window has closed.
+        /// </summary>
+        private void Yes_Click(object sender, RoutedEventArgs e)
+        {
+            ((Confirmation)DataContext).Confirmed = true;
+            Close();
+        }
+
+        private void No_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+
         #region IInteractionRequestAware Members
 
         /// <summary>
