@@ -106,7 +106,10 @@ namespace Enterprise.Tests.Start
         /// </summary>
         private class OnThisThread : SharedScaffoldingService, ISharedScaffoldingService
         {
-            public OnThisThread() : base(new StopwatchService(), new Log4NetService(), null, null) { }
+            public OnThisThread()
+                : base(new StopwatchService(), new Log4NetService(), new ErrorHandlerService(new Log4NetService()), new SharedReportingService(new Log4NetService()))
+            {
+            }
 
             void ISharedScaffoldingService.UIThread2(Action action) => action();
         }
@@ -138,6 +141,21 @@ namespace Enterprise.Tests.Start
             selection.SelectedAnimal = ewa;
             Assert.Empty(model.Child);
             Assert.Empty(model.GrandChild);
+        }
+    
+        [Fact]
+        public void EditSample_EditsACloneOfTheSelectedSample()
+        {
+            var adam = new Animal { Id = 1, IdStr = "005000001" };
+            var sample = new Sample { Id = 1, LabNr = "17", Nr = "B-3", Animal = adam, Tests = new List<Test>() };
+            var selection = new AnimalGenericSelectionService(new AnimalModel(), new OnThisThread()) { SelectedSample = sample };
+            var edit = new EditSampleConfirmation(null, selection, null, new OnThisThread(), null, new LabDialogValidationService(new EventAggregator()));
+
+            edit.Initialization();
+
+            Assert.Same(sample, edit.SampleOriginal);
+            Assert.NotSame(sample, edit.Sample);
+            Assert.Equal(new[] { "17", "B-3", "005000001" }, new[] { edit.SampleId, edit.Sample.Nr, edit.AnimalId });
         }
     }
 }

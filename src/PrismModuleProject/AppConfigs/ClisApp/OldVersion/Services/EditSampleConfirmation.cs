@@ -28,6 +28,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                // The selected sample is kept as the original, which the caller passes to
                // UpdateRecord.
                SampleOriginal = selection.SelectedSample;
+               // The dialog edits a clone, as the animal and test dialogs do.
+               Sample = (Sample)SampleOriginal.Clone();
+               SampleId = Sample.LabNr;
                Animal = Sample.Animal;
 
                // The animal Id shown in the dialog comes from the sample's animal.
