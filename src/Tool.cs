@@ -188,9 +188,14 @@ namespace VELRATOR
             return Regex.Replace(value, @"\s+", replacement);
         }
 
+        /// <summary>
+        /// True for a value made of letters alone, or empty: Animal's and Sample's identity texts
+        /// (ToString01/02) take such an id for no id and give an empty text, while ids of letters
+        /// and digits (PL00004, SPG123) keep their own text.
+        /// </summary>
         public static bool HasLetters(this string value)
         {
-            return value.Any(char.IsLetter);
+            return value.All(char.IsLetter);
         }
 
         /// <summary>

@@ -554,8 +554,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         /// <summary>
         /// Identity text is IdStr joined to Id with all whitespace removed. For example, IdStr "PL
-        /// 12" with Id 7 gives "PL127". This makes "PL1"+27 and "PL12"+7 equal. An IdStr containing
-        /// letters gives an empty string, so all such animals compare equal to each other.
+        /// 12" with Id 7 gives "PL127". This makes "PL1"+27 and "PL12"+7 equal. An IdStr of letters
+        /// alone, or empty (Tool.HasLetters), gives an empty string.
         /// </summary>
         private string ToString02()
         {

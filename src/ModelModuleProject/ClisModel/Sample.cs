@@ -448,8 +448,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         private string ToString02()
         {
-            // Any LabNr for which HasLetters is true gives an empty string. Equals and GetHashCode
-            // are built on this result, so all such samples compare equal to each other. A sample
+            // A LabNr of letters alone, or empty (HasLetters), gives an empty string; Equals and
+            // GetHashCode are built on this result. A sample
             // with no LabNr yet (an imported one while it is read) counts as an empty LabNr.
             if ((LabNr ?? "").HasLetters()) return "";
             // The Id is appended directly with no separator, so LabNr "123" with Id 4 and LabNr

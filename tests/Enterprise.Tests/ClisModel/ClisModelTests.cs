@@ -89,6 +89,17 @@ namespace Enterprise.Tests.ClisModel
             Assert.Equal("Animal id data corrupted", Assert.Throws<Exception>(() => animal.ToStringForDuplicate()).Message);
         }
 
+        [Fact]
+        public void AnimalsAndSamples_AreTheSameOnlyByTheirOwnIds()
+        {
+            // Selections (SetProperty) and duplicate look-ups compare with Equals: two animals or
+            // samples with other ids of letters and digits are not the same record.
+            Assert.NotEqual(Calf(), new Animal { Id = 8, IdStr = "PL00005" });
+            Assert.Equal(Calf(), new Animal { Id = 7, IdStr = "PL00004" });
+            Assert.NotEqual(new Sample { Id = 1, LabNr = "SPG1" }, new Sample { Id = 2, LabNr = "SPG2" });
+            Assert.Equal(new Sample { LabNr = null }.GetHashCode(), new Sample { LabNr = "" }.GetHashCode());
+        }
+
         [Theory]
         [InlineData("AnimalIdEqual", "PL00004", true)]
         [InlineData("AnimalIdEqual", "PL00005", false)]
