@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using System.Windows.Media;
 using CanvasControls;
 using Logic;
 using PhysicsNamespace;
@@ -45,6 +46,10 @@ namespace GameEngine
             canvas.Dispatcher.Invoke(() =>
             {
                 canvas.Render(data.shapes);
+                // The vectors were made on the loop's thread, and a visual draws only on the
+                // thread that made it, so each gets one of the UI thread's.
+                foreach (var vector in data.VectorAnalitics)
+                    vector.shapeVisual = new DrawingVisual();
                 canvas.Render(data.VectorAnalitics);
             });
         }
