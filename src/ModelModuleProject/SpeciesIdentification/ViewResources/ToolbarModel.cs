@@ -239,7 +239,8 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification.ViewResources
 			{
 				Title = "Znajdź ekspertyzy",
 				Command = interactions.Interactions[InteractionMode.Master][InteractionType.Filter].Command,
-				CommandParmeter = CurrentFilter
+				// Only a sample grid's filter: another grid's filter is no SISampleFilter2 for the command.
+				CommandParmeter = CurrentFilter as SISampleFilter2
 			};
 
 			if (ToolbarResource.Contains(e))
@@ -247,7 +248,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification.ViewResources
 				ToolbarResource.Remove(e);
 			}
 
-			// The find button is placed at position 2 only when a current filter exists; without
+			// The find button is placed at position 2 only when the current filter is a sample filter; without
 			// one it stays removed. The list must already hold at least two items or Insert
 			// throws.
 			if (e.CommandParmeter != null)
