@@ -40,7 +40,8 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
                 {
                     Address init = (Address)con.Content;
                     var customCtrl = new CustomizableDialog();
-                    customCtrl.Initialize<Address, Address, object, object>(init, DialogType.New, true);
+                    // The container reaches the country, province, locality and correspondence combo boxes.
+                    customCtrl.Initialize<Address, Address, object, object>(SIGlobal.Container, init, DialogType.New, true);
                     CreateWindow(customCtrl, "Nowy adres");
                     var vm = (DialogViewModel)customCtrl.DataContext;
                     // Passing the Confirmation lets the dialog view model record the user's answer
