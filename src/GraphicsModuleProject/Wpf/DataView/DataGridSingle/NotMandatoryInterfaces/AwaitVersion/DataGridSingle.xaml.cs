@@ -51,8 +51,6 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         {
             var ctx = new DataGridSingleViewModelServerPaging<M, F>(container, title, null, pl);
             ctx.Title = title;
-            // The selected rows reach the selection service, whose list the group menu items pass on.
-            MasterDataGrid.SelectionChanged += (sender, arg) => ctx.MasterMultiSelectionService?.SelectionChanged.Execute(MasterDataGrid.SelectedItems);
             M mt;
             mt = new M();
 
