@@ -46,7 +46,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.MailView
                         client.CC = mailCC;
                         client.Subject = mailSub;
                         client.Body = mailText;
-                        client.SendMsg(SMPT, false);
+                        // The client's answer (sent, or the error) is listed under the form.
+                        Log.Add(client.SendMsg(SMPT, false));
                   }, () => { return true; });
             }
             public string Title { get => title; set => title = value; }

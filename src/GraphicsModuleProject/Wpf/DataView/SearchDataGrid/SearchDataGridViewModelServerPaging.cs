@@ -521,13 +521,13 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
         }
         /// <summary>
         /// This event hides the one inherited from BindableBase. Start, End and TotalItems are
-        /// raised only through this event, while properties set with SetProperty are raised through
-        /// the base event.
+        /// raised through this event and through the base one, which the view's bindings listen to.
         /// </summary>
         public new event PropertyChangedEventHandler PropertyChanged;
 
         private void NotifyPropertyChanged(string propertyName)
         {
+            OnPropertyChanged(propertyName);
             if (PropertyChanged != null)
             {
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
