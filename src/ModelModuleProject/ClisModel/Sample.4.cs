@@ -76,14 +76,18 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newTestInteraction = new InteractionRequest<IConfirmation>();
                 var newTestCommand = new DelegateCommand<Sample>((obj) =>
                 {
+                    // The new test dialog (NewTestDialogAction) takes a Test of this sample, numbered
+                    // as Sample.8's InvokeOnNewChild numbers it; a confirmed test is inserted.
+                    var test = new Test { Sample = obj, SampleId = obj.Id };
+                    test.TestIdStr(obj.LabNr);
                     newTestInteraction.Raise(
                     new Confirmation
                     {
                         Title = "Div",
-                        Content = new Animal(),
+                        Content = test,
 
                     },
-                        c => { });
+                        c => { if (c.Confirmed) { test.ResetNavigation(); Test.Commands2[(int)enCommand.InsertCommand].Command.Execute(test); } });
                 });
                 InteractionInfo<Sample> newTestInfo = new InteractionInfo<Sample>
                 {
