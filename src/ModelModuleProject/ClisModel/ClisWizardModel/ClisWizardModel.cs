@@ -188,9 +188,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         #region DictPage
         private async Task AddMissingDictAsync(object arg)
         {
-            // Only steps 0–2 add entries here. Steps 0 and 1 use the animal lookups, and step 2
-            // uses the sample ones.
-            if (this.ImportStep == 0 || this.ImportStep == 1)
+            // Only steps 0–2 add entries here. Step 1 and step 0's animal dictionaries page
+            // (PageNr 6) use the animal lookups; step 2 and step 0's sample page (7) the sample ones.
+            if ((this.ImportStep == 0 && this.PageNr == 6) || this.ImportStep == 1)
             {
                 this.AddMissingDict<Sex>(this.SexDict);
                 this.AddMissingDict<Race>(this.RaceDict);
@@ -199,7 +199,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 // CanUpdateAddMissingDict reads, is recounted.
                 await this.AnimalDictionariesConflicts();
             }
-            else if (this.ImportStep == 2)
+            else if (this.ImportStep == 0 || this.ImportStep == 2)
             {
                 this.AddMissingDict<SampleType>(this.SampleTypeDict);
                 this.AddMissingDict<Quantity>(this.QuantityDict);
