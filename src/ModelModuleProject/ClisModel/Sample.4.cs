@@ -35,6 +35,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newInteraction = new InteractionRequest<IConfirmation>();
                 var newCommand = new DelegateCommand<Sample>((obj) =>
                 {
+                    // Each New fills a fresh sample, as Sample.8's InvokeOnDialogClosed does (the menu's
+                    // parameter is one sample for every click, left holding the last one entered).
+                    obj = new Sample();
                     newInteraction.Raise(
                     new Confirmation
                     {
