@@ -35,6 +35,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newInteraction = new InteractionRequest<IConfirmation>();
                 var newCommand = new DelegateCommand<Sample>((obj) =>
                 {
+                    // Each New fills a fresh sample, as Sample.8's InvokeOnDialogClosed does (the menu's
+                    // parameter is one sample for every click, left holding the last one entered).
+                    obj = new Sample();
                     newInteraction.Raise(
                     new Confirmation
                     {
@@ -76,14 +79,18 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newTestInteraction = new InteractionRequest<IConfirmation>();
                 var newTestCommand = new DelegateCommand<Sample>((obj) =>
                 {
+                    // The new test dialog (NewTestDialogAction) takes a Test of this sample, numbered
+                    // as Sample.8's InvokeOnNewChild numbers it; a confirmed test is inserted.
+                    var test = new Test { Sample = obj, SampleId = obj.Id };
+                    test.TestIdStr(obj.LabNr);
                     newTestInteraction.Raise(
                     new Confirmation
                     {
                         Title = "Div",
-                        Content = new Animal(),
+                        Content = test,
 
                     },
-                        c => { });
+                        c => { if (c.Confirmed) { test.ResetNavigation(); Test.Commands2[(int)enCommand.InsertCommand].Command.Execute(test); } });
                 });
                 InteractionInfo<Sample> newTestInfo = new InteractionInfo<Sample>
                 {
