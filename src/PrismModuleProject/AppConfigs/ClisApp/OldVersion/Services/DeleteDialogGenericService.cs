@@ -62,6 +62,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
             dynamic viewModel = new System.Dynamic.ExpandoObject();
             viewModel.Confirmation = new Confirmation {Title = Title, Content = list};
             viewModel.PopupCallback = CallBackFromPopUp();
+            // The shell's handler (ClisMainModule) reads FinishCallback too; none replaces the callback.
+            viewModel.FinishCallback = null;
             return viewModel;
         }
 
