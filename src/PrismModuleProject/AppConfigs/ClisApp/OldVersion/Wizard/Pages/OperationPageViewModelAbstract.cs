@@ -67,6 +67,8 @@ namespace   VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pag
             // After one run, the command and the worker are dropped. RunOperation returns null
             // until Initilize runs again.
             operationWorkCommand = null;
+            // The page's button lets go of the dropped command (a second press would find no worker).
+            OnPropertyChanged(() => RunOperation);
             operationWorkerThread.Dispose();
             operationWorkerThread = null;
         }
