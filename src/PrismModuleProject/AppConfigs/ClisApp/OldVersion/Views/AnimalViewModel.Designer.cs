@@ -40,6 +40,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportAnimalCommand = new DelegateCommand(ExportAnimals);
+            // The tab header (the shell binds each body tab to its view model's Title).
+            Title = "Animals";
             eventAggregator.GetEvent<RefreshAnimalDataGridEvent>().Subscribe(OnRefreshAnimalDataGrid);
             // The grids' views over this view's model, each with its filter (see CreateFilter2).
             CreateFilter2(AnimalModel.Collection);

@@ -25,6 +25,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportSampleCommand = new DelegateCommand(ExportCsv2);
+            Title = "Samples";
             eventAggregator.GetEvent<RefreshSampleDataGridEvent>().Subscribe(OnRefreshSampleDataGrid);
             // The grids' views over this view's model, each with its filter (see CreateFilter2).
             CreateFilter2(SampleModel.Collection);

@@ -26,6 +26,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
             : base(container, eventAggregator, loggerService, dictionariesService, selection, multiselection, animalModel, sampleModel, testModel, animalFilterService, sampleFilterService, testFilterService, errorHandler, sharedScaffoldingService, sharedReportingService, pathService, gridHeadersService, refreshService, newDialogService, editDialogService, deleteDialogService)
         {
             ExportTestCommand = new DelegateCommand<object>(ExportTests);
+            Title = "Tests";
             eventAggregator.GetEvent<RefreshTestDataGridEvent>().Subscribe(OnRefreshTestDataGrid);
             // The grids' views over this view's model, each with its filter (see CreateFilter2).
             CreateFilter2(TestModel.Collection);
