@@ -14,7 +14,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 // Writes the same ConfigModel.Instance that the ConfigModel property returns, so
                 // edits made through bindings are what gets saved.
                 DataSerialization.Serialize<ConfigModel>(
-                    ConfigModel.Instance, "C:\\clis\\config.xml");
+                    ConfigModel.Instance, ConfigModel.ConfigFile);
             }, () => true);
             
         }

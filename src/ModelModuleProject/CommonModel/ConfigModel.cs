@@ -12,8 +12,11 @@ namespace VELRATOR.ModelModuleProject.CommonModel
     [Serializable]
     public class ConfigModel
     {
-        public static ConfigModel Instance { get; } = File.Exists("C:\\clis\\config.xml")
-            ? DataSerialization.Deserialize<ConfigModel>("C:\\clis\\config.xml") : new ConfigModel();
+        /// <summary>Where the config view saves the settings and they are read back from.</summary>
+        public const string ConfigFile = "C:\\clis\\config.xml";
+
+        public static ConfigModel Instance { get; } = File.Exists(ConfigFile)
+            ? DataSerialization.Deserialize<ConfigModel>(ConfigFile) : new ConfigModel();
 
         public GraphicStyle GraphicStyle { get; set; }
     }
