@@ -8,6 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel.DataAnnotations.Schema;
 using VELRATOR.ModelModuleProject.CommonModel.Config;
+using VELRATOR.ModelModuleProject.ClisModel;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 {
@@ -128,14 +129,50 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
             throw new NotImplementedException();
         }
 
+        /// <summary>
+        /// The record log tab's page: the Clis database's rows that pass the header filters.
+        /// </summary>
         public Task<List<RecordLog>> QueryForMaster(int start, int count)
         {
-            throw new NotImplementedException();
+            return Page(CtxGlb.Ctx.RecordLog.AsNoTracking(), start, count).ToListAsync();
         }
 
         public Task<int> QueryForMasterCount()
         {
-            throw new NotImplementedException();
+            return FilterQuery(filter, CtxGlb.Ctx.RecordLog.AsNoTracking()).CountAsync();
+        }
+
+        /// <summary>
+        /// The rows of the logs that pass filter, in Id order, from start on, count at most.
+        /// </summary>
+        public static IQueryable<RecordLog> Page(IQueryable<RecordLog> logs, int start, int count)
+        {
+            return FilterQuery(filter, logs).OrderBy(r => r.Id).Skip(start).Take(count);
+        }
+
+        /// <summary>
+        /// The header filters as RecordLogFilter.Filter applies them: a blank box passes every row,
+        /// a text box keeps the rows whose field is empty or contains its text, and each date box
+        /// that holds a date compares the log date with it.
+        /// </summary>
+        public static IQueryable<RecordLog> FilterQuery(RecordLogFilter f, IQueryable<RecordLog> logs)
+        {
+            string user = f.UserF, group = f.GroupF, operation = f.LogOperationF, entry = f.LogEntryF;
+            if (!string.IsNullOrEmpty(user)) logs = logs.Where(r => r.User == null || r.User.Contains(user));
+            if (!string.IsNullOrEmpty(group)) logs = logs.Where(r => r.Group == null || r.Group.Contains(group));
+            if (!string.IsNullOrEmpty(operation)) logs = logs.Where(r => r.LogOperation == null || r.LogOperation.Contains(operation));
+            if (!string.IsNullOrEmpty(entry)) logs = logs.Where(r => r.LogEntry == null || r.LogEntry.Contains(entry));
+            DateTime? equal = Date(f.LogDateFEqual), less = Date(f.LogDateFLess), greater = Date(f.LogDateFGreater);
+            if (equal != null) logs = logs.Where(r => r.LogDate == equal);
+            if (less != null) logs = logs.Where(r => r.LogDate < less);
+            if (greater != null) logs = logs.Where(r => r.LogDate > greater);
+            return logs;
+        }
+
+        private static DateTime? Date(string text)
+        {
+            DateTime? parsed = Tool.ParseDateNullable(text);
+            return parsed == new DateTime() ? null : parsed;
         }
 
         public Task<List<RecordLog>> FilterQueryForMaster(int start, int pageSize)
