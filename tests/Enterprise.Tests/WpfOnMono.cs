@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Reflection.Emit;
 
@@ -8,8 +9,9 @@ namespace Enterprise.Tests
     /// Mono has no WPF and will not compile a method that names MessageBox (or build a class with
     /// a SaveFileDialog field) even where the call is never reached. Under Mono only, this answers
     /// the load of PresentationFramework with an in-memory assembly holding just those names:
-    /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none),
-    /// SaveFileDialog can only be created, and the few types the Clis entities and screens name are empty.
+    /// MessageBox.Show(string) fails the test that reaches it (tests keep to paths that show none)
+    /// unless the test's own AppDomain set <see cref="Shown"/>, SaveFileDialog can only be created,
+    /// and the few types the Clis entities and screens name are empty but for a DataContext.
     /// </summary>
     public static class WpfOnMono
     {
@@ -25,12 +27,39 @@ namespace Enterprise.Tests
         /// <summary>Call before the code under test runs; the first call puts the loader in place.</summary>
         public static void Install() { }
 
-        public static void Reached(string text) => throw new InvalidOperationException("MessageBox reached: " + text);
+        /// <summary>Set, MessageBox.Show adds its text here and returns.</summary>
+        public static List<string> Shown;
+
+        public static void Reached(string text)
+        {
+            if (Shown == null)
+                throw new InvalidOperationException("MessageBox reached: " + text);
+            Shown.Add(text);
+        }
 
         private static Type Class(ModuleBuilder mb, string name, Type parent)
         {
             var type = mb.DefineType(name, TypeAttributes.Public, parent);
             type.DefineDefaultConstructor(MethodAttributes.Public);
+            return type.CreateType();
+        }
+
+        /// <summary>FrameworkElement with a DataContext that only holds what is set.</summary>
+        private static Type Element(ModuleBuilder mb)
+        {
+            var type = mb.DefineType("System.Windows.FrameworkElement", TypeAttributes.Public, typeof(System.Windows.DependencyObject));
+            type.DefineDefaultConstructor(MethodAttributes.Public);
+            var field = type.DefineField("dataContext", typeof(object), FieldAttributes.Private);
+            const MethodAttributes accessor = MethodAttributes.Public | MethodAttributes.SpecialName | MethodAttributes.HideBySig;
+            var il = type.DefineMethod("get_DataContext", accessor, typeof(object), Type.EmptyTypes).GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Ldfld, field);
+            il.Emit(OpCodes.Ret);
+            il = type.DefineMethod("set_DataContext", accessor, null, new[] { typeof(object) }).GetILGenerator();
+            il.Emit(OpCodes.Ldarg_0);
+            il.Emit(OpCodes.Ldarg_1);
+            il.Emit(OpCodes.Stfld, field);
+            il.Emit(OpCodes.Ret);
             return type.CreateType();
         }
 
@@ -54,8 +83,10 @@ namespace Enterprise.Tests
             dialog.CreateType();
             // The Clis entities (Animal, Sample, Test) name these in their members' signatures and
             // fields, so Mono needs them to load those classes; none of them does anything here.
-            var element = Class(mb, "System.Windows.FrameworkElement", typeof(System.Windows.DependencyObject));
+            var element = Element(mb);
             Class(mb, "System.Windows.Controls.MenuItem", element);
+            // The old Clis shell's header view and its confirmation popup (UserControls).
+            Class(mb, "System.Windows.Controls.UserControl", Class(mb, "System.Windows.Controls.ContentControl", Class(mb, "System.Windows.Controls.Control", element)));
             Class(mb, "System.Windows.DataTemplate", typeof(object));
             Class(mb, "System.Windows.Style", typeof(object));
             // The Clis screens' base (MainViewModelBase) keeps its grids' view sources in fields.

@@ -15,8 +15,9 @@ namespace VELRATOR.ModelModuleProject.CommonModel
         /// <summary>Where the config view saves the settings and they are read back from.</summary>
         public const string ConfigFile = "C:\\clis\\config.xml";
 
-        public static ConfigModel Instance { get; } = File.Exists(ConfigFile)
-            ? DataSerialization.Deserialize<ConfigModel>(ConfigFile) : new ConfigModel();
+        /// <summary>A file that cannot be read (Deserialize shows why) gives the defaults too.</summary>
+        public static ConfigModel Instance { get; } = (File.Exists(ConfigFile)
+            ? DataSerialization.Deserialize<ConfigModel>(ConfigFile) : null) ?? new ConfigModel();
 
         public GraphicStyle GraphicStyle { get; set; }
     }

@@ -56,22 +56,36 @@ namespace Enterprise.Tests.Model
             AppDomain.CurrentDomain.SetData("style", ConfigModel.Instance.GraphicStyle.ToString());
         }
 
+        /// <summary>
+        /// With MONO_IOMAP File.Open finds C:\clis\config.xml at C:/clis/config.xml but
+        /// File.Exists looks for the name as written: a link joins the two, as on Windows.
+        /// </summary>
+        private void Link() =>
+            Process.Start(new ProcessStartInfo("ln", "-s \"C:/clis/config.xml\" \"C:\\clis\\config.xml\"") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true }).WaitForExit();
+
         [MonoFact]
         public void SavedStyle_IsTheNextRunsStyle()
         {
             Run(Save);
-            // With MONO_IOMAP File.Open finds C:\clis\config.xml at C:/clis/config.xml but
-            // File.Exists looks for the name as written: a link joins the two, as on Windows.
-            Process.Start(new ProcessStartInfo("ln", "-s \"C:/clis/config.xml\" \"C:\\clis\\config.xml\"") { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardError = true }).WaitForExit();
+            Link();
 
             Assert.Equal(nameof(GraphicStyle.SecondIteration), Run(Read));
         }
 
-        /// <summary>No file yet (the first run): the defaults, and no message box.</summary>
+        /// <summary>A settings file that is no ConfigModel: its message, then the defaults.</summary>
         [MonoFact]
-        public void NoFile_GivesTheDefaults()
+        public void UnreadableFile_GivesTheDefaults()
         {
-            Assert.Equal(nameof(GraphicStyle.FirstIteration), Run(Read));
+            File.WriteAllText(Path.Combine(dir, "C:", "clis", "config.xml"), "not xml");
+            Link();
+
+            Assert.Equal(nameof(GraphicStyle.FirstIteration), Run(ReadUnreadable));
+        }
+
+        private static void ReadUnreadable()
+        {
+            WpfOnMono.Shown = new System.Collections.Generic.List<string>();
+            Read();
         }
 
         /// <summary>On Windows C:\clis\config.xml is the user's own settings file.</summary>
