@@ -578,7 +578,7 @@ namespace ModelDataAccess
             // The same text is first written to the log at Info level with Medium priority, then
             // published as a Confirmation for the message-box event to display.
             logger.Log(reportMsg,Category.Info,Priority.Medium);
-            eventAggregator.GetEvent<ShowCustomMessageBox2>().Publish(
+            eventAggregator.GetEvent<ShowCustomMessageBox22>().Publish(
                 new Confirmation()
                 {
                     Title = "Export",

@@ -16,6 +16,7 @@ using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ModelModuleProject.CommonModel;
 using Prism.Interactivity.InteractionRequest;
 using VELRATOR.GraphicsModuleProject.Wpf;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
 
 namespace VELRATOR.PrismModuleProject.Main
 {
@@ -125,7 +126,7 @@ namespace VELRATOR.PrismModuleProject.Main
 
             // Handled on the UI thread because it touches the shell's popup. The last argument
             // keeps the handler strongly referenced.
-            EventAggregator.GetEvent<AppConfigs.ClisApp.OldVersion.ShowCustomMessageBox2>().Subscribe(HandleShowCustomMessageBox2, ThreadOption.UIThread, true);
+            EventAggregator.GetEvent<ShowCustomMessageBox22>().Subscribe(HandleShowCustomMessageBox2, ThreadOption.UIThread, true);
 
 
             Boot.Container = this.Container;

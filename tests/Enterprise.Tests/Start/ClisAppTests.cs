@@ -243,7 +243,7 @@ namespace Enterprise.Tests.Start
         {
             var events = new EventAggregator();
             Confirmation shown = null;
-            events.GetEvent<ShowCustomMessageBox2>().Subscribe(c => shown = c);
+            events.GetEvent<ShowCustomMessageBox22>().Subscribe(c => shown = c);
 
             new Screen(events, new PathService(new DateService())).Report("Tests");
 

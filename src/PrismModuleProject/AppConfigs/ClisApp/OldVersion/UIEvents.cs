@@ -37,6 +37,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
 
     public class ShowCustomMessageBox2 : PubSubEvent<Prism.Interactivity.InteractionRequest.Confirmation> { }
 
+    /// <summary>The shell's popup (Bootstrapper); ShowCustomMessageBox2 is the wizard's.</summary>
+    public class ShowCustomMessageBox22 : PubSubEvent<Prism.Interactivity.InteractionRequest.Confirmation> { }
+
     #endregion
     
     /// <summary>

@@ -67,10 +67,6 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
 
         private void HandleShowCustomMessageBox2(Confirmation n)
         {
-            // Outside an open wizard (after a grid's export, say) the shell's popup shows it
-            // (Bootstrapper); this.view is null until a wizard was opened, and closed after.
-            if (this.view == null || !this.view.IsVisible)
-                return;
             CustomPopupViewModel vModel = (CustomPopupViewModel)this.view.CustomMessageBox.DataContext;
             vModel.Confirmation = n;
             vModel.RaiseCustomPopupViewCommand2.Execute(null);
