@@ -100,7 +100,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
 
         protected ImageBrush GetImageBrush()
         {
-          ImageSource source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(Image, UriKind.Relative));
+          ImageSource source = new System.Windows.Media.Imaging.BitmapImage(new System.Uri(Image, UriKind.RelativeOrAbsolute));
           ImageBrush brush = new ImageBrush(source);
           return brush;
         }
