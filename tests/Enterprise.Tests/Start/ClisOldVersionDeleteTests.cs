@@ -1,10 +1,18 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Serialization;
 using Prism.Events;
 using Prism.Interactivity.InteractionRequest;
+using Prism.Regions;
 using Unity;
+using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;
+using VELRATOR.PrismModuleProject.Configs;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using Xunit;
@@ -18,30 +26,64 @@ namespace Enterprise.Tests.Start
     {
         public ClisOldVersionDeleteTests() => WpfOnMono.Install();
 
+        /// <summary>
+        /// The shell's regions as far as the handler reads them: the header region (Prism's own,
+        /// which the shell's header host makes), holding the header view.
+        /// </summary>
+        private sealed class HeaderRegion : IRegionManager, IRegionCollection
+        {
+            private readonly IRegion header = (IRegion)Activator.CreateInstance(typeof(IRegion).Assembly.GetType("Prism.Regions.Region"), RegionNames.HeaderRegion, false);
+
+            public HeaderRegion(object view) => header.Add(view);
+
+            public IRegionCollection Regions => this;
+
+            public IRegion this[string regionName] => regionName == header.Name ? header : throw new KeyNotFoundException(regionName);
+
+            public bool ContainsRegionWithName(string regionName) => regionName == header.Name;
+
+            public IRegionManager RegisterViewWithRegion(string regionName, Type viewType) => throw new NotSupportedException();
+
+            public IRegionManager RegisterViewWithRegion(string regionName, Func<object> getContentDelegate) => throw new NotSupportedException();
+
+            public IEnumerator<IRegion> GetEnumerator() => new List<IRegion> { header }.GetEnumerator();
+
+            IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        }
+
+        /// <summary>
+        /// The shell's handler (ClisMainModule) hands the delete's payload to the header's
+        /// confirmation popup; the header view and its popup are made without their XAML.
+        /// </summary>
         [Fact]
         public void DeleteTests_AsksTheShellsConfirmationAndDecliningFinishes()
         {
             var events = new EventAggregator();
             var container = new UnityContainer();
             container.RegisterInstance<IEventAggregator>(events);
-            var selection = new TestMultiSelectionService(container);
-            var test = new Test { Id = 1, TestId = "T1|1" };
-            selection.SelectedTests.Add(test);
             var scaffolding = new SharedScaffoldingService(new StopwatchService(), new Log4NetService(), new ErrorHandlerService(new Log4NetService()), new SharedReportingService(new Log4NetService()));
+            container.RegisterInstance<ISharedScaffoldingService>(scaffolding);
+            var popupModel = new ConfirmationPopupViewModel();
+            var popup = (ConfirmationPopup)FormatterServices.GetUninitializedObject(typeof(ConfirmationPopup));
+            popup.DataContext = popupModel;
+            var header = FormatterServices.GetUninitializedObject(typeof(AppHeaderView));
+            typeof(AppHeaderView).GetField("confirmationPopup", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(header, popup);
+            container.RegisterInstance<IRegionManager>(new HeaderRegion(header));
+            var module = new ClisMainModule(container);
+            var handler = typeof(ClisMainModule).GetMethod("HandleShowConfirmationPopup", BindingFlags.Instance | BindingFlags.NonPublic);
+            events.GetEvent<ShowConfirmationPopup>().Subscribe(c => handler.Invoke(module, new[] { c }));
+
+            var selection = new TestMultiSelectionService(container);
+            selection.SelectedTests.Add(new Test { Id = 1, TestId = "T1|1" });
             var delete = new DeleteDialogGenericTestService(events, selection, null, scaffolding) { Title = "Delete Tests" };
             bool finished = false;
             delete.FinishCallback = () => finished = true;
             IConfirmation asked = null;
-            // As ClisMainModule.HandleShowConfirmationPopup reads the payload.
-            events.GetEvent<ShowConfirmationPopup>().Subscribe(c =>
+            popupModel.ConfirmationPopupViewRequest.Raised += (s, e) =>
             {
-                dynamic popupArgs = c;
-                System.Action<IConfirmation> callback = popupArgs.PopupCallback;
-                if (popupArgs.FinishCallback != null)
-                    callback = popupArgs.FinishCallback;
-                asked = popupArgs.Confirmation;
-                callback(asked);
-            });
+                asked = (IConfirmation)e.Context;
+                e.Callback();
+            };
 
             delete.DeleteList();
 

@@ -85,20 +85,29 @@ namespace Enterprise.Tests.Start
         public void RefreshEvents_EachReloadItsOwnScreen()
         {
             // The cattle screen reads its dictionaries on its first load only; this is a later refresh.
-            typeof(AnimalViewModel).GetField("dictionariesLoaded", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-            var events = new EventAggregator();
-            Refresh animals = new Refresh(), samples = new Refresh(), tests = new Refresh();
-            var screens = new object[]
+            var loaded = typeof(AnimalViewModel).GetField("dictionariesLoaded", BindingFlags.NonPublic | BindingFlags.Static);
+            object before = loaded.GetValue(null);
+            loaded.SetValue(null, true);
+            try
             {
-                Screen<AnimalViewModel>(events, animals), Screen<SampleViewModel>(events, samples), Screen<TestViewModel>(events, tests),
-            };
+                var events = new EventAggregator();
+                Refresh animals = new Refresh(), samples = new Refresh(), tests = new Refresh();
+                var screens = new object[]
+                {
+                    Screen<AnimalViewModel>(events, animals), Screen<SampleViewModel>(events, samples), Screen<TestViewModel>(events, tests),
+                };
 
-            events.GetEvent<RefreshSampleDataGridEvent>().Publish(null);
-            Assert.Equal(new[] { 0, 1, 0 }, new[] { animals.Runs, samples.Runs, tests.Runs });
-            events.GetEvent<RefreshAnimalDataGridEvent>().Publish(null);
-            events.GetEvent<RefreshTestDataGridEvent>().Publish(null);
-            Assert.Equal(new[] { 1, 1, 1 }, new[] { animals.Runs, samples.Runs, tests.Runs });
-            GC.KeepAlive(screens);
+                events.GetEvent<RefreshSampleDataGridEvent>().Publish(null);
+                Assert.Equal(new[] { 0, 1, 0 }, new[] { animals.Runs, samples.Runs, tests.Runs });
+                events.GetEvent<RefreshAnimalDataGridEvent>().Publish(null);
+                events.GetEvent<RefreshTestDataGridEvent>().Publish(null);
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { animals.Runs, samples.Runs, tests.Runs });
+                GC.KeepAlive(screens);
+            }
+            finally
+            {
+                loaded.SetValue(null, before);
+            }
         }
     
         /// <summary>
