@@ -241,9 +241,10 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
             List<Level1Parts> temp = RemoveNK(input);
             List<Level12Parts> parserdList = new List<Level12Parts>();
 
-            // Stops before the last index so temp[i + 1] exists; the final tag is never copied
-            // unless a rule consumed it, and a single tag gives an empty result.
-            for (int i = 0; i < temp.Count - 1; i++)
+            // Stops before the last index so temp[i + 1] exists; a final tag that no rule consumed
+            // is copied after the loop.
+            int i;
+            for (i = 0; i < temp.Count - 1; i++)
             {
                 foreach (Rule rule in rules)
                 {
@@ -264,6 +265,8 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
                     }
                 }
             }
+
+            if (i == temp.Count - 1) parserdList.Add(Convert(temp[i]));
 
             return parserdList;
         }
@@ -314,7 +317,8 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
         {
             List<Level123Parts> parserdList = new List<Level123Parts>();
 
-            for (int i = 0; i < inp.Count - 1; i++)
+            int i;
+            for (i = 0; i < inp.Count - 1; i++)
             {
                 foreach (Rule<Level12Parts,Level123Parts> rule in rules)
                 {
@@ -332,6 +336,8 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
                     }
                 }
             }
+
+            if (i == inp.Count - 1) parserdList.Add(Convert(inp[i]));
 
             return parserdList;
         }
@@ -356,7 +362,8 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
         {
             List<Level1234Parts> parserdList = new List<Level1234Parts>();
 
-            for (int i = 0; i < inp.Count - 1; i++)
+            int i;
+            for (i = 0; i < inp.Count - 1; i++)
             {
                 foreach (Rule<Level123Parts, Level1234Parts> rule in rules)
                 {
@@ -374,6 +381,8 @@ namespace VELRATOR.AlgorithmModuleProject.ParsingLanguage
                     }
                 }
             }
+
+            if (i == inp.Count - 1) parserdList.Add(Convert(inp[i]));
 
             return parserdList;
         }
