@@ -68,7 +68,7 @@ namespace CanvasControls
         /// </summary>
         public virtual void NotifyOnGroupSelection(object sender, List<Shape> e)
         {
-            this.GroupSelectionEvent(sender, e);
+            if (this.GroupSelectionEvent != null) this.GroupSelectionEvent(sender, e);
         }
 
         public virtual void ReciveShapeDataFromDialog(object sender, Shape e)
@@ -77,7 +77,7 @@ namespace CanvasControls
         public event EventHandler<object> RequestShapeData;
         public void RequestShapeDataFromDialog(object sender, object e)
         {
-            this.RequestShapeData(sender, e);
+            if (this.RequestShapeData != null) this.RequestShapeData(sender, e);
         }
         public event EventHandler<Shape> NotifyOnShapeData;
 
@@ -88,7 +88,7 @@ namespace CanvasControls
         /// <param name="e"></param>
         public void NotifyOnShapeChange(object sender, Shape e)
         {
-            this.NotifyOnShapeData(sender, e);
+            if (this.NotifyOnShapeData != null) this.NotifyOnShapeData(sender, e);
         }
 
         /// <summary>
