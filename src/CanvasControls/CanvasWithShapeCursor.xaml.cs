@@ -232,9 +232,13 @@ namespace CanvasControls
 			try
 			{
 				ShapeOperation = Operation.Insert;
+				SelectedShape = null;
+				this.MouseMove -= Selection_MouseMove;
 
-				// These handlers are added without first being removed, so each call to MenuInsert
-				// attaches another copy of them.
+				// These handlers are removed before being added, so repeated calls to MenuInsert
+				// attach only one copy of them.
+				this.MouseMove -= Canvas_MouseMove;
+				this.MouseDown -= Canvas_MouseDown;
 				this.MouseMove += Canvas_MouseMove;
 				this.MouseDown += Canvas_MouseDown;
 				this.MouseLeftButtonDown -= Selection_MouseLeftButtonDown;
