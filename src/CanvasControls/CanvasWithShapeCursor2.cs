@@ -407,6 +407,7 @@ namespace CanvasControls
                 if (ShapeOperation != Operation.Select)
                 {
                     ShapeOperation = Operation.Select;
+                    this.MouseMove -= this.MoveGroup_MouseMove;
                     // Handlers from the other modes are removed first; removing a handler that is
                     // not attached does nothing, so this is safe to repeat.
                     this.MouseMove -= this.Canvas_MouseMove;
@@ -433,6 +434,8 @@ namespace CanvasControls
                 if (ShapeOperation != Operation.Insert)
                 {
                     ShapeOperation = Operation.Insert;
+                    this.MouseMove -= this.Select_MouseMove;
+                    this.MouseMove -= this.MoveGroup_MouseMove;
                     this.MouseLeftButtonDown -= this.Select_MouseLeftButtonDown;
                     this.MouseLeftButtonDown -= this.SelectGroup_MouseLeftButtonDown;
                     this.MouseLeftButtonDown -= this.MoveGroup_MouseLeftButtonDown;
@@ -481,7 +484,7 @@ namespace CanvasControls
                     List<Shape> shapeList = new List<Shape>();
                     
                     // Reverses SelectedGroups in place, so the merged list takes shapes from the
-                    // last selected group first. SelectedGroups still holds the removed groups
+                    // last selected group first. SelectedGroups is cleared
                     // afterwards.
                     SelectedGroups.Reverse();
                     foreach (List<Shape> group in SelectedGroups)
@@ -490,6 +493,7 @@ namespace CanvasControls
                         Groups.Remove(group);
                     }
                     Groups.Add(shapeList);
+                    SelectedGroups.Clear();
                     System.Windows.MessageBox.Show("Group added");
                 }
                 else
@@ -509,6 +513,7 @@ namespace CanvasControls
             if (ShapeOperation != Operation.MoveGroup)
             {
                 ShapeOperation = Operation.MoveGroup;
+                this.MouseMove -= this.Select_MouseMove;
                 this.MouseLeftButtonDown -= this.Select_MouseLeftButtonDown;
                 this.MouseMove -= this.Canvas_MouseMove;
                 this.MouseDown -= this.Canvas_MouseDown;
@@ -527,6 +532,8 @@ namespace CanvasControls
             if (ShapeOperation != Operation.SelectGroup)
             {
                 ShapeOperation = Operation.SelectGroup;
+                this.MouseMove -= this.Select_MouseMove;
+                this.MouseMove -= this.MoveGroup_MouseMove;
                 this.MouseLeftButtonDown -= this.Select_MouseLeftButtonDown;
                 this.MouseMove -= this.Canvas_MouseMove;
                 this.MouseDown -= this.Canvas_MouseDown;
@@ -580,6 +587,8 @@ namespace CanvasControls
             if (ShapeOperation != Operation.SelectGroups)
             {
                 ShapeOperation = Operation.SelectGroups;
+                this.MouseMove -= this.Select_MouseMove;
+                this.MouseMove -= this.MoveGroup_MouseMove;
                 this.MouseLeftButtonDown -= this.Select_MouseLeftButtonDown;
                 this.MouseMove -= this.Canvas_MouseMove;
                 this.MouseDown -= this.Canvas_MouseDown;
