@@ -63,6 +63,7 @@ namespace VELRATOR.CodeGeneratorModuleProject.FileBasedGenerator.FilterCode
             else if (type == MyType.FilterString ||
                      type == MyType.FilterStringFromInt ||
                      type == MyType.FilterCheckbox ||
+                     type == MyType.FilterConditionalCheckbox ||
                      type == MyType.FilterString2 ||
                      type == MyType.FilterString3 || 
                      type == MyType.FilterCombo)
@@ -141,8 +142,8 @@ namespace VELRATOR.CodeGeneratorModuleProject.FileBasedGenerator.FilterCode
             string property2 = MapValue(MyField.FilterProp2, item.FieldsMap, args);
 
 
-            // FilterConditionalCheckbox gets its text set to empty here, although FilterInit2
-            // creates no reset command for it.
+            // FilterConditionalCheckbox gets its text set to empty here, and FilterInit2
+            // creates its reset command.
             if(type == MyType.FilterFirstStringAndInt ||
                type == MyType.FilterString ||
                type == MyType.FilterCheckbox||
