@@ -27,15 +27,20 @@ namespace VELRATOR.CodeGeneratorModuleProject.FileBasedGenerator.FilterCode
                 var property = MapValue(MyField.FilterProp, map.FieldsMap, args);
                 var property2 = MapValue(MyField.FilterProp2, map.FieldsMap, args);
 
-                // Every single-property type, range types included, only clears its base property
-                // here.
+                // Every type clears its base property here; range types also clear their
+                // Equal/Greater/Less properties.
                 if (type == MyType.FilterString || type == MyType.FilterStringFromInt || type == MyType.FilterCheckbox
                     || type == MyType.FilterConditionalCheckbox
                     || type == MyType.FilterString2 || type == MyType.FilterString3
-                    || type == MyType.FilterFirstStringAndInt || type == MyType.FilterRangeDatePicker
-                    || type == MyType.FilterCombo || type == MyType.FilterRangeDouble)
+                    || type == MyType.FilterCombo)
                 {
                     ResetProp(sb, property);
+                }
+                else if (type == MyType.FilterFirstStringAndInt || type == MyType.FilterRangeDatePicker
+                    || type == MyType.FilterRangeDouble)
+                {
+                    ResetProp(sb, property);
+                    ResetPropRange(sb, property);
                 }
                 else if (type == MyType.FilterCheckboxAndText)
                 {
@@ -60,7 +65,7 @@ namespace VELRATOR.CodeGeneratorModuleProject.FileBasedGenerator.FilterCode
         }
 
         /// <summary>
-        /// Not called in this class.
+        /// Clears the Equal, Greater and Less properties of a range filter.
         /// </summary>
         private void ResetPropRange(StringBuilder sb, string property)
         {
