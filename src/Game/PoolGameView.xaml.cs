@@ -14,6 +14,7 @@ namespace Game
         private ShapeGameLoop game;
         private GameState gameState;
         private Physics physic;
+        private System.Threading.Thread gameThread;
         
         public PoolGameView()
         {
@@ -45,7 +46,9 @@ namespace Game
         {
             // StartGame and Run execute in order on this worker, not the UI thread, so the window
             // keeps handling input while they run.
-            System.Threading.Thread gameThread = new System.Threading.Thread((object o) =>
+            if (gameThread != null && gameThread.IsAlive)
+                return;
+            gameThread = new System.Threading.Thread((object o) =>
             {
                 gameState.StartGame();
                 game.Run();
