@@ -25,12 +25,12 @@ namespace VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes.
             CustomizableInputViewModel<T> mod = new CustomizableInputViewModel<T>();
             mod.Item = item;
             // The item must implement IDialogBuilder. Otherwise DialogInfo stays null and
-            // data.Count below throws.
+            // the form is left empty.
             mod.FillData();
             // Bindings without their own Source resolve against this view model once the rows are
             // inside Root.
             this.DataContext = mod;
-            DockPanel[] inputUnit = AssembleInputUnit(mod.DialogInfo);
+            DockPanel[] inputUnit = AssembleInputUnit(mod.DialogInfo ?? new ObservableCollection<DialogInfo>());
 
             foreach (DockPanel panel in inputUnit)
                 this.Root.Children.Add(panel);
