@@ -173,11 +173,11 @@ namespace VELRATOR.GraphicsModuleProject.CustomizableInput.MultipleControlTypes.
                                 panelList.Add(controlsPanel);
                                 break;
                             }
-                        // OptionsControl3 is laid out by BuildOptionsCtr2, the same as
-                        // OptionsControl2, so it needs the same four entries.
+                        // OptionsControl3 is laid out by BuildOptionsCtr3, which reads entries
+                        // 0 to 6, so it needs at least seven entries.
                         case GroupControlType.OptionsControl3:
                             {
-                                var controlsPanel = this.BuildOptionsCtr2<T, I1, I2, I3>(controlList);
+                                var controlsPanel = this.BuildOptionsCtr3<T, I1, I2, I3>(controlList);
                                 panelList.Add(controlsPanel);
                                 break;
                             }
