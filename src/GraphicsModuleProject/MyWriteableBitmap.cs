@@ -52,9 +52,14 @@ namespace VELRATOR.GraphicsModuleProject
             // one 4-pixel row.
             var color = new byte[64];
 
-            var rect = new Int32Rect(
-                (int)e.GetPosition(image).X,
-                (int)e.GetPosition(image).Y, 4, 4);
+            int x = (int)e.GetPosition(image).X;
+            int y = (int)e.GetPosition(image).Y;
+            int w = System.Math.Min(4, writeableBitmap.PixelWidth - x);
+            int h = System.Math.Min(4, writeableBitmap.PixelHeight - y);
+            if (w <= 0 || h <= 0)
+                return;
+
+            var rect = new Int32Rect(x, y, w, h);
 
             writeableBitmap.WritePixels(rect, color, 4 * 4, 0);
         }
@@ -69,7 +74,7 @@ namespace VELRATOR.GraphicsModuleProject
             writeableBitmap.Lock();
 
             // Get a pointer to the back buffer.
-            int pBackBuffer = (int)writeableBitmap.BackBuffer;
+            long pBackBuffer = (long)writeableBitmap.BackBuffer;
 
             // Find the address of the pixel to draw.
             pBackBuffer += y * writeableBitmap.BackBufferStride;
