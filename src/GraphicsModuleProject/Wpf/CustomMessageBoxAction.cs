@@ -33,6 +33,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf
 
                 window.Closed += closeHandler;
 
+                window.FinishInteraction = window.Close;
+
                 // Modal; Invoke returns only after the window has closed and the callback has run.
                 window.ShowDialog();
             }
