@@ -20,6 +20,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.CustomizableComboBox
 
         string oldFilter = string.Empty;
         string currentFilter = string.Empty;
+        bool showAllItems;
 
         /// <summary>
         /// filterId selects which refresh events this instance reacts to. Boxes that share an id
@@ -191,15 +192,18 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.CustomizableComboBox
         private void ClearFilter()
         {
             currentFilter = string.Empty;
+            showAllItems = true;
             RefreshFilter();
+            showAllItems = false;
         }
 
         private bool FilterPredicate(object value)
         {
-            // Null items are always hidden. While the text is empty, every other item shows.
+            // Null items are always hidden. While the filter is cleared or the text is empty, every
+            // other item shows.
             if (value == null)
                 return false;
-            if (Text.Length == 0)
+            if (showAllItems || Text.Length == 0)
                 return true;
             return value.ToString().ToLower().Contains(Text.ToLower());
         }
