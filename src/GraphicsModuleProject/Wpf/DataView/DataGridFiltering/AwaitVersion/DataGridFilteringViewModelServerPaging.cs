@@ -53,6 +53,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVer
 		#region Constructor
 
 		public DataGridFilteringViewModelServerPaging(IUnityContainer container, Dispatcher dispatcher = null) {
+			base.PropertyChanged += (s, e) => PropertyChanged?.Invoke(s, e);
 			try {
 				Initialize(container, dispatcher);
 			} catch(Exception ex) { MessageBox.Show(ex.ToString()); }
@@ -232,10 +233,17 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVer
 
 		#region RefreshUI
 		public async Task RefreshUI() {
-			// WaitStop is not called here. RefreshOnPaging calls it when it completes.
+			// WaitStop is called here only when the lookup load fails. Otherwise RefreshOnPaging
+			// calls it when it completes.
 			this.WaitStart();
 			T source = new T();
-			await LoadDictionaries();
+			try {
+				await LoadDictionaries();
+			} catch(Exception ex) {
+				MessageBox.Show(ex.ToString());
+				this.WaitStop();
+				return;
+			}
 			await RefreshOnPaging();
 		}
 
@@ -339,9 +347,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVer
 						start = 0;
 						RefreshOnPaging();
 					}, () => {
-						// First is disabled while start is below one page size, so it stays off on
-						// the first page and on any start below pageSize.
-						var can = (start - pageSize < 0) ? false : true;
+						// First is enabled whenever start is past zero, even when it is less than
+						// one page size; it stays off on the first page.
+						var can = start > 0;
 						return can;
 					});
 				}
@@ -355,11 +363,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVer
 						// Guards start from going below zero when the command runs without its
 						// can-execute check.
 						if(start > 0) {
-							start -= pageSize;
+							start = Math.Max(0, start - pageSize);
 							RefreshOnPaging();
 						}
 					}, () => {
-						var can = (start - pageSize < 0) ? false : true;
+						var can = start > 0;
 						return can;
 					});
 				}
@@ -430,10 +438,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering.AwaitVer
 					NotifyPropertyChanged("TotalItems");
 					this.RaiseCanExecuteChanged();
 				}
-				// WaitStop also raises OnDataLoaded. When an exception is thrown above, it is not
-				// reached, so the busy indicator stays on.
-				this.WaitStop();
+				// WaitStop also raises OnDataLoaded. It runs in the finally block, so it is also
+				// reached when an exception is thrown above.
 			}catch(Exception ex) { MessageBox.Show(ex.ToString()); }
+			finally { this.WaitStop(); }
 		}
 		#endregion
 
