@@ -344,13 +344,18 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
         void HandleItemsList(object sender, 
                                   PropertyChangedEventArgs e)
         {
-            // Only the Result change carries data; other notices from the task wrapper are
-            // ignored.
+            // Only the Result and IsFaulted changes matter; other notices from the task wrapper
+            // are ignored.
             if (e.PropertyName == "Result")
             {
                 RealData(ItemsList.Result);
                 // WaitStop only raises OnDataLoaded. Hiding the indicator that WaitStart published
                 // is left to those subscribers.
+                WaitStop();
+            }
+            else if (e.PropertyName == "IsFaulted")
+            {
+                System.Windows.MessageBox.Show(ItemsList.Exception.ToString());
                 WaitStop();
             }
         }
@@ -462,7 +467,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                             start = 0;
                             RefreshOnPaging();
                         },
-                        () => start - pageSize < 0 ? false : true);
+                        () => start > 0);
                 return firstCommand;
             }
         }
@@ -475,15 +480,15 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                     previousCommand = new DelegateCommand(
                         () =>
                         {
-                            // Lets start step back one page at a time; the CanExecute below
-                            // already keeps start from going negative.
+                            // Lets start step back one page at a time, stopping at zero when start
+                            // is less than one page size.
                             if (start > 0)
                             {
-                                start -= pageSize;
+                                start = Math.Max(0, start - pageSize);
                                 RefreshOnPaging();
                             }
                         },
-                        () => start - pageSize < 0 ? false : true);
+                        () => start > 0);
                 return previousCommand;
             }
         }
@@ -556,10 +561,12 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
             add
             {
                 this.propertyChanged += value;
+                base.PropertyChanged += value;
             }
             remove
             {
                 this.propertyChanged -= value;
+                base.PropertyChanged -= value;
             }
         }
 
