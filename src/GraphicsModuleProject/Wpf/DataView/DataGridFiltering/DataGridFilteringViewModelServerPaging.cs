@@ -50,6 +50,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
         private DelegateCommand loadedCmd;
         //fields
         private bool blockTask = false;
+        private bool refreshPending = false;
         private bool loaded = false;
         //paging
         private int pageSize;
@@ -247,7 +248,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
             WaitStart();
 
             var t = new T();
-            await this.LoadDictionaries();
+            try
+            {
+                await this.LoadDictionaries();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+                WaitStop();
+                return;
+            }
 
             // This path does not set blockTask. HandleItemsCount still clears it when the count
             // arrives.
@@ -363,9 +373,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                         RefreshOnPaging();
                     }, () =>
                         {
-                            // Enabled only when start is at least one page size, meaning the grid
-                            // is not on the first page.
-                            return start - PageSize < 0 ? false : true;
+                            // Enabled whenever start is past zero, even when it is less than one
+                            // page size, meaning the grid is not on the first page.
+                            return start > 0;
                         });
                 return firstCommand;
             }
@@ -382,12 +392,12 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                             // first page.
                             if (start > 0)
                             {
-                                start -= PageSize;
+                                start = Math.Max(0, start - PageSize);
                                 RefreshOnPaging();
                             }
                         }, () =>
                         {
-                            return start - PageSize < 0 ? false : true;
+                            return start > 0;
                         });
                 return previousCommand;
             }
@@ -441,8 +451,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
         {
             try
             {
-                // A load is ignored while another is pending. blockTask is cleared only in
-                // HandleItemsCount, after both the page and the count have arrived.
+                // A load asked for while another is pending is queued and runs once that one
+                // ends. blockTask is cleared after both the page and the count have arrived, or
+                // when the load fails.
                 if (blockTask == false)
                 {
                     blockTask = true;
@@ -454,10 +465,15 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                     ItemsList = new NotifyTaskCompletion<List<T>>(model.QueryForMaster(start, pageSize));
                     ItemsList.PropertyChanged += HandleItemsList;
                 }
+                else
+                {
+                    refreshPending = true;
+                }
             }
             catch (Exception e)
             {
                 System.Windows.MessageBox.Show(e.ToString());
+                ReleaseGuard();
             }
 
         }
@@ -482,10 +498,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                     this.ItemsCount = new NotifyTaskCompletion<int>(model.QueryForMasterCount());
                     this.ItemsCount.PropertyChanged += HandleItemsCount;
                 }
+                else if (arg.PropertyName == "IsFaulted")
+                {
+                    HandlePagingFault(this.ItemsList.Exception);
+                }
             }
             catch (Exception e)
             {
-                System.Windows.MessageBox.Show(e.ToString());
+                HandlePagingFault(e);
             }
         }
 
@@ -506,15 +526,35 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
                     // when start changes.
                     RaiseCanExecuteChanged();
                     WaitStop();
-                    // Cleared last, so a paging command issued during the notifications above is
-                    // still ignored.
-                    blockTask = false;
+                    // Released last, so a paging command issued during the notifications above is
+                    // queued and runs now.
+                    ReleaseGuard();
+                }
+                else if (arg.PropertyName == "IsFaulted")
+                {
+                    HandlePagingFault(this.ItemsCount.Exception);
                 }
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
-                WaitStop();
+                HandlePagingFault(e);
+            }
+        }
+
+        private void HandlePagingFault(Exception e)
+        {
+            MessageBox.Show(e.ToString());
+            WaitStop();
+            ReleaseGuard();
+        }
+
+        private void ReleaseGuard()
+        {
+            blockTask = false;
+            if (refreshPending)
+            {
+                refreshPending = false;
+                RefreshOnPaging();
             }
         }
 
@@ -550,6 +590,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
         {
             add
             {
+                base.PropertyChanged += value;
                 PropertyChangedEventHandler handler = this.propertyChanged;
                 PropertyChangedEventHandler propertyChangedEventHandler;
                 do
@@ -563,6 +604,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridFiltering
             }
             remove
             {
+                base.PropertyChanged -= value;
                 PropertyChangedEventHandler handler = this.propertyChanged;
                 PropertyChangedEventHandler propertyChangedEventHandler;
                 do
