@@ -41,6 +41,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
         {
             try
             {
+                this.title = title;
                 if (conatainer != null)
                 {
                     this.conatainer = conatainer;
@@ -406,10 +407,19 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
 
         async public Task RefreshUI()
         {
-            // The wait indicator is turned on before the dictionaries load. It is turned off only
-            // when the count query in HandleItemsCount completes.
+            // The wait indicator is turned on before the dictionaries load. It is turned off when
+            // the count query in HandleItemsCount completes, or here when the dictionaries fail.
             WaitStart();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+                WaitStop();
+                return;
+            }
             RefreshPaging();
         }
 
@@ -501,9 +511,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                     },
                     () =>
                     {
-                        // Uses the same test as Previous, so First is enabled only once start is
-                        // at least one page past zero. Both stay disabled on the first page.
-                        return (start - pageSize >= 0) ? true : false;
+                        // First is enabled whenever start is past zero, even when it is less
+                        // than one page. Both stay disabled on the first page.
+                        return (start > 0) ? true : false;
                     });
                 }
                 return firstCommand;
@@ -518,12 +528,12 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                 {
                     previousCommand = new DelegateCommand(() =>
                     {
-                        start -= pageSize;
+                        start = Math.Max(0, start - pageSize);
                         RefreshPaging();
                     },
                     () =>
                     {
-                        return (start - pageSize >= 0) ? true : false;
+                        return (start > 0) ? true : false;
                     });
                 }
                 return previousCommand;
@@ -591,7 +601,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                 // filter state lives in the shared filter object, not in this new M, which is used
                 // only to reach the query. The handler is attached to each new
                 // NotifyTaskCompletion, and ItemsList is replaced each time, so HandleItemsList
-                // reads whatever ItemsList is current.
+                // handles only the one that is still current.
                 ItemsList = new NotifyTaskCompletion<List<M>>( master.FilterQueryForMaster(start, pageSize));
                 ItemsList.PropertyChanged += HandleItemsList;
             }
@@ -608,7 +618,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                 // The page rows are taken only after "Result" changes, which means the task has
                 // finished. The count query is started only after that, so the two queries run one
                 // after the other, and the wait indicator stays on through both.
-                if (arg.PropertyName == "Result")
+                if (arg.PropertyName == "Result" && ReferenceEquals(sender, ItemsList))
                 {
                     MasterPageItems.Clear();
                     foreach (var item in ItemsList.Result)
@@ -623,17 +633,21 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                     ItemsCount = new NotifyTaskCompletion<int>(master.QueryForMasterCount());
                     ItemsCount.PropertyChanged += HandleItemsCount;
                 }
+                else if (arg.PropertyName == "IsFaulted" && ReferenceEquals(sender, ItemsList))
+                {
+                    HandlePagingFault(ItemsList.Exception);
+                }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString());
+                HandlePagingFault(ex);
             }
         }
         void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
         {
             try
             {
-                if (arg.PropertyName == "Result")
+                if (arg.PropertyName == "Result" && ReferenceEquals(sender, ItemsCount))
                 {
                     // Start, End and TotalItems are computed, so they are raised by hand here. The
                     // commands' CanExecute is re-queried after totalItems changes, because Next
@@ -651,14 +665,26 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                     logger.Log($"In total refresh paging in {type} view took {timer.Milliseconds}", category: Category.Info, priority: Priority.Medium);
                     timer.Reset();
                 }
+                else if (arg.PropertyName == "IsFaulted" && ReferenceEquals(sender, ItemsCount))
+                {
+                    HandlePagingFault(ItemsCount.Exception);
+                }
             }
             catch (Exception ex)
             {
-                // On failure WaitStop is still called, so the busy indicator is not left on. The
-                // timer is not reset on this path.
-                MessageBox.Show(ex.ToString());
-                WaitStop();
+                HandlePagingFault(ex);
             }
+        }
+
+        /// <summary>
+        /// On failure WaitStop is still called, so the busy indicator is not left on, and the
+        /// timer is reset so the next refresh measures only its own time.
+        /// </summary>
+        void HandlePagingFault(Exception ex)
+        {
+            MessageBox.Show(ex.ToString());
+            WaitStop();
+            timer.Reset();
         }
 
         #endregion
