@@ -99,6 +99,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
             {
                 try
                 {
+                    this.title = title;
+
                     if (conatainer != null)
                     {
                         this.conatainer     = conatainer;
@@ -914,7 +916,17 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
             {
                 this.WaitStart();
 
-                await LoadDictionaries();
+                try
+                {
+                    await LoadDictionaries();
+                }
+                catch (Exception ex)
+                {
+                    System.Windows.MessageBox.Show(ex.ToString());
+                    this.WaitStop();
+                    return;
+                }
+
                 await RefreshPaging();
 
                 return;
@@ -1084,7 +1096,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
                                 this.start = 0;
                                 RefreshPaging();
                             },
-                            () => { return start - pageSize < 0 ? false : true; }
+                            () => { return start > 0; }
                         );
                     }
 
@@ -1104,12 +1116,12 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
                         this.previousCommand = new DelegateCommand(
                             () =>
                             {
-                                // Steps back one page. Its CanExecute check keeps start from going
-                                // negative.
-                                this.start -= pageSize;
+                                // Steps back one page, stopping at zero when start is less than
+                                // one page.
+                                this.start = Math.Max(0, start - pageSize);
                                 RefreshPaging();
                             },
-                            () => { return start - pageSize < 0 ? false : true; }
+                            () => { return start > 0; }
                         );
                     }
 
@@ -1229,12 +1241,15 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail.
                     var itemsType = CommonFunctions.NameOfTypeRev1<M>();
                     logger.Log(String.Format("In total refresh paging in {0} view took {1}", itemsType, timer.Milliseconds), Category.Debug, Priority.High);
                     // The stopwatch is reset after each run, so each log entry covers one refresh.
-                    // If an exception is thrown, Stop and Reset are skipped and the busy state is
-                    // never cleared.
+                    // If an exception is thrown, the catch block stops and resets the stopwatch
+                    // and clears the busy state.
                     this.timer.Reset();
                 }
                 catch(Exception ex)
                 {
+                    this.WaitStop();
+                    this.timer.Stop();
+                    this.timer.Reset();
                     System.Windows.MessageBox.Show(ex.ToString());
                     return;
                 }
