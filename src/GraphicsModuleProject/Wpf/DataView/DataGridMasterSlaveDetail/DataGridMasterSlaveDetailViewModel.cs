@@ -61,6 +61,17 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
             IUnityContainer conatainer, string title,
             Dispatcher dispatcher = null)
         {
+            base.PropertyChanged += (s, e) =>
+            {
+                var handler = PropertyChanged;
+                if (handler != null)
+                {
+                    handler(this, e);
+                }
+            };
+
+            this.title = title;
+
             // Without a container there is no event aggregator and no selection services.
             // WaitStart and WaitStop then dereference a null aggregator, so RefreshUI needs a
             // container.
@@ -607,11 +618,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 
         private void HandleItemsList(object sender, PropertyChangedEventArgs e)
         {
-            // Only the Result notification carries data. Other property changes of the wrapper are
-            // ignored, so the wait indicator stays on if the query never produces a Result.
+            // Only the Result notification carries data. A failed query is shown and also stops
+            // the wait indicator; other property changes of the wrapper are ignored.
             if(e.PropertyName == "Result")
             {
                 RealData(ItemsList.Result);
+                WaitStop();
+            }
+            else if(e.PropertyName == "IsFaulted")
+            {
+                System.Windows.MessageBox.Show(ItemsList.Exception.ToString());
                 WaitStop();
             }
         }
@@ -731,7 +747,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                 {
                     // First is enabled on the same condition as Previous, so it is disabled while
                     // already on the first page.
-                    return start - pageSize >= 0 ? true : false;
+                    return start > 0 ? true : false;
                 });
                 return firstCommand;
             }
@@ -745,11 +761,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     previousCommand = new DelegateCommand
                     (() =>
                 {
-                    start -= pageSize;
+                    start = Math.Max(0, start - pageSize);
                     RefreshOnPaging();
                 }, () =>
                 {
-                    return start - pageSize >= 0 ? true : false;
+                    return start > 0 ? true : false;
                 });
                 return previousCommand;
             }
