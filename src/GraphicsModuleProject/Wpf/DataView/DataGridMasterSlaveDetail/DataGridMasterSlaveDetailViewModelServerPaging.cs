@@ -6,6 +6,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Data;
@@ -209,6 +210,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
         {
             try
             {
+                this.title = title;
                 if (conatainer != null)
                 {
                     this.conatainer = conatainer;
@@ -293,7 +295,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                 PageSizes.Add(3000);
                 // Assigning PageSize runs RefreshPaging, so the first page query already starts
                 // during construction. Because of the guard, a RefreshPaging issued by RefreshUI
-                // while this query is still running is skipped.
+                // while this query is still running is run once it finishes.
                 PageSize = PageSizes.FirstOrDefault(size => size == 18);
 
                 LoadedCommand = new DelegateCommand(LoadedAction);
@@ -577,13 +579,22 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
         public NotifyTaskCompletion<List<M>> ItemsList { get; private set; }
         public NotifyTaskCompletion<int> ItemsCount { get; private set; }
         /// <summary>
-        /// The busy state starts before the lookup load and is stopped only by HandleItemsCount
-        /// when the page load completes.
+        /// The busy state starts before the lookup load and is stopped by HandleItemsCount when
+        /// the page load completes, or here when the lookup load fails.
         /// </summary>
         public async Task RefreshUI()
         {
             WaitStart();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+                WaitStop();
+                return;
+            }
             RefreshPaging();
         }
         public async Task RefreshUIWithTestModel()
@@ -621,6 +632,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
         private ICommand lastCommand;
 
         private bool blockTask = false;
+        private bool refreshPending = false;
         public int PageSize
         {
             get { return pageSize; }
@@ -672,7 +684,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     {
                         start = 0;
                         RefreshPaging();
-                    }, () => { return start - pageSize < 0 ? false : true; });
+                    }, () => { return start > 0; });
                 return firstCommand;
             }
         }
@@ -683,9 +695,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                 if (previousCommand == null)
                     previousCommand = new DelegateCommand(() =>
                     {
-                        start -= pageSize;
+                        start = Math.Max(0, start - pageSize);
                         RefreshPaging();
-                    }, () => { return start - pageSize < 0 ? false : true; });
+                    }, () => { return start > 0; });
                 return previousCommand;
             }
         }
@@ -722,9 +734,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
             }
         }
         /// <summary>
-        /// Only one page load runs at a time. blockTask is set here and cleared only in
-        /// HandleItemsCount, after both the page query and the count query have returned, so any
-        /// call made meanwhile is dropped rather than queued.
+        /// Only one page load runs at a time. blockTask is set here and cleared after both the
+        /// page query and the count query have returned, or when the load fails, and a call made
+        /// meanwhile is queued to run once the current load ends.
         /// </summary>
         private void RefreshPaging()
         {
@@ -738,16 +750,23 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     M m = new M();
                     // The page query gets the zero-based offset and the page size, so with start
                     // 36 and pageSize 18 it asks for rows 37 to 54 as shown to the user.
-                    ItemsList = new NotifyTaskCompletion<List<M>>(m.FilterQueryForMaster(start, pageSize));
+                    var pageTask = m.FilterQueryForMaster(start, pageSize);
+                    ItemsList = new NotifyTaskCompletion<List<M>>(pageTask);
+                    WatchForFault(pageTask);
                     // The handler goes on the new NotifyTaskCompletion, which replaces the one
                     // from the previous refresh.
                     ItemsList.PropertyChanged += HandleItemsList;
+                }
+                else
+                {
+                    refreshPending = true;
                 }
             }
 
             catch (Exception e)
             {
                 MessageBox.Show(e.ToString());
+                ReleaseGuard();
             }
         }
         void HandleItemsList(object sender, PropertyChangedEventArgs arg)
@@ -755,7 +774,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
             try
             {
                 // NotifyTaskCompletion raises several property changes. Only the arrival of Result
-                // triggers the work.
+                // triggers the work; a failed query is handled by WatchForFault.
                 if (arg.PropertyName == "Result")
                 {
                     MasterPageItems.Clear();
@@ -770,13 +789,15 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     M model = new M();
                     // The count query starts only after the page has been copied in. The busy
                     // state therefore lasts through both queries.
-                    ItemsCount = new NotifyTaskCompletion<int>(model.QueryForMasterCount());
+                    var countTask = model.QueryForMasterCount();
+                    ItemsCount = new NotifyTaskCompletion<int>(countTask);
                     ItemsCount.PropertyChanged += HandleItemsCount;
+                    WatchForFault(countTask);
                 }
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
+                HandlePagingFault(e);
             }
         }
         void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
@@ -799,17 +820,40 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     string modelType = CommonFunctions.NameOfTypeRev1<M>();
                     logger.Log($"In total refresh paging in {modelType} view took {timer.Milliseconds}", Category.Debug, Priority.High);
                     timer.Reset();
-                    // This releases the guard set in RefreshPaging. The catch below does not clear
-                    // it.
-                    blockTask = false;
+                    // This releases the guard set in RefreshPaging and runs any queued reload.
+                    ReleaseGuard();
                 }
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
-                WaitStop();
+                HandlePagingFault(e);
             }
 
+        }
+        private void HandlePagingFault(Exception e)
+        {
+            MessageBox.Show(e.ToString());
+            WaitStop();
+            timer.Reset();
+            ReleaseGuard();
+        }
+        private void ReleaseGuard()
+        {
+            blockTask = false;
+            if (refreshPending)
+            {
+                refreshPending = false;
+                RefreshPaging();
+            }
+        }
+        /// <summary>
+        /// Also catches a query that has failed before NotifyTaskCompletion could watch it.
+        /// </summary>
+        private void WatchForFault(Task task)
+        {
+            Dispatcher ui = Dispatcher.CurrentDispatcher;
+            task.ContinueWith(t => ui.BeginInvoke(new Action(() => HandlePagingFault(t.Exception))),
+                CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.Default);
         }
         public void WaitStart()
         {
