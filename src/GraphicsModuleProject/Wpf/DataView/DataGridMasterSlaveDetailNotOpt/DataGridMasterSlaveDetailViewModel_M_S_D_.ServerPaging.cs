@@ -47,13 +47,26 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
 
         private void HandleItemsList(object sender, PropertyChangedEventArgs e)
         {
-            // Only the Result notification matters; other task state changes are ignored.
-            if (e.PropertyName == "Result")
+            // Only the Result and IsFaulted notifications of the current page query matter; other
+            // task state changes, and an older query that was replaced, are ignored.
+            if (e.PropertyName == "Result" && ReferenceEquals(sender, this.ItemsList))
             {
                 M itemDummy = new M();
                 this.ItemsCount = new NotifyTaskCompletion<int>(itemDummy.QueryForMasterCount());
                 this.ItemsCount.PropertyChanged += this.HandleItemsCount;
             }
+            else if (e.PropertyName == "IsFaulted" && ReferenceEquals(sender, this.ItemsList))
+            {
+                this.HandlePagingFault(this.ItemsList.Exception);
+            }
+        }
+
+        private void HandlePagingFault(Exception ex)
+        {
+            MessageBox.Show(ex.ToString());
+            this.WaitStop();
+            this.timer.Stop();
+            this.timer.Reset();
         }
 
         private void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
@@ -62,15 +75,20 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
             {
                 // A failure while filling the grids is shown to the user and the wait indicator is
                 // released, so the screen does not stay busy.
-                if (arg.PropertyName == "Result")
+                // A count whose page query was replaced meanwhile is ignored, because the grids are
+                // filled from the current ItemsList.
+                if (arg.PropertyName == "Result" && ReferenceEquals(sender, this.ItemsCount) && this.ItemsList.IsSuccessfullyCompleted)
                 {
                     this.RefreshControlOnPagingFin();
+                }
+                else if (arg.PropertyName == "IsFaulted" && ReferenceEquals(sender, this.ItemsCount))
+                {
+                    this.HandlePagingFault(this.ItemsCount.Exception);
                 }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString());
-                this.WaitStop();
+                this.HandlePagingFault(ex);
             }
         }
 
