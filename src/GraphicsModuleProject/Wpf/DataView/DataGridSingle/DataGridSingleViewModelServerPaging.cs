@@ -19,6 +19,7 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using VELRATOR.GraphicsModuleProject.Wpf.Interfaces;
 using System.Threading.Tasks;
+using System.Threading;
 using VELRATOR.ServicesModuleProject.Interfaces;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ModelModuleProject.ClisModel;
@@ -62,6 +63,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
 
         M selectedMaster;
         bool blockTask = false;
+        bool refreshPending = false;
         DelegateCommand loadedCmd;
         bool loaded = false;
 
@@ -89,6 +91,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
         {
             try
             {
+                this.title = title;
                 //Dependency injection
                 if (conatainer != null)
                 {
@@ -413,7 +416,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
         public async Task RefreshUI()
         {
             WaitStart();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+                WaitStop();
+                return;
+            }
             this.RefreshPaging();
         }
 
@@ -516,7 +528,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
                         start = 0;
                         RefreshPaging();
                     },
-                    () => (start - pageSize) >= 0
+                    () => start > 0
                 ));
             }
         }
@@ -528,10 +540,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
                 return previousCommand ?? (previousCommand = new DelegateCommand(
                     () =>
                     {
-                        start -= pageSize;
+                        start = Math.Max(0, start - pageSize);
                         RefreshPaging();
                     },
-                    () => (start - pageSize) >= 0
+                    () => start > 0
                 ));
             }
         }
@@ -578,10 +590,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
         {
             try
             {
-                // Only one page load runs at a time. While blockTask is set, any further call to
-                // RefreshPaging is ignored. That includes calls from a page size change or from
-                // page navigation. The flag is cleared only in HandleItemsCount once the count
-                // result arrives.
+                // Only one page load runs at a time. While blockTask is set, a further call to
+                // RefreshPaging is queued and runs once the current load ends. That includes calls
+                // from a page size change or from page navigation. The flag is cleared in
+                // HandleItemsCount once the count result arrives, or when the load fails.
                 if (!blockTask)
                 {
                     blockTask = true;
@@ -592,12 +604,18 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
                     // The page query takes a zero-based offset and a page size. When its Result
                     // property changes, HandleItemsList runs the count query. Each refresh builds
                     // a new NotifyTaskCompletion and attaches the handler to that new instance.
-                    ItemsList = new NotifyTaskCompletion<List<M>>(m.FilterQueryForMaster(start, pageSize));
+                    var pageTask = m.FilterQueryForMaster(start, pageSize);
+                    ItemsList = new NotifyTaskCompletion<List<M>>(pageTask);
+                    ReleaseOnFault(pageTask);
                     ItemsList.PropertyChanged += HandleItemsList;
 
                 }
+                else
+                {
+                    refreshPending = true;
+                }
             }
-            catch (Exception e) { MessageBox.Show(e.ToString()); }
+            catch (Exception e) { MessageBox.Show(e.ToString()); ReleaseGuard(); }
         }
 
         private void HandleItemsList(object sender, PropertyChangedEventArgs arg)
@@ -605,7 +623,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
             try
             {
                 // Only the Result notification is handled. Other property changes on the task
-                // wrapper are ignored.
+                // wrapper are ignored; a failed query is handled by ReleaseOnFault.
                 if (arg.PropertyName == "Result")
                 {
                     MasterPageItems.Clear();
@@ -617,11 +635,38 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
                     // The total count is requested only after the page items are in place. Start,
                     // End and the command states are refreshed from that count, so they stay stale
                     // until it arrives.
-                    ItemsCount = new NotifyTaskCompletion<int>(m.QueryForMasterCount());
+                    var countTask = m.QueryForMasterCount();
+                    ItemsCount = new NotifyTaskCompletion<int>(countTask);
+                    ReleaseOnFault(countTask);
                     ItemsCount.PropertyChanged += HandleItemsCount;
                 }
             }
-            catch (Exception e) { MessageBox.Show(e.ToString()); }
+            catch (Exception e) { HandlePagingFault(e); }
+        }
+
+        private void HandlePagingFault(Exception e)
+        {
+            MessageBox.Show(e.ToString());
+            WaitStop();
+            timer.Stop();
+            timer.Reset();
+            ReleaseGuard();
+        }
+
+        private void ReleaseOnFault(Task task)
+        {
+            TaskScheduler scheduler = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Current;
+            task.ContinueWith(t => HandlePagingFault(t.Exception), CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, scheduler);
+        }
+
+        private void ReleaseGuard()
+        {
+            blockTask = false;
+            if (refreshPending)
+            {
+                refreshPending = false;
+                RefreshPaging();
+            }
         }
 
         private void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
@@ -644,10 +689,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
                     // count.
                     logger.Log(string.Format("In total refresh paging in {0} view took {1}", s, timer.Milliseconds), Category.Debug, Priority.High);
                     timer.Reset();
-                    blockTask = false;
+                    ReleaseGuard();
                 }
             }
-            catch (Exception e) { MessageBox.Show(e.ToString()); WaitStop(); }
+            catch (Exception e) { HandlePagingFault(e); }
         }
 
         #endregion
