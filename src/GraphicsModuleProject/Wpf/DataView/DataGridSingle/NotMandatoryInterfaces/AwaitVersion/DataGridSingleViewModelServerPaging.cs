@@ -295,7 +295,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         public async Task RefreshUI()
         {
             WaitStart();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception exe)
+            {
+                MessageBox.Show(exe.ToString());
+                WaitStop();
+                return;
+            }
 
             // WaitStart() counter is being decreased in RefreshPaging()
 
@@ -408,7 +417,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                         start = 0;
                         RefreshPaging();
                     }
-                    , () => (start - pageSize < 0 ? false : true));
+                    , () => (start > 0));
                 }
                 return firstCommand;
             }
@@ -421,10 +430,10 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                 {
                     previousCommand = new DelegateCommand(() =>
                     {
-                        start -= pageSize;
+                        start = Math.Max(0, start - pageSize);
                         RefreshPaging();
                     }
-                    , () => (start - pageSize < 0 ? false : true));
+                    , () => (start > 0));
                 }
                 return previousCommand;
             }
@@ -524,8 +533,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
             }
             catch (Exception exe)
             {
-                // Any failure, including one in the queries, is shown to the user. WaitStop is
-                // skipped on this path, so the busy indicator is left on.
+                // Any failure, including one in the queries, is shown to the user. The busy
+                // indicator is cleared and the timer is stopped and reset on this path too.
+                WaitStop();
+                timer.Stop();
+                timer.Reset();
                 MessageBox.Show(exe.ToString());
             }
         }
