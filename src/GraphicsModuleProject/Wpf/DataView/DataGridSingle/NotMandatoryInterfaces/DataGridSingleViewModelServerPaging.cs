@@ -73,6 +73,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         int pageSize;
         ICommand firstCommand; ICommand previousCommand; ICommand nextCommand; ICommand lastCommand;
         bool blockTask = false;
+        bool refreshPending = false;
         bool loaded = false;
         int totalItems = 0;
         int start = 0;
@@ -94,6 +95,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         {
             try
             {
+                this.title = title;
                 if(conatainer != null)
                 {
                     this.conatainer = conatainer;
@@ -475,7 +477,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
             // The busy indicator is shown before the dictionaries load. The dictionaries are
             // awaited before the page query starts.
             WaitStart();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+                WaitStop();
+                return;
+            }
             this.RefreshPaging();
         }
         public async Task RefreshUIWithTestModel()
@@ -583,9 +594,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                     },
                     () =>
                     {
-                        // Enabled only when start is at least one page size, so not on the first
+                        // Enabled whenever start is above zero, so not on the first
                         // page.
-                        return start - pageSize < 0 ? false : true;
+                        return start > 0;
                     });
                 return firstCommand;
             }
@@ -597,13 +608,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                 if (previousCommand == null)
                     previousCommand = new DelegateCommand(() =>
                     {
-                        // Enabled only when this leaves start at zero or more.
-                        start -= pageSize;
+                        // Enabled whenever start is above zero; stops at zero when start is
+                        // less than one page.
+                        start = Math.Max(0, start - pageSize);
                         RefreshPaging();
                     },
                     () =>
                     {
-                        return start - pageSize < 0 ? false : true;
+                        return start > 0;
                     });
                 return previousCommand;
             }
@@ -655,9 +667,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
         {
             try
             {
-                // Only one load runs at a time. Calls made while a page or its count is still
-                // loading are dropped, not queued. The flag is cleared only in HandleItemsCount,
-                // after both queries are done.
+                // Only one load runs at a time. A call made while a page or its count is still
+                // loading is queued and runs once that load ends. The flag is cleared in
+                // HandleItemsCount after both queries are done, or when either query fails.
                 if(!blockTask)
                 {
                     blockTask = true;
@@ -685,18 +697,23 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                         ItemsList.PropertyChanged += HandleItemsList;
                     }
                 }
+                else
+                {
+                    refreshPending = true;
+                }
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.ToString());
+                ReleaseGuard();
             }
         }
         private void HandleItemsList(object sender, PropertyChangedEventArgs arg)
         {
             try
             {
-                // NotifyTaskCompletion raises "Result" once the task has finished. Other property
-                // changes are ignored.
+                // NotifyTaskCompletion raises "Result" once the task has finished, or "IsFaulted"
+                // when it failed. Other property changes are ignored.
                 if (arg.PropertyName == "Result")
                 {
                     // The visible page is replaced as a whole before the count query starts. The
@@ -720,10 +737,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                     ItemsCount = new NotifyTaskCompletion<int>(ifilter.QueryForMasterCount());
                     ItemsCount.PropertyChanged += HandleItemsCount;
                 }
+                else if (arg.PropertyName == "IsFaulted")
+                {
+                    HandlePagingFault(ItemsList.Exception);
+                }
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
+                HandlePagingFault(e);
             }
         }
         void HandleItemsCount(object sender, PropertyChangedEventArgs arg)
@@ -747,13 +768,32 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
                     logger.Log(string.Format("In total refresh paging in {0} view took {1}", typeName, timer.Milliseconds), Category.Debug, Priority.High);
                     timer.Reset();
                     // This point is reached only when the count succeeds.
-                    blockTask = false;
+                    ReleaseGuard();
+                }
+                else if (arg.PropertyName == "IsFaulted")
+                {
+                    HandlePagingFault(ItemsCount.Exception);
                 }
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
-                WaitStop();
+                HandlePagingFault(e);
+            }
+        }
+        void HandlePagingFault(Exception e)
+        {
+            MessageBox.Show(e.ToString());
+            WaitStop();
+            timer.Reset();
+            ReleaseGuard();
+        }
+        void ReleaseGuard()
+        {
+            blockTask = false;
+            if (refreshPending)
+            {
+                refreshPending = false;
+                RefreshPaging();
             }
         }
 
