@@ -45,7 +45,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Filtering
         ///     Строка значений каждого тега.
         /// </summary>
         public static readonly DependencyProperty CFFilterValueProperty =
-            DependencyProperty.Register("CFFilterValue", typeof (object), typeof (FilterCombo), new FrameworkPropertyMetadata(null));
+            DependencyProperty.Register("CFFilterValue", typeof (object), typeof (FilterCombo), new FrameworkPropertyMetadata(null, OnCFFilterValueChanged));
 
         /// <summary>
         ///     Срабатывает когда, строка значения всех тегов меняется.
@@ -214,6 +214,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.Filtering
         {
             get { return GetValue(CFFilterValueProperty); }
             set { SetValue(CFFilterValueProperty, value); }
+        }
+
+        private static void OnCFFilterValueChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            var filterCombo = (FilterCombo) obj;
+            var routedPropertyChangedEventArgs
+                = new RoutedPropertyChangedEventArgs<string>(args.OldValue == null ? null : args.OldValue.ToString(),
+                                                             args.NewValue == null ? null : args.NewValue.ToString(),
+                                                             CFFilterValueChangedEvent);
+            filterCombo.OnCFFilterValueChanged(routedPropertyChangedEventArgs);
         }
 
         /// <summary>
