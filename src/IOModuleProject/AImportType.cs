@@ -101,8 +101,9 @@ namespace VELRATOR.IOModuleProject
             // marker.
             if (row == null) return default(T);
 
-            // oRow may be null when the mapping fails, and it is still passed to FromTable.
+            // oRow may be null when the mapping fails; reading then stops like at the end of data.
             string[] oRow = SequenceRow(row);
+            if (oRow == null) return default(T);
 
             // Objekt Types se naplní dat z oRow na x pozicích od zadaného kroku
             obj.FromTable(oRow, step);
@@ -120,6 +121,7 @@ namespace VELRATOR.IOModuleProject
             if (row == null) return default(T);
 
             string[] oRow = SequenceRow(row);
+            if (oRow == null) return default(T);
 
             // Objekt Types se naplní dat z oRow na x pozicích od zadaného kroku
             obj.FromTable(oRow, step, counter);
