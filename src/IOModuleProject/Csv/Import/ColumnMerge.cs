@@ -49,18 +49,21 @@ namespace VELRATOR.IOModuleProject.Csv.Import
             }
 
             var list = new List<string>();
-            // Keeps columns up to ColumnId1, then those after ColumnId2, dropping everything in
-            // between. Example: {a,b,c,d,e} with ids 1 and 3 gives {a,b,e}.
+            // Keeps every column except ColumnId2.
+            // Example: {a,b,c,d,e} with ids 1 and 3 gives {a,b,c,e}.
             for (int i = 0; i <= ColumnId1; ++i)
             {
                 list.Add(Input[i]);
             }
-            for (int i = ColumnId2 + 1; i < Input.Length; ++i)
+            for (int i = ColumnId1 + 1; i < Input.Length; ++i)
             {
-                list.Add(Input[i]);
+                if (i != ColumnId2)
+                {
+                    list.Add(Input[i]);
+                }
             }
             Procesed = list.ToArray();
-            // Done after copying, with no separator: the example becomes {a,bd,e}.
+            // Done after copying, with no separator: the example becomes {a,bd,c,e}.
             Procesed[ColumnId1] = Input[ColumnId1] + Input[ColumnId2];
         }
     }
