@@ -16,8 +16,8 @@ namespace VELRATOR.IOModuleProject.Db.ConnectedLayer
 
         public override void OpenConnection()
         {
-            // Any error while opening is caught and dropped. cn may then be unopened, and later
-            // commands on it throw.
+            // Any error while opening is passed on to the caller, so cn is not left in use
+            // unopened.
             try
             {
                 cn = new SqlConnection(connectionStr);
@@ -25,7 +25,7 @@ namespace VELRATOR.IOModuleProject.Db.ConnectedLayer
             }
             catch (Exception e)
             {
-                e.ToString();
+                throw;
             }
         }
 
@@ -38,7 +38,7 @@ namespace VELRATOR.IOModuleProject.Db.ConnectedLayer
             }
             catch (Exception e)
             {
-                e.ToString();
+                throw;
             }
         }
 
