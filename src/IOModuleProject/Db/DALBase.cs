@@ -96,8 +96,8 @@ namespace VELRATOR.IOModuleProject.Db
         public string ConnectionStrBuilder2(string server, string dbName,
             string login, string password, int timeout, bool security)
         {
-            string mySQLConnectionString = string.Format(";Database={0};Server={1};User Id={2};Password={3};MultipleActiveResultSets=true",
-                                            dbName, server, login, password);
+            string mySQLConnectionString = string.Format(";Database={0};Server={1};User Id={2};Password={3};MultipleActiveResultSets=true;Connect Timeout={4};Integrated Security={5}",
+                                            dbName, server, login, password, timeout, security);
             return mySQLConnectionString;
         }
 
