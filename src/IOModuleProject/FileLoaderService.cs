@@ -72,8 +72,10 @@ namespace VELRATOR.IOModuleProject
             PauseThreshold = 1000;
             PauseTime = 50;
 
-            // Handlers are added on every call and are never removed in this class.
+            // Handlers are removed before being added, so each is attached only once.
+            DoWorkAsync -= FileToList;
             DoWorkAsync += FileToList;
+            AfterWork -= WorkDone;
             AfterWork += WorkDone;
 
             Start();
