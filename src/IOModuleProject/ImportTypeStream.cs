@@ -27,9 +27,10 @@ namespace VELRATOR.IOModuleProject
             }
             catch (Exception ex)
             {
-                // A failed open is only reported; reader stays null and the next ReadRow will
-                // throw.
+                // A failed open is reported and passed on, so the import does not go on without
+                // a reader.
                 MessageBox.Show(ex.ToString());
+                throw;
             }
         }
 
@@ -42,7 +43,7 @@ namespace VELRATOR.IOModuleProject
         }
         protected override void CleanUp()
         {
-            reader.Dispose();
+            reader?.Dispose();
         }
 
     }
