@@ -40,7 +40,7 @@ namespace VELRATOR.IOModuleProject.Parser
                     // becomes "hello" but "don't" keeps its apostrophe. Lowercasing makes "The"
                     // and "the" count as one word.
                     words[i] = words[i].Trim(RemText).ToLowerInvariant();
-                    if (!IsToBeRemoved(words[i]))
+                    if (words[i].Length > 0 && !IsToBeRemoved(words[i]))
                     {
                         //Words to be used
                         if (!freqTemp.Keys.Contains(words[i]))
