@@ -167,8 +167,8 @@ namespace VELRATOR.MathModuleProject.Service
 
         List<Tuple<T, T>> SelectBreedingPairs(int uniquePairsCount, List<Tuple<double, T>> population)
         {
-            // Requires strictly more than 2*uniquePairsCount specimens.
-            if (!(2 * uniquePairsCount < population.Count)) throw new Exception("nie ma tyle unikalnych par");
+            // Requires at least 2*uniquePairsCount specimens.
+            if (!(2 * uniquePairsCount <= population.Count)) throw new Exception("nie ma tyle unikalnych par");
 
             List<Tuple<T, T>> pairs = new List<Tuple<T, T>>();
 
