@@ -324,7 +324,11 @@ namespace VELRATOR.MathModuleProject.Type
         /// </summary>
         public override bool Equals(object obj)
         {
-            Matrix m = (Matrix)obj;
+            Matrix m = obj as Matrix;
+            if (m == null)
+            {
+                return false;
+            }
             if (m.Rows == Rows && m.Columns == Columns)
             {
                 for (int i = 0; i < m.Rows; i++) //porównanie z wierszami macierzy
