@@ -79,6 +79,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
         public SISampleFilter()
         {
             this.ZleceniodawcaF = "";
+            this.SampleIdF = "";
             this.CustomerIdF = "";
             this.ResultDNACattleF = "";
             this.ResultDNAPigF = "";
@@ -106,6 +107,14 @@ namespace VELRATOR.ModelModuleProject.CMModel
             this.ResetLabTestDateFRange = new DelegateCommand(ResetLabTestDateFRangeFilter);
             this.ResetIssuedDateFEqual = new DelegateCommand(ResetIssuedDateFEqualFilter);
             this.ResetIssuedDateFRange = new DelegateCommand(ResetIssuedDateFRangeFilter);
+            this.ResetResultDNACattleF = new DelegateCommand(ResetResultDNACattleFFilter);
+            this.ResetResultDNAPigF = new DelegateCommand(ResetResultDNAPigFFilter);
+            this.ResetResultDNASheepF = new DelegateCommand(ResetResultDNASheepFFilter);
+            this.ResetResultDNAHenF = new DelegateCommand(ResetResultDNAHenFFilter);
+            this.ResetResultDNAHorseF = new DelegateCommand(ResetResultDNAHorseFFilter);
+            this.ResetResultDNATurkeyF = new DelegateCommand(ResetResultDNATurkeyFFilter);
+            this.ResetResultDNADogF = new DelegateCommand(ResetResultDNADogFFilter);
+            this.ResetResultDNACatF = new DelegateCommand(ResetResultDNACatFFilter);
             this.ResetExecutorF = new DelegateCommand(ResetExecutorFFilter);
             this.ResetAuthorizationF = new DelegateCommand(ResetAuthorizationFFilter);
             this.ResetNoteF = new DelegateCommand(ResetNoteFFilter);
@@ -559,8 +568,17 @@ namespace VELRATOR.ModelModuleProject.CMModel
             this.SampleIdF = "";
             this.CustomerIdF = "";
             this.AcceptanceDateF = "";
+            this.AcceptanceDateFEqual = "";
+            this.AcceptanceDateFGreater = "";
+            this.AcceptanceDateFLess = "";
             this.LabTestDateF = "";
+            this.LabTestDateFEqual = "";
+            this.LabTestDateFGreater = "";
+            this.LabTestDateFLess = "";
             this.IssuedDateF = "";
+            this.IssuedDateFEqual = "";
+            this.IssuedDateFGreater = "";
+            this.IssuedDateFLess = "";
             this.ResultDNACattleF= "";
             this.ResultDNAPigF= "";
             this.ResultDNASheepF= "";
@@ -573,6 +591,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
             this.AuthorizationF="";
             this.NoteF="";
             this.RatingChBF="";
+            this.RatingTXTF="";
             this.RatingF="";
         }
 
@@ -1013,18 +1032,18 @@ namespace VELRATOR.ModelModuleProject.CMModel
                 bool filter02, filter05, filter08;
                 FilterDate(sample.LabTestDate, LabTestDateFEqual, LabTestDateFLess, LabTestDateFGreater, out filter02, out filter05, out filter08);
                 bool filter03, filter06, filter09;
-                FilterDate(sample.Expertise.IssuedDate, IssuedDateFEqual, IssuedDateFLess, IssuedDateFGreater, out filter03, out filter06, out filter09);
+                FilterDate(sample.Expertise?.IssuedDate, IssuedDateFEqual, IssuedDateFLess, IssuedDateFGreater, out filter03, out filter06, out filter09);
                 // Species results are nullable. A missing result passes, and a present one is
                 // matched on its string form. A filter of "1" therefore matches 1, 10 and 21, not
                 // only 1.
-                bool filterResultDNACattle = sample.Expertise.ResultDNA.Cattle.HasValue ? sample.Expertise.ResultDNA.Cattle.ToString().Contains(this.ResultDNACattleF) : true;
-                bool filterResultDNAPig = sample.Expertise.ResultDNA.Pig.HasValue ? sample.Expertise.ResultDNA.Pig.ToString().Contains(this.ResultDNAPigF) : true;
-                bool filterResultDNASheep = sample.Expertise.ResultDNA.Sheep.HasValue ? sample.Expertise.ResultDNA.Sheep.ToString().Contains(this.ResultDNASheepF) : true;
-                bool filterResultDNAHen = sample.Expertise.ResultDNA.Hen.HasValue ? sample.Expertise.ResultDNA.Hen.ToString().Contains(this.ResultDNAHenF) : true;
-                bool filterResultDNAHorse = sample.Expertise.ResultDNA.Horse.HasValue ? sample.Expertise.ResultDNA.Horse.ToString().Contains(this.ResultDNAHorseF) : true;
-                bool filterResultDNATurkey = sample.Expertise.ResultDNA.Turkey.HasValue ? sample.Expertise.ResultDNA.Turkey.ToString().Contains(this.ResultDNATurkeyF) : true;
-                bool filterResultDNADog = sample.Expertise.ResultDNA.Dog.HasValue ? sample.Expertise.ResultDNA.Dog.ToString().Contains(this.ResultDNADogF) : true;
-                bool filterResultDNACat = sample.Expertise.ResultDNA.Cat.HasValue ? sample.Expertise.ResultDNA.Cat.ToString().Contains(this.ResultDNACatF) : true;
+                bool filterResultDNACattle = sample.Expertise?.ResultDNA.Cattle != null ? sample.Expertise.ResultDNA.Cattle.ToString().Contains(this.ResultDNACattleF) : true;
+                bool filterResultDNAPig = sample.Expertise?.ResultDNA.Pig != null ? sample.Expertise.ResultDNA.Pig.ToString().Contains(this.ResultDNAPigF) : true;
+                bool filterResultDNASheep = sample.Expertise?.ResultDNA.Sheep != null ? sample.Expertise.ResultDNA.Sheep.ToString().Contains(this.ResultDNASheepF) : true;
+                bool filterResultDNAHen = sample.Expertise?.ResultDNA.Hen != null ? sample.Expertise.ResultDNA.Hen.ToString().Contains(this.ResultDNAHenF) : true;
+                bool filterResultDNAHorse = sample.Expertise?.ResultDNA.Horse != null ? sample.Expertise.ResultDNA.Horse.ToString().Contains(this.ResultDNAHorseF) : true;
+                bool filterResultDNATurkey = sample.Expertise?.ResultDNA.Turkey != null ? sample.Expertise.ResultDNA.Turkey.ToString().Contains(this.ResultDNATurkeyF) : true;
+                bool filterResultDNADog = sample.Expertise?.ResultDNA.Dog != null ? sample.Expertise.ResultDNA.Dog.ToString().Contains(this.ResultDNADogF) : true;
+                bool filterResultDNACat = sample.Expertise?.ResultDNA.Cat != null ? sample.Expertise.ResultDNA.Cat.ToString().Contains(this.ResultDNACatF) : true;
                 // Unlike the fields above, a non-empty executor criterion rejects a sample whose
                 // executor is null. Only an empty criterion lets such samples through.
                 bool filterExecutor = String.IsNullOrWhiteSpace(this.ExecutorF) ? true : false;
