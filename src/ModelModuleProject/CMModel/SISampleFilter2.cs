@@ -123,6 +123,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
             // These setters also call Refresh, but Refresh is still null during construction, so
             // no refresh happens here.
             ZleceniodawcaF = "";
+            SampleIdF = "";
             CustomerIdF = "";
 
             ResultDNACattleF = "";
@@ -150,6 +151,14 @@ namespace VELRATOR.ModelModuleProject.CMModel
             ResetLabTestDateFRange = new DelegateCommand(ResetLabTestDateFRangeFilter);
             ResetIssuedDateFEqual = new DelegateCommand(ResetIssuedDateFEqualFilter);
             ResetIssuedDateFRange = new DelegateCommand(ResetIssuedDateFRangeFilter);
+            ResetResultDNACattleF = new DelegateCommand(ResetResultDNACattleFFilter);
+            ResetResultDNAPigF = new DelegateCommand(ResetResultDNAPigFFilter);
+            ResetResultDNASheepF = new DelegateCommand(ResetResultDNASheepFFilter);
+            ResetResultDNAHenF = new DelegateCommand(ResetResultDNAHenFFilter);
+            ResetResultDNAHorseF = new DelegateCommand(ResetResultDNAHorseFFilter);
+            ResetResultDNATurkeyF = new DelegateCommand(ResetResultDNATurkeyFFilter);
+            ResetResultDNADogF = new DelegateCommand(ResetResultDNADogFFilter);
+            ResetResultDNACatF = new DelegateCommand(ResetResultDNACatFFilter);
 
             ResetExecutorF = new DelegateCommand(ResetExecutorFFilter);
             ResetAuthorizationF = new DelegateCommand(ResetAuthorizationFFilter);
@@ -421,6 +430,12 @@ namespace VELRATOR.ModelModuleProject.CMModel
             AcceptanceDateF = "";
             LabTestDateF = "";
             IssuedDateF = "";
+            ResetAcceptanceDateFEqualFilter();
+            ResetAcceptanceDateFRangeFilter();
+            ResetLabTestDateFEqualFilter();
+            ResetLabTestDateFRangeFilter();
+            ResetIssuedDateFEqualFilter();
+            ResetIssuedDateFRangeFilter();
 
             ResultDNACattleF = "";
             ResultDNAPigF = "";
@@ -435,6 +450,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
             AuthorizationF = "";
             NoteF = "";
             RatingChBF = "";
+            RatingTXTF = "";
             RatingF = "";
         }
 
@@ -760,34 +776,34 @@ namespace VELRATOR.ModelModuleProject.CMModel
                     LabTestDateFLess, LabTestDateFGreater, 
                     out bool labtestdateflagEqual, out bool labtestdateflagLess, out bool labtestdateflagGreater);
 
-                FilterDate(sampleVar.Expertise.IssuedDate, IssuedDateFEqual,
+                FilterDate(sampleVar.Expertise?.IssuedDate, IssuedDateFEqual,
                     IssuedDateFLess, IssuedDateFGreater, 
                     out bool issueddateflagEqual, out bool issueddateflagLess, out bool issueddateflagGreater);
 
                 // Each species result is matched on its string form. A filter of "5" matches 5, 15
                 // and 50 alike.
-                bool resultdnacattleflag = (sampleVar.Expertise.ResultDNA.Cattle != null)
+                bool resultdnacattleflag = (sampleVar.Expertise?.ResultDNA.Cattle != null)
                     ? sampleVar.Expertise.ResultDNA.Cattle.ToString().Contains(ResultDNACattleF)
                     : true;
-                bool resultdnapigflag = (sampleVar.Expertise.ResultDNA.Pig != null)
+                bool resultdnapigflag = (sampleVar.Expertise?.ResultDNA.Pig != null)
                     ? sampleVar.Expertise.ResultDNA.Pig.ToString().Contains(ResultDNAPigF)
                     : true;
-                bool resultdnasheepflag = (sampleVar.Expertise.ResultDNA.Sheep != null)
+                bool resultdnasheepflag = (sampleVar.Expertise?.ResultDNA.Sheep != null)
                     ? sampleVar.Expertise.ResultDNA.Sheep.ToString().Contains(ResultDNASheepF)
                     : true;
-                bool resultdnahenflag = (sampleVar.Expertise.ResultDNA.Hen != null)
+                bool resultdnahenflag = (sampleVar.Expertise?.ResultDNA.Hen != null)
                     ? sampleVar.Expertise.ResultDNA.Hen.ToString().Contains(ResultDNAHenF)
                     : true;
-                bool resultdnahorseflag = (sampleVar.Expertise.ResultDNA.Horse != null)
+                bool resultdnahorseflag = (sampleVar.Expertise?.ResultDNA.Horse != null)
                     ? sampleVar.Expertise.ResultDNA.Horse.ToString().Contains(ResultDNAHorseF)
                     : true;
-                bool resultdnaturkeyflag = (sampleVar.Expertise.ResultDNA.Turkey != null)
+                bool resultdnaturkeyflag = (sampleVar.Expertise?.ResultDNA.Turkey != null)
                     ? sampleVar.Expertise.ResultDNA.Turkey.ToString().Contains(ResultDNATurkeyF)
                     : true;
-                bool resultdnadogflag = (sampleVar.Expertise.ResultDNA.Dog != null)
+                bool resultdnadogflag = (sampleVar.Expertise?.ResultDNA.Dog != null)
                     ? sampleVar.Expertise.ResultDNA.Dog.ToString().Contains(ResultDNADogF)
                     : true;
-                bool resultdnacatflag = (sampleVar.Expertise.ResultDNA.Cat != null)
+                bool resultdnacatflag = (sampleVar.Expertise?.ResultDNA.Cat != null)
                     ? sampleVar.Expertise.ResultDNA.Cat.ToString().Contains(ResultDNACatF)
                     : true;
 
@@ -816,7 +832,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
                 // The note criterion passes whenever Note or its Text is null, so only samples
                 // that have note text can be excluded.
                 bool noteflag = true;
-                bool NoteIsNull = (sampleVar.Expertise.Note == null);
+                bool NoteIsNull = (sampleVar.Expertise?.Note == null);
                 if (!ExpertiseIsNull)
                 {
                     if (!NoteIsNull)
@@ -866,7 +882,6 @@ namespace VELRATOR.ModelModuleProject.CMModel
             {
                 try
                 {
-                    optionsRB = value;
                     SetProperty(ref optionsRB, value);
                     // OptionsDatesGroup becomes true when the options radio is chosen and false
                     // when the dates radio is chosen. See EvaluateState for the other
@@ -885,7 +900,6 @@ namespace VELRATOR.ModelModuleProject.CMModel
             get { return datesRB; }
             set
             {
-                datesRB = value;
                 SetProperty(ref datesRB, value);
                 OptionsDatesGroup = EvaluateState(optionsRB, datesRB);
             }
@@ -897,7 +911,6 @@ namespace VELRATOR.ModelModuleProject.CMModel
             get { return notDoneRB; }
             set
             {
-                notDoneRB = value;
                 SetProperty(ref notDoneRB, value);
 
                 // Choosing the not-done option clears the options/dates state. The filter runs
@@ -957,7 +970,6 @@ namespace VELRATOR.ModelModuleProject.CMModel
             get { return isSend; }
             set
             {
-                isSend = value;
                 SetProperty(ref isSend, value);
                 // Send becomes true for sent only and false for unsent only. When both flags are
                 // equal, it becomes null.
@@ -971,7 +983,6 @@ namespace VELRATOR.ModelModuleProject.CMModel
             get { return isNotSend; }
             set
             {
-                isNotSend = value;
                 SetProperty(ref isNotSend, value);
                 Send = EvaluateState(isSend, isNotSend);
                 RunFilter.Execute();
