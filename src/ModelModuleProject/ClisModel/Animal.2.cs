@@ -105,10 +105,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
         private async Task<int> QFMCRevision1()
         {
-            // Enumerates every row and reports a zero count for each one; the page start becomes
-            // 0.
-            await QueryAll(CtxGlb.Ctx).ForEachAsync(z => ViewResource.Options.RecordsCountChanged(0));
-            return 0;
+            // The page start becomes 0; the total already reported is kept.
+            return await Task.FromResult(0);
         }
         private async Task<int> QFMCRevision2()
         {
@@ -129,17 +127,31 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         }
         async private Task<List<Animal>> FQFMRev1(int start, int pageSize)
         {
-            var query = QueryAll(CtxGlb.Ctx);
-            // Loads every matching row ordered by Id, then filters in memory, so the page
-            // arguments do not limit the rows returned.
-            List<Animal> results = await query.OrderBy(OrderByArg()).ToListAsync();
-
-            results = FilterList(results);
+            var query = FilterQuery(QueryAll(CtxGlb.Ctx));
 
             // The total is only set on the first page, so later pages keep the count of the
-            // filtered list.
-            if (start == 0) ViewResource.Options.RecordsCount = results.Count;
+            // filtered query.
+            if (start == 0) ViewResource.Options.RecordsCount = await query.CountAsync();
+
+            // Filters in the query ordered by Id, then loads only the requested page.
+            List<Animal> results = await query.OrderBy(OrderByArg()).Skip(start).Take(pageSize).ToListAsync();
             return results;
+        }
+        private static IQueryable<Animal> FilterQuery(IQueryable<Animal> query)
+        {
+            if (!string.IsNullOrWhiteSpace(filters[0].AnimalIdLess))
+            {
+                long aIdL = Tool.GetInt64(filters[0].AnimalIdLess, -1);
+                query = query.Where(c => c.Id < aIdL);
+            }
+
+            if (!string.IsNullOrWhiteSpace(filters[0].AnimalIdGreater))
+            {
+                long aIdG = Tool.GetInt64(filters[0].AnimalIdGreater, -1);
+                query = query.Where(c => c.Id > aIdG);
+            }
+
+            return query;
         }
         private static List<Animal> FilterList(List<Animal> results)
         {
