@@ -271,8 +271,14 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         private void ResetAllFilter()
         {
             this.AnimalId = "";
+            this.AnimalIdEqual = "";
+            this.AnimalIdGreater = "";
+            this.AnimalIdLess = "";
             this.AnimalName = "";
             this.DofDate = "";
+            this.DofDateEqual = "";
+            this.DofDateGreater = "";
+            this.DofDateLess = "";
             this.Race = "";
             this.Sex = "";
             this.Embriotr = "";
