@@ -17,8 +17,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             headers[3] = Animal.Headers.DadName.ToUpper();
             headers[4] = Animal.Headers.MomId.ToUpper();
             headers[5] = Animal.Headers.MomName.ToUpper();
-            headers[6] = Animal.Headers.MomsDadId;
-            headers[7] = Animal.Headers.MomsDadName;
+            headers[6] = Animal.Headers.MomsDadId.ToUpper();
+            headers[7] = Animal.Headers.MomsDadName.ToUpper();
             headers[8] = Animal.Headers.BirthDate.ToUpper();
             headers[9] = Animal.Headers.Race.ToUpper();
             headers[10] = Animal.Headers.Sex.ToUpper();
