@@ -37,6 +37,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception e)
             {
+                BusinessObject.IsBusy = false;
                 MessageBox.Show(e.ToString());
             }
         }
