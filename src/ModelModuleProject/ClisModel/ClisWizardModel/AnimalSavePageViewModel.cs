@@ -38,7 +38,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 
         /// <summary>
         /// async void, so an exception cannot reach the caller. The catch below records it instead,
-        /// and then done stays -1 and IsBusy stays true.
+        /// and then done stays -1 and IsBusy is cleared.
         /// </summary>
         private async void PrepareModel()
         {
@@ -61,6 +61,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             {
                 MessageBox.Show(gee.ToString());
                 BusinessObject.SaveErrors.Add(gee.ToString());
+                this.BusinessObject.IsBusy = false;
             }
         }
 
