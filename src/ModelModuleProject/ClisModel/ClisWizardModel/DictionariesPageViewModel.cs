@@ -127,6 +127,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             // Resets done first, so Next stays blocked while this runs again.
             ResetCounters();
             BusinessObject.IsBusy = true;
+            try
+            {
 
             // -- dictionaries prolog
             if (BusinessObject.ImportStep == 0 && BusinessObject.PageNr == 6)   // -- dicts: from File to Db || after test dict were confirmed (PageNr == 1))
@@ -178,12 +180,20 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             // -- dictionaries epilog
             done = 1;
+            }
+            catch (Exception ex)
+            {
+                // done is left unset, so the page stays invalid after a failed check.
+                MessageBox.Show(ex.ToString());
+            }
+            finally
+            {
             // Commands are refreshed after done changes, so Next is re-checked against the new
             // state.
             InvalidateCommandsOnUI();
-            // An exception in the awaited calls skips this line, and the page stays busy with done
-            // at -1.
+            // Cleared in every case, so the page never stays busy.
             BusinessObject.IsBusy = false;
+            }
         }
 
         public override void PrepareForPrevious()
