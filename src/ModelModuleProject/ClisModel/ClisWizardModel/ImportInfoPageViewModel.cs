@@ -58,6 +58,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
         /* test database */
         public override async void BeforeShow()
         {
+            try
+            {
             Animal animal = new Animal();
             await animal.AddAllAsync();
             await animal.GetAllAsync();
@@ -69,7 +71,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             Test test = new Test();
             await test.AddAllAsync();
             await test.GetAllAsync();
-
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+            }
         }
 
         public override void PrepareForNext()
