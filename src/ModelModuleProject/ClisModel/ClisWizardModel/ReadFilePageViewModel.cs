@@ -56,8 +56,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 }
                 else if (BusinessObject.ImportStep == 2)
                 { // Sa -> An
-                    // This task is started and not awaited, so PrepareModel returns before the
-                    // samples have been read.
+                    // This task is started and awaited, so a read failure reaches the catch below.
                     Task t = new Task(() =>
                     {
                         // BusinessObject.IsBusy is set on a worker thread. It stays true until the
@@ -69,6 +68,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                         BusinessObject.IsBusy = false;
                     });
                     t.Start();
+                    await t;
                 }
                 else if (BusinessObject.ImportStep == 3)
                 { // Te -> Re
@@ -84,6 +84,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception e)
             {
+                BusinessObject.IsBusy = false;
                 MessageBox.Show(e.ToString());
             }
         }
@@ -94,20 +95,27 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 BusinessObject.IsBusy = true;
                 task1();
             });
-            // ContinueWith with default options runs even if the previous task faulted, so later
-            // steps still run after an earlier read throws.
+            // ContinueWith with default options runs even if the previous task faulted, so each
+            // step waits on the previous one first, which rethrows an earlier failure.
             Task nt2 = nt.ContinueWith(t => {
+                t.Wait();
                 task2();
             });
             Task nt3 = nt2.ContinueWith(t => {
+                t.Wait();
                 task3();
             });
             Task nt4 = nt3.ContinueWith(t => {
+                t.Wait();
                 task4();
                 done = 1;
                 InvalidateCommandsOnUI();
                 BusinessObject.IsBusy = false;
             });
+            nt4.ContinueWith(f => {
+                BusinessObject.IsBusy = false;
+                Application.Current.Dispatcher.Invoke(new Action(() => MessageBox.Show(f.Exception.ToString())));
+            }, TaskContinuationOptions.OnlyOnFaulted);
             nt.Start();
         }
 
@@ -159,9 +167,10 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                     task3();
                 })
             };
-            // The continuation runs whether or not any read faulted. Its own exception surfaces
-            // through the await and is caught in PrepareModel.
+            // The continuation rethrows any read fault before setting relations. That exception,
+            // like its own, surfaces through the await and is caught in PrepareModel.
             await Task.WhenAll(tasks).ContinueWith((t) => {
+                t.Wait();
                 task4();
                 done = 1;
                 InvalidateCommandsOnUI();
@@ -226,9 +235,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 {
                     // Counts tests already stored for this LabNr, so new numbers continue after
                     // them.
-                    preNumTest = item.QueryAll(ctx)
-                        .Where(o => o.LabNr == item.LabNr)
-                        .Select(o => o.Tests).Count();
+                    preNumTest = new Test().QueryAll(ctx)
+                        .Where(o => o.Sample.LabNr == item.LabNr).Count();
                 }
 
                 // set test on sample, and calculate test id
