@@ -50,11 +50,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                     {
                         if (this.BusinessObject.ImportStep == 2)
                         {
-                            // Step 2 only reads samples, and the task is not awaited. PrepareModel
-                            // returns before reading ends, and an exception inside it is not shown
-                            // by the catch below.
-                            var t = new Task(() => { BusinessObject.IsBusy = true; ReadSamples(); done = 1; InvalidateCommandsOnUI(); BusinessObject.IsBusy = false; });
+                            // Step 2 only reads samples. The task is awaited, so an exception
+                            // inside it is shown by the catch below.
+                            var t = new Task(() => { BusinessObject.IsBusy = true; try { ReadSamples(); done = 1; InvalidateCommandsOnUI(); } finally { BusinessObject.IsBusy = false; } });
                             t.Start();
+                            await t;
                         }
                         else if (this.BusinessObject.ImportStep == 3)
                         {
@@ -110,15 +110,15 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             tasks[2] = Task.Factory.StartNew(task3);
             // Animals, samples and tests are read at the same time. Relations run only after all
             // three finish, because SetRelations0 needs the complete Samples and Tests lists. The
-            // continuation also runs when a read faults, so done still becomes 1.
-            await Task.WhenAll(tasks).ContinueWith((m) => { task4(); done = 1; InvalidateCommandsOnUI(); BusinessObject.IsBusy = false; }); 
+            // continuation rethrows a read fault, so done is then not set.
+            await Task.WhenAll(tasks).ContinueWith((m) => { try { m.Wait(); task4(); done = 1; InvalidateCommandsOnUI(); } finally { BusinessObject.IsBusy = false; } });
         }
         async Task ParallelSequentialMixStep1(Action task1, Action task2)
         {
             var tasks = new Task[2];
             tasks[0] = Task.Factory.StartNew(() => { BusinessObject.IsBusy = true; task1(); });
             tasks[1] = Task.Factory.StartNew(task2);
-            await Task.WhenAll(tasks).ContinueWith((m) => { done = 1; InvalidateCommandsOnUI(); BusinessObject.IsBusy = false; });
+            await Task.WhenAll(tasks).ContinueWith((m) => { try { m.Wait(); done = 1; InvalidateCommandsOnUI(); } finally { BusinessObject.IsBusy = false; } });
         }
 
         async Task ParallelSequentialMixStep3(Action task1, Action task2)
@@ -149,10 +149,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 
                 using (var ctx = new ClisCtx())
                 {
-                    // This counts the sample rows that match LabNr, with one row per sample, not
-                    // the number of their tests. SetRelations3 counts stored tests instead, so the
-                    // two paths can number the same sample differently.
-                    dbCounter = sample.QueryAll(ctx).Where(o => o.LabNr == sample.LabNr).Select(o => o.Tests).Count();
+                    // Tests already stored for this LabNr offset the new numbers, as in
+                    // SetRelations3, so the new IDs continue after them.
+                    dbCounter = new Test().QueryAll(ctx).Where(o => o.Sample.LabNr == sample.LabNr).Count();
                 }
 
                 // A test whose Sample is null throws here.
