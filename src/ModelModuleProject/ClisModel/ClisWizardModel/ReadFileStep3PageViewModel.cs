@@ -59,9 +59,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 }
                 else if (BusinessObject.ImportStep == 2)
                 {
-                    // Step 2 reads samples only. The task is started without being awaited, so
-                    // PrepareModel returns before the read ends, and an exception inside the task
-                    // never reaches the catch below.
+                    // Step 2 reads samples only. The task is awaited, so an exception inside the
+                    // task reaches the catch below.
                     Task generalT = new Task(() =>
                     {
                         BusinessObject.IsBusy = true;
@@ -73,6 +72,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                     });
 
                     generalT.Start();
+                    await generalT;
                 }
                 else if (BusinessObject.ImportStep == 3)
                 {
@@ -87,6 +87,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception ex)
             {
+                BusinessObject.IsBusy = false;
                 System.Windows.MessageBox.Show(ex.ToString());
             }
         }
@@ -168,10 +169,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 })
             };
 
-            // The continuation runs even if a read task faulted, so linking still runs on whatever
-            // was read and the step is marked done.
+            // The continuation rethrows if a read task faulted, so linking runs only on complete
+            // data and the step is marked done only then.
             await Task.WhenAll(first).ContinueWith((t) =>
             {
+                if (t.IsFaulted) throw t.Exception;
                 task4();
                 done = 1;
                 InvalidateCommandsOnUI();
@@ -195,6 +197,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 
             await Task.WhenAll(first).ContinueWith((t) =>
             {
+                if (t.IsFaulted) throw t.Exception;
                 done = 1;
                 InvalidateCommandsOnUI();
                 BusinessObject.IsBusy = false;
@@ -217,6 +220,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
 
             await Task.WhenAll(first).ContinueWith((nt) =>
             {
+                if (nt.IsFaulted) throw nt.Exception;
                 task2();
                 done = 1;
                 InvalidateCommandsOnUI();
@@ -244,9 +248,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 int im = 0;
                 using (ClisCtx rfec = new ClisCtx())
                 {
-                    // Sample number already in the database for this LabNr, so new test numbers
+                    // Test number already in the database for this LabNr, so new test numbers
                     // continue after the stored ones rather than restarting at 1.
-                    im = s.QueryAll(rfec).Where(o => o.LabNr == s.LabNr).Select(o => o.Tests).Count();
+                    im = s.QueryAll(rfec).Where(o => o.LabNr == s.LabNr).SelectMany(o => o.Tests).Count();
                 }
                 List<Test> Tests = BusinessObject.Tests.Where(o => o.Sample.LabNr == s.LabNr).ToList();
                 int c = 0;
