@@ -38,6 +38,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception ex)
             {
+                BusinessObject.IsBusy = false;
                 System.Windows.MessageBox.Show(ex.ToString());
             }
         }
