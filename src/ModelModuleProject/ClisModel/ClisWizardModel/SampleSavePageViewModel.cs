@@ -51,6 +51,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
       {
         MessageBox.Show(ex.ToString());
         BusinessObject.SaveErrors.Add(ex.ToString());
+        BusinessObject.IsBusy = false;
       }
     }
 
