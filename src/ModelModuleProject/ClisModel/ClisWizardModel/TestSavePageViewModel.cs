@@ -54,10 +54,10 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception e)
             {
-                // On failure IsBusy stays true and done stays -1, so the step cannot be left as
-                // valid.
+                // On failure done stays -1, so the step cannot be left as valid.
                 MessageBox.Show(e.ToString());
                 BusinessObject.SaveErrors.Add(e.ToString());
+                BusinessObject.IsBusy = false;
             }
         }
 
