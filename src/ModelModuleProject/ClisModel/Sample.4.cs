@@ -449,9 +449,15 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             {
                 // Failures are written to the Windows event log under the "Sample Insertion"
                 // source and then shown to the user.
-                EventLog eventLog = new EventLog();
-                eventLog.Source = "Sample Insertion";
-                eventLog.WriteEntry(e.Message + " || " + e.StackTrace);
+                try
+                {
+                    EventLog eventLog = new EventLog();
+                    eventLog.Source = "Sample Insertion";
+                    eventLog.WriteEntry(e.Message + " || " + e.StackTrace);
+                }
+                catch (Exception)
+                {
+                }
                 MessageBox.Show(e.Message);
             }
 
@@ -534,11 +540,14 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             bool check = true;
             using (var ctxCheckTestedState = new ClisCtx())
             {
-                // Tests are included so the count reflects the rows in the database. The check
-                // relies on FirstOrDefault finding this Id, and a sample with one or more tests is
-                // never deleted.
+                // Tests are included so the count reflects the rows in the database. A sample
+                // whose Id is not found, or with one or more tests, is never deleted.
                 Sample selectedSample = ctxCheckTestedState.Samples.Include(t => t.Tests).Where(t => t.Id == Id).FirstOrDefault();
-                if (selectedSample.Tests != null && selectedSample.Tests.Count > 0)
+                if (selectedSample == null)
+                {
+                    check = false;
+                }
+                else if (selectedSample.Tests != null && selectedSample.Tests.Count > 0)
                 {
                     MessageBox.Show(
                         "The sample " + LabNr + " has tests. It cannot be deleted. Operation cancelled");
