@@ -212,9 +212,9 @@ namespace VELRATOR.ModelModuleProject.ClisModel
 
                         if (it != null)
                         {
-                            // Execute returns void, so the test delete is not awaited; its log
-                            // entry below may be written before that delete has finished.
-                            it.Commands[(int)enCommand.DeleteCommand].Command.Execute(null);
+                            // The test delete is awaited in this context, so its log entry below
+                            // is written after that delete has finished.
+                            await service.DeleteAsync(it, context);
                             await Loging.LogDbAsync<Test, RecordLog>(service, context, it, "D");
                             Loging.Log<Test>(Animal.Logger, "Test D", it);
                         }
