@@ -29,6 +29,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel {
             dnaconcentrationEqual, dnaconcentrationGreater, dnaconcentrationLess, water, waterEqual, waterGreater, waterLess,
             nr260280, nr260280Equal, nr260280Greater, nr260280Less, isolatevalidation, isolatequantity, note;
         private Action refresh;
+        private bool filterErrorShown;
         private DelegateCommand resetSampleId, resetSampleIdEqual, resetSampleIdRange, resetAnimalId, resetBreederId, resetType, resetStatus,
             resetCollectionDateEqual, resetCollectionDateRange, resetAdmissionDateEqual, resetAdmissionDateRange, resetIsolationDateEqual,
             resetIsolationDateRange, resetDeadlineEqual, resetDeadlineRange, resetQuantity, resetDNAConcentrationEqual,
@@ -227,8 +228,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel {
         }
 
         /// <summary>
-        /// Each assignment below runs its setter, so with Refresh wired this clears in 16 steps and
-        /// filters the list 16 times.
+        /// Each assignment below, and each one inside the called reset methods, runs its setter, so
+        /// with Refresh wired the list is filtered once for every criterion cleared.
         /// </summary>
         private void ResetAllFilter() {
             SampleId = "";
@@ -247,6 +248,22 @@ namespace VELRATOR.ModelModuleProject.ClisModel {
             IsolateValidation = "";
             IsolateQuantity = "";
             Note = "";
+            ResetSampleIdEqualFilter();
+            ResetSampleIdRangeFilter();
+            ResetCollectionDateEqualFilter();
+            ResetCollectionDateRangeFilter();
+            ResetAdmissionDateEqualFilter();
+            ResetAdmissionDateRangeFilter();
+            ResetIsolationDateEqualFilter();
+            ResetIsolationDateRangeFilter();
+            ResetDeadlineEqualFilter();
+            ResetDeadlineRangeFilter();
+            ResetDNAConcentrationEqualFilter();
+            ResetDNAConcentrationRangeFilter();
+            ResetWaterEqualFilter();
+            ResetWaterRangeFilter();
+            ResetNr260280EqualFilter();
+            ResetNr260280RangeFilter();
         }
 
         /// <summary>
@@ -752,9 +769,11 @@ namespace VELRATOR.ModelModuleProject.ClisModel {
                     && dldate && dldateLess && dldateGreater && q && c && cl && cg && w && wl && wg
                     && n2 && n2l && n2g && iv && iq && note;
             } catch (Exception ex) {
-                // The filter runs once per row, so a fault that hits many rows shows one dialog
-                // for each of them.
-                MessageBox.Show(ex.ToString());
+                // The filter runs once per row, so only the first fault is shown in a dialog.
+                if (!filterErrorShown) {
+                    filterErrorShown = true;
+                    MessageBox.Show(ex.ToString());
+                }
                 // Returning false hides the row that threw, and filtering goes on with the next
                 // one.
                 return false;
