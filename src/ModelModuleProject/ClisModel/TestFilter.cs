@@ -18,6 +18,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// without re-filtering.
         /// </summary>
         private Action refresh;
+        private bool filterErrorShown;
         private DelegateCommand resetTestId, resetTestIdEqual, resetTestIdRange, resetSampleId, resetAnimalId, resetTestDateEqual, resetTestDateRange, resetChipType, resetValidation, resetCallRateEqual, resetCallRateRange, resetPlate, resetWell,
             resetSentrix, resetSentrixPosition, resetSend, resetNote, resetAll;
 
@@ -161,9 +162,18 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             SampleId = "";
             AnimalId = "";
             TestDate = "";
+            TestIdEqual = "";
+            TestIdGreater = "";
+            TestIdLess = "";
+            TestDateEqual = "";
+            TestDateGreater = "";
+            TestDateLess = "";
             ChipType = "";
             Validation = "";
             CallRate = "";
+            CallRateEqual = "";
+            CallRateGreater = "";
+            CallRateLess = "";
             Plate = "";
             Well = "";
             Sentrix = "";
@@ -473,7 +483,12 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 return all;
             } catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString());
+                // The filter runs once per row, so only the first fault is shown in a dialog.
+                if (!filterErrorShown)
+                {
+                    filterErrorShown = true;
+                    MessageBox.Show(ex.ToString());
+                }
                 return false;
             }
         }
