@@ -177,8 +177,7 @@ namespace VELRATOR.ModelModuleProject.ClisWizardModel.Dictionaries
         {
             get
             {
-                // The text is built on first read and then cached, so races or breeders added
-                // after that do not appear in it.
+                // The text is built on first read and then cached until races or breeders change.
                 if (summary == null)
                 {
                     StringBuilder builder = new StringBuilder();
@@ -225,6 +224,8 @@ namespace VELRATOR.ModelModuleProject.ClisWizardModel.Dictionaries
             Animal = new Animal();
             newRaces = new ObservableCollection<Race>();
             newBreeders = new ObservableCollection<Breeder>(); ;
+            newRaces.CollectionChanged += (s, e) => summary = null;
+            newBreeders.CollectionChanged += (s, e) => summary = null;
 
             QueryNewRaceCmd = new DelegateCommand(HandleNewRaceName);
             QueryNewBreederCmd = new DelegateCommand(HandleNewBreederName);
