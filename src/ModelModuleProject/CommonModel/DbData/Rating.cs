@@ -69,6 +69,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
         {
             get { return result2; }
             set { SetProperty(ref result2, value);
+                result = value;
                 // This runs on every assignment, even when SetProperty finds the value unchanged,
                 // so each set costs a database round trip.
                 PersistOnDBManyControlers();
