@@ -107,12 +107,15 @@ namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 
         public Prism.Commands.DelegateCommand ResetAll { get; set; }
         /// <summary>
-        /// Clears LogDateF but not LogDateFEqual, LogDateFGreater or LogDateFLess, which Filter
-        /// reads.
+        /// Clears LogDateF together with LogDateFEqual, LogDateFGreater and LogDateFLess, which
+        /// Filter reads.
         /// </summary>
         private void ResetAllFilter()
         {
             LogDateF = "";
+            LogDateFEqual = "";
+            LogDateFGreater = "";
+            LogDateFLess = "";
             UserF = "";
             GroupF = "";
             LogOperationF = "";
