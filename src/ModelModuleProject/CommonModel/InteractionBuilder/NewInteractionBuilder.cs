@@ -55,14 +55,14 @@ namespace VELRATOR.ModelModuleProject.CommonModel.InteractionBuilder
                     );
             });
 
-            // f3 is never assigned, so the returned TriggerAction is always null.
+            // f3 stays null unless the instance supplies a trigger factory.
             TriggerAction<FrameworkElement> f3 = null;
 
             if (instance is ITriggerFactory && true)
             {
                 var t = (instance as ITriggerFactory);
-                // The factory is called, but its result is thrown away.
-                t.TriggerActionsFactory(0); // NewTriggerAction
+                // The factory supplies the trigger action for the New dialog.
+                f3 = t.TriggerActionsFactory(0) as TriggerAction<FrameworkElement>; // NewTriggerAction
             }
 
             var newInteraction2 = new InteractionInfo<T>
