@@ -195,7 +195,7 @@ namespace VELRATOR.ModelModuleProject.CommonModel
             {
                 Command = deleteCommand,
                 Interaction = deleteInteraction,
-                TriggerAction = SpeciesIdentification.Sample.TriggerActionsFactory(3)
+                TriggerAction = parentInstance.TriggerActionsFactory(2) /* the entities give their delete confirmation as 2 */
             };
 
             // Each call returns a new map holding only the given mode, so callers merge the maps
