@@ -34,8 +34,8 @@ namespace VELRATOR.ModelModuleProject.CommonModel.MVVM
         }
 
         /// <summary>
-        /// Leaves m_Repository null, so only Add and InsertItem tolerate it; removal, Insert, Clear
-        /// and the repository helpers will throw.
+        /// Leaves m_Repository null, so only Add, Insert and Clear(false) tolerate it; removal,
+        /// Clear() and the repository helpers will throw.
         /// </summary>
         public DatabaseObservableCollection()
         {
@@ -123,16 +123,9 @@ namespace VELRATOR.ModelModuleProject.CommonModel.MVVM
         /// <param name="item">The item.</param>
         public void Add(T item)
         {
-            List<T> newItems = new List<T>(new T[] { item });
-            bool cancel = RaiseCollectionChangingEvent(NotifyCollectionChangingAction.Add, null, newItems);
-            if (cancel)
-                return;
-
-            // Calls Collection.Add, which reaches the overridden InsertItem, so the event is
-            // raised again and the repository add can run twice for one call.
+            // Collection.Add reaches the overridden InsertItem, which raises the event and adds
+            // the item to the repository, each once for one call.
             base.Add(item);
-
-            if (m_Repository != null) m_Repository.Add(item);
         }
 
         /// <summary>
@@ -154,10 +147,9 @@ namespace VELRATOR.ModelModuleProject.CommonModel.MVVM
             bool cancel = RaiseCollectionChangingEvent(NotifyCollectionChangingAction.Remove, oldItems, null);
             if (cancel)
                 return;
-            // Collection.Clear goes through the overridden ClearItems, which raises the event
-            // again and deletes every item from the repository even when clearFromDataStore is
-            // false.
-            base.Clear();
+            // Calls the base ClearItems directly, so the event is raised once and the repository
+            // is touched only when clearFromDataStore is true.
+            base.ClearItems();
 
             if (!clearFromDataStore)
                 return;
@@ -173,15 +165,9 @@ namespace VELRATOR.ModelModuleProject.CommonModel.MVVM
         /// <param name="item">The item.</param>
         public void Insert(int index, T item)
         {
-            List<T> newItems = new List<T>(new T[] { item });
-            bool cancel = RaiseCollectionChangingEvent(NotifyCollectionChangingAction.Add, null, newItems);
-            if (cancel)
-                return;
-            // Collection.Insert reaches InsertItem as well, so the event and the repository add
-            // repeat there as in Add.
+            // Collection.Insert reaches the overridden InsertItem as well, so the event and the
+            // repository add run once, as in Add.
             base.Insert(index, item);
-
-            m_Repository.Add(item);
         }
 
         /// <summary>
@@ -203,9 +189,12 @@ namespace VELRATOR.ModelModuleProject.CommonModel.MVVM
             bool cancel = RaiseCollectionChangingEvent(NotifyCollectionChangingAction.Remove, oldItems, null);
             if (cancel)
                 return;
-            // base.Remove reaches the overridden RemoveItem, which raises the event again and
-            // deletes from the repository before the delete that follows.
-            base.Remove(itemToRemove);
+            // Calls the base RemoveItem directly, so the event is raised once and the item is
+            // deleted from the repository once, only when it is in the collection.
+            int index = IndexOf(itemToRemove);
+            if (index < 0)
+                return;
+            base.RemoveItem(index);
 
             m_Repository.Delete(itemToRemove);
         }
