@@ -111,11 +111,10 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
                     // disposed at this point.
                     using (var ctx = new ClisCtx())
                     {
-                        // The same id list is spliced into both the outer query and the subquery.
-                        // A Stats row is kept when its Call_rate equals any value in the set of
-                        // per-id_pol maximum call rates, and that set is computed over the listed
-                        // animals only.
-                        var query = "SELECT * FROM dbo.Stats JOIN dbo.csnpSamples ON dbo.Stats.sample_id = dbo.csnpSamples.id WHERE dbo.csnpSamples.id_pol IN (" + builder + ") And dbo.Stats.Call_rate IN (select max(Call_rate) FROM dbo.Stats JOIN dbo.csnpSamples ON dbo.Stats.sample_id = dbo.csnpSamples.id WHERE dbo.csnpSamples.id_pol IN (" + builder + ") Group by dbo.csnpSamples.id_pol)";
+                        // The id list is spliced into the outer query. A Stats row is kept when
+                        // its Call_rate equals the maximum call rate among the samples of the
+                        // same id_pol.
+                        var query = "SELECT * FROM dbo.Stats JOIN dbo.csnpSamples ON dbo.Stats.sample_id = dbo.csnpSamples.id WHERE dbo.csnpSamples.id_pol IN (" + builder + ") And dbo.Stats.Call_rate = (select max(st2.Call_rate) FROM dbo.Stats st2 JOIN dbo.csnpSamples cs2 ON st2.sample_id = cs2.id WHERE cs2.id_pol = dbo.csnpSamples.id_pol)";
 
                         var order = await dbService.CustomQueryOnNonEntityAsync<SampleStats>(ctx, query);
                         return order.ToList();
