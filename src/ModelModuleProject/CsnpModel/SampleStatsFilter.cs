@@ -17,8 +17,8 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
         #region Fields
 
         /// <summary>
-        /// Sample id criteria have no reset command and no entry in the full reset. They keep their
-        /// values until a binding changes them.
+        /// Sample id criteria have no reset command of their own. Only the full reset clears them;
+        /// otherwise they keep their values until a binding changes them.
         /// </summary>
         private string sampleidEqual;
         private string sampleidGreater;
@@ -264,38 +264,56 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
         private void ResetMinorFreqEqualFilter () { MinorFreqEqual = ""; }
         private void ResetMinorFreqRangeFilter () { MinorFreqGreater = ""; MinorFreqLess = ""; }
         /// <summary>
-        /// Each of the 22 assignments below goes through its setter, so a full reset raises 22
-        /// PropertyChanged notifications and runs Refresh 22 times. The list is re-filtered after
+        /// Each assignment below goes through its setter, so a full reset raises a PropertyChanged
+        /// notification and runs Refresh for every cleared value. The list is re-filtered after
         /// each one.
         /// </summary>
         private void ResetAllFilter ()
         {
+            SampleIdEqual = "";
+            SampleIdGreater = "";
+            SampleIdLess = "";
             // Sample and parent names and ids are reset to "" rather than null, so the Contains
             // tests in Filter keep matching every row.
             SampleName = "";
             PolishName = "";
-            // These assignments set the single-value properties, such as HeterozygosityX, not the
-            // Equal, Greater and Less properties that Filter reads.
+            // These assignments set the single-value properties, such as HeterozygosityX, and the
+            // reset helpers clear the Equal, Greater and Less properties that Filter reads.
             HeterozygosityX = "";
+            ResetHeterozygosityXEqualFilter (); ResetHeterozygosityXRangeFilter ();
             HzygosityXAccuracy = "";
+            ResetHzygosityXAccuracyEqualFilter (); ResetHzygosityXAccuracyRangeFilter ();
             CallRate = "";
+            ResetCallRateEqualFilter (); ResetCallRateRangeFilter ();
             CallRateF = "";
+            ResetCallRateFEqualFilter (); ResetCallRateFRangeFilter ();
             InputRate = "";
+            ResetInputRateEqualFilter (); ResetInputRateRangeFilter ();
             InputRateF = "";
+            ResetInputRateFEqualFilter (); ResetInputRateFRangeFilter ();
             NumberOfGenetypedSnp = "";
+            ResetNumberOfGenetypedSnpEqualFilter (); ResetNumberOfGenetypedSnpRangeFilter ();
             InternationalFatherId = "";
             PolishFatherId = "";
             FatherName = "";
             NumberOfSnpsConflictsToFatherRealData = "";
+            ResetNumberOfSnpsConflictsToFatherRealDataEqualFilter (); ResetNumberOfSnpsConflictsToFatherRealDataRangeFilter ();
             PercentageSnpsComplianceToFatherRealData = "";
+            ResetPercentageSnpsComplianceToFatherRealDataEqualFilter (); ResetPercentageSnpsComplianceToFatherRealDataRangeFilter ();
             InternationalMotherId = "";
             MotherName = "";
             NumberOfSnpsConflictsToMotherRealData = "";
+            ResetNumberOfSnpsConflictsToMotherRealDataEqualFilter (); ResetNumberOfSnpsConflictsToMotherRealDataRangeFilter ();
             PercentageSnpsComplianceToMotherRealData = "";
+            ResetPercentageSnpsComplianceToMotherRealDataEqualFilter (); ResetPercentageSnpsComplianceToMotherRealDataRangeFilter ();
             AaFreq = "";
+            ResetAaFreqEqualFilter (); ResetAaFreqRangeFilter ();
             BbFreq = "";
+            ResetBbFreqEqualFilter (); ResetBbFreqRangeFilter ();
             NnFreq = "";
+            ResetNnFreqEqualFilter (); ResetNnFreqRangeFilter ();
             MinorFreq = "";
+            ResetMinorFreqEqualFilter (); ResetMinorFreqRangeFilter ();
         }
         #endregion
 
