@@ -39,7 +39,7 @@ namespace VELRATOR.ModelModuleProject.HRModel
                 deletecmd.Transaction = transaction;
 
                 // The reader must be closed before the next command on this connection runs.
-                // ParseForObj closes it only after it reads a row.
+                // ParseForObj closes it before it returns.
                 SqlDataReader dr = selectcmd.ExecuteReader();
 
                 Person p = ParseForObj(dr);
@@ -142,13 +142,13 @@ namespace VELRATOR.ModelModuleProject.HRModel
         {
             SqlParameter param1 = new SqlParameter();
             param1.ParameterName = "@Name";
-            param1.Value = obj.Name;
+            param1.Value = (object)obj.Name ?? DBNull.Value;
             param1.SqlDbType = SqlDbType.VarChar;
             cmd.Parameters.Add(param1);
 
             param1 = new SqlParameter();
             param1.ParameterName = "@Surname";
-            param1.Value = obj.Surname;
+            param1.Value = (object)obj.Surname ?? DBNull.Value;
             param1.SqlDbType = SqlDbType.VarChar;
             cmd.Parameters.Add(param1);
         }
@@ -167,8 +167,8 @@ namespace VELRATOR.ModelModuleProject.HRModel
                     Name = dr["Name"] is DBNull ? null : (string)dr["Name"],
                     Surname = dr["Surname"] is DBNull ? null : (string)dr["Surname"]
                 };
-                dr.Close();
             }
+            dr.Close();
             return temp;
         }
     }
