@@ -905,16 +905,6 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         public IQueryable<Container> QueryAll(DbContext ctx)
         {
             return ctx.Set<Container>()
-                .Include(b => b.Tag)
-                .Include(b => b.Tag.Name)
-                .Include(b => b.Tag.Description)
-                .Include(b => b.Size)
-                .Include(b => b.Size.Depth)
-                .Include(b => b.Size.Height)
-                .Include(b => b.Size.Width)
-                .Include(b => b.XYTag)
-                .Include(b => b.XYTag.X)
-                .Include(b => b.XYTag.Y)
                 .Include(b => b.Items.Select(c => c.Container))
                 .Include(b => b.ParentContainer);
 
