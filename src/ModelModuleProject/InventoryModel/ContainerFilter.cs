@@ -125,7 +125,7 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         }
 
         /// <summary>
-        /// Each of the five assignments triggers its own refresh.
+        /// Each assignment triggers its own refresh.
         /// </summary>
         private void ResetAllFilter()
         {
@@ -134,6 +134,12 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
             Width = "";
             Height = "";
             Depth = "";
+            ResetWidthEqualFilter();
+            ResetWidthRangeFilter();
+            ResetHeightEqualFilter();
+            ResetHeightRangeFilter();
+            ResetDepthEqualFilter();
+            ResetDepthRangeFilter();
         }
 
         public string Name
