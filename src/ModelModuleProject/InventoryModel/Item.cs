@@ -30,7 +30,7 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         /// <summary>
         /// Creates the command handlers
         /// </summary>
-        static private EntityCmd<Item> entityCmd = new EntityCmd<Item>();
+        private EntityCmd<Item> entityCmd = new EntityCmd<Item>();
 
         //// Dynamic Props
 
@@ -39,9 +39,8 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         {
             get
             {
-                // entityCmd is static and shared by every Item. Each read of InsertCommand points
-                // it at this item and a new context, so the command saves whichever item read the
-                // property last.
+                // entityCmd belongs to this Item. Each read of InsertCommand points it at this
+                // item and a new context, so the command saves this item.
                 entityCmd.Entity = this;
                 entityCmd.Ctx = new InventoryCtx();
                 return entityCmd.SingleInsertCommand;
@@ -68,8 +67,8 @@ namespace VELRATOR.ModelModuleProject.InventoryModel
         {
             get
             {
-                // A new list is built on every read, and reading InsertCommand here retargets the
-                // shared command to this item.
+                // A new list is built on every read, and reading InsertCommand here points this
+                // item's command at a new context.
                 return new List<CommandInput>()
                 {
                     new CommandInput() { Label = CommandsEnum.Save, Command = InsertCommand}
