@@ -283,7 +283,13 @@ namespace VELRATOR.ModelModuleProject.SIModel
         {
             NrF = "";
             OrderDateF = "";
+            OrderDateFEqual = "";
+            OrderDateFGreater = "";
+            OrderDateFLess = "";
             IssuedDateF = "";
+            IssuedDateFEqual = "";
+            IssuedDateFGreater = "";
+            IssuedDateFLess = "";
             MaxTimeSpanF = "";
             CustomerF = "";
             CustomerIF = "";
