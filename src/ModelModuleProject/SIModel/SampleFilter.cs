@@ -239,15 +239,23 @@ namespace VELRATOR.ModelModuleProject.SIModel
         }
 
         /// <summary>
-        /// Resets the plain fields only; the Equal, Greater and Less date and LGMF fields keep
-        /// their values, and each assignment triggers its own refresh.
+        /// Resets the plain fields and the Equal, Greater and Less date and LGMF fields; each
+        /// assignment triggers its own refresh.
         /// </summary>
         private void ResetAllFilter()
         {
             LGMF = string.Empty;
+            ResetLGMFEqualFilter();
+            ResetLGMFRangeFilter();
             AcceptanceDateF = string.Empty;
+            ResetAcceptanceDateFEqualFilter();
+            ResetAcceptanceDateFRangeFilter();
             PreparationDateF = string.Empty;
+            ResetPreparationDateFEqualFilter();
+            ResetPreparationDateFRangeFilter();
             LabTestDateF = string.Empty;
+            ResetLabTestDateFEqualFilter();
+            ResetLabTestDateFRangeFilter();
             CustomerNotesF = string.Empty;
             ProtocolNrF = string.Empty;
             StateF = string.Empty;
@@ -596,8 +604,7 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 // compared with the converted LGMF bounds.
                 lgmfufilter = (long)converter.Convert(sample.SampleId, null, 0, CultureInfo.InvariantCulture);
 
-                // The LGMF results lfi1set, lfi2toset and lfi1setok are computed here but never
-                // combined into idok, so the ID filter does not affect the result.
+                // The LGMF results lfi1set, lfi2toset and lfi1setok are combined into idok below.
                 FilterLong(lgmfufilter, lgmfEqual2, lgmfLess2, lgmfGreater2,
                             out lfi1set, out lfi2toset, out lfi1setok);
                 bool adfi1set, adfi2toset, adfi2toset2;
@@ -629,7 +636,8 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 // excludes the sample.
                 bool nok = sample.Norm.Name != null ? sample.Norm.Name.Contains(NormF) : true;
 
-                bool idok = adfi1set && adfi2toset && adfi2toset2 &&
+                bool idok = lfi1set && lfi2toset && lfi1setok &&
+                            adfi1set && adfi2toset && adfi2toset2 &&
                             pdfi1set && pdfi2toset && pdfi2toset2 &&
                             ltdfi1set && ltdfi2toset && ltdfi2toset2 &&
                             pnok &&
