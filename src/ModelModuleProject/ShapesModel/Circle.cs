@@ -12,7 +12,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
         public double Radius
         {
             get { return bmg; }
-            set { bmg = value; }
+            set { bmg = value; if (contour != null) contour.Init(); }
         }
         [XmlIgnore]
         private CircleContour contour = null;
