@@ -787,9 +787,9 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
         {
             // This needs Sample to be set, otherwise it throws a NullReferenceException.
             get { return Sample.SampleId; }
-            // A null value throws an InvalidOperationException here. The key is written on the
-            // Sample object, not on this.SampleId.
-            set { Sample.SampleId = value.Value; }
+            // A null value throws an InvalidOperationException here. The key is written on
+            // this.SampleId, not on the Sample object.
+            set { SampleId = value.Value; }
         }
 
         [NotMapped]
