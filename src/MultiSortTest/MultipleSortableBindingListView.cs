@@ -64,6 +64,12 @@ namespace MultiSortTest
             frmSort.ShowDialog();
 
             String aux = frmSort.SortColumnsDb;
+            // FrmSort's OK and Cancel both only hide it, so ShowDialog never returns OK. Only OK
+            // fills SortColumnsDb; left empty, the dialog was cancelled and the sort stays.
+            if (aux == "")
+            {
+                return;
+            }
 
             // BindingSource.Sort takes entries like "Name ASC, Number DESC". Sorting on more than
             // one column needs a list that supports advanced sorting, which is why list is a
