@@ -104,7 +104,7 @@ namespace PhysicsNamespace
             double d = deltaMiddle.Length;
             double final = distanceAtFrameEnd - d;
             double target = collisionDistance - d;
-            double fractionOfFrameToRevert = target / final;
+            double fractionOfFrameToRevert = final != 0 ? target / final : 1.0;
             double fractionIntoFrame = 1.0 - fractionOfFrameToRevert;
             double deltaTDuringStep = frameDuration * fractionOfFrameToRevert;
             double rewind_TimeUsed = frameDuration * fractionIntoFrame;
