@@ -32,6 +32,8 @@ namespace PhysicsNamespace
                 // 0.1, speed drops by 8.
                 _result = -_curVector * 20 * 4 * dt;            
 
+                if (_result.Length > item.v.Length)
+                    _result = -item.v;
                 item.v += _result;
 
                 // Records the friction vector so it can be drawn.
