@@ -88,8 +88,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
          this.animalModel.GrandChild.Clear();
          if (this.animalModel.Child.Count == 0) return;
          var sample = this.animalModel.Child.FirstOrDefault();
-         // Assumes the first sample is not null and its Tests is not null; otherwise a
-         // NullReferenceException is thrown here.
+         // Assumes the first sample is not null; a null Tests leaves GrandChild empty.
+         if (sample.Tests == null) return;
          if (sample.Tests.Count == 0) return;         
          foreach (var item in sample.Tests)
          {
