@@ -60,6 +60,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         byte[] GetTypeData<T>()
         {
             // Only Animal, Sample and Test have stored orders; any other type gets null.
+            if (mappingData == null) return null;
             if (typeof(T) == typeof(Animal))
             {
                 return mappingData.AnimalFile;
@@ -74,7 +75,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 return mappingData.TestFile;
 
             }
-            // Throws if no mapping row exists for the step, since mappingData is then null.
+            // A step with no mapping row also yields null, since mappingData is then null.
             return null;
         }
 
