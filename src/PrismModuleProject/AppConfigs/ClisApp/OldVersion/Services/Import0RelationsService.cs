@@ -38,8 +38,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                         animal.Dad = dad;
                     }
                     // The mom's dad is set through animal.Mom, so it needs mom to have been
-                    // assigned just above, or this throws.
-                    if (momsDad != null && momsDad.Error == "")
+                    // assigned just above, or it is skipped.
+                    if (momsDad != null && momsDad.Error == "" && animal.Mom != null)
                     {
                         animal.Mom.Dad = momsDad;
                     }
