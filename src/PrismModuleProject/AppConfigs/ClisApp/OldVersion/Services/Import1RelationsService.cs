@@ -33,9 +33,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                     {
                         animal.Dad = dad;
                     }
-                    // This depends on the mom assignment above, so a missing or failed mom makes
-                    // this line throw.
-                    if (momsDad != null && momsDad.Error == "")
+                    // This depends on the mom assignment above, so it is skipped when
+                    // there is no mom.
+                    if (animal.Mom != null && momsDad != null && momsDad.Error == "")
                     {
                         animal.Mom.Dad = momsDad;
                     }
