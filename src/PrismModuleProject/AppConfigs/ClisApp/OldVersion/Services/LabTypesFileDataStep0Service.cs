@@ -74,7 +74,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 Quantity = sampleParserService.ParseQuantity(row[ConvertIndexing(sampleSequence[7])].Trim()),
                 DNAConcentration = dnaConcentration,
                 IzolatQuantity = sampleParserService.ParseQuantity(row[ConvertIndexing(sampleSequence[9])].Trim()),
-                Note = row[ConvertIndexing(animalSequence[10])].Trim()
+                Note = row[ConvertIndexing(sampleSequence[10])].Trim()
             };
             return sample;
         }
