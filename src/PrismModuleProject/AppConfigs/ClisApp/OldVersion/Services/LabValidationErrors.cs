@@ -10,7 +10,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         private string animalError;
         private string sampleError;
         /// <summary>
-        /// Only AnimalError raises change notification through SetProperty.
+        /// AnimalError raises change notification through SetProperty.
         /// </summary>
         public string AnimalError
         {
@@ -19,13 +19,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         }
 
         //błędy próbki
-        public string SampleError { get => sampleError; set => sampleError = value; }
+        public string SampleError { get => sampleError; set => SetProperty(ref sampleError, value); }
 
         //błędy Test
         private  string testError;
         /// <summary>
-        /// Like SampleError, setting this does not notify bindings.
+        /// Like SampleError, setting this notifies bindings.
         /// </summary>
-        public string TestError { get => testError; set => testError = value; }
+        public string TestError { get => testError; set => SetProperty(ref testError, value); }
     }    
 }
