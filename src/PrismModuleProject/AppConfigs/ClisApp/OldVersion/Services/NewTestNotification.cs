@@ -26,6 +26,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         {
             // A failure here, such as no sample being selected, is handled by TryCatch_Timer and
             // leaves Test unset or only partly filled.
+            this.Test = null;
             sharedScaffoldingService.TryCatch_Timer(() =>
             {
                 Animal = selection.SelectedSample.Animal;
