@@ -27,10 +27,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 HandleSampleModel(entry);
                 HandleTestModel(entry);
 
-                UpdateRelatedAnimals(animal);
-                // If the animal is not loaded this is null and the next lines throw.
-                UpdateRelatedSamples(animal.Samples);
-                UpdateRelatedTests(animal.Samples);
+                // If the animal is not loaded this is null and there is nothing related to refresh.
+                if (animal != null)
+                {
+                    UpdateRelatedAnimals(animal);
+                    UpdateRelatedSamples(animal.Samples);
+                    UpdateRelatedTests(animal.Samples);
+                }
             }, (entry) =>
             {
             });
@@ -53,7 +56,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         private void HandleSampleModel(Sample entry)
         {
-            sampleModel.Collection.Remove(entry);
+            sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(s => s.LabNr == entry.LabNr));
         }
 
         private Animal HandleAnimalModel(Sample entry)
