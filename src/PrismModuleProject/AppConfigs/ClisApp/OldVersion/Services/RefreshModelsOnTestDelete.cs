@@ -27,8 +27,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 HandleSampleModel(entry);
                 HandleTestModel(entry);
 
+                // An animal that is not loaded has nothing related to refresh.
+                if (animal == null)
+                {
+                    return;
+                }
+
                 UpdateRelatedAnimals(animal);
-                // A null animal, when it is not loaded, makes this line throw.
                 UpdateRelatedSamples(animal.Samples);
                 UpdateRelatedTests(animal.Samples);
 
@@ -39,9 +44,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         private void HandleTestModel(Test entry)
         {
-            // Removal is by reference, so only the same instance held in the collection is taken
-            // out.
-            testModel.Collection.Remove(entry);
+            // Matched by TestId, as the deleted test may be another instance than the one the
+            // collection holds.
+            testModel.Collection.Remove(testModel.Collection.FirstOrDefault(t => t.TestId == entry.TestId));
         }
 
         private void HandleSampleModel(Test entry)
