@@ -317,25 +317,27 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
         }
 
         /// <summary>
-        /// Removes tests by reference. Removing a test that is not in the collection leaves it
+        /// Removes tests matched by TestId. Removing a test that is not in the collection leaves it
         /// unchanged.
         /// </summary>
         private void HandleTestModel(Animal entry) {
             var samples = entry.Samples;
             for (int i = 0; i < samples.Count; ++i) {
                 for (int j = 0; j < samples[i].Tests.Count; ++j) {
-                    testModel.Collection.Remove(samples[i].Tests[j]);
+                    var test = samples[i].Tests[j];
+                    testModel.Collection.Remove(testModel.Collection.FirstOrDefault(t => t.TestId == test.TestId));
                 }
             }
         }
 
         /// <summary>
-        /// Removes samples by reference, so only instances held by the collection are taken out.
+        /// Removes samples matched by LabNr, so only instances held by the collection are taken out.
         /// </summary>
         private void HandleSampleModel(Animal entry) {
             var samples = entry.Samples;
             for (int i = 0; i < samples.Count; ++i) {
-                sampleModel.Collection.Remove(samples[i]);
+                var sample = samples[i];
+                sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(s => s.LabNr == sample.LabNr));
             }
         }
 
