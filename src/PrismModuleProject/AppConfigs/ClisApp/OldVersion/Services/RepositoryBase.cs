@@ -148,9 +148,10 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
             }
             catch (Exception ex)
             {
-                // Save failures are shown in a message box and not rethrown, so callers cannot
+                // Save failures are shown in a message box and then rethrown, so callers can
                 // tell that nothing was saved.
                 MessageBox.Show(ex.Message + "\n" + (ex.InnerException != null ? ex.InnerException.Message : string.Empty));
+                throw;
             }
         }
 
