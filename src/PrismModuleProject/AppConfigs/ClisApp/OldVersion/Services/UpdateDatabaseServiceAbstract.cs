@@ -84,7 +84,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
                 int num = 0;
                 foreach (T record in recordsList)
                 {
-                    UpdateRecord(record, ctx);
+                    UpdateRecord(record, ctx, throwIfNotInDb);
                     num++;
                 }
                 sharedReportingService.Report(SharedMessageType.Count, num, "UpdateRecords");
