@@ -83,10 +83,20 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard.Pages
         public async void SelectDuplicates()
         {
             eventAggregator.GetEvent<IsBusyCommand>().Publish(true);
-            // The grids bound to the collections above show results only after this search has
-            // filled the service.
-            await wizardService.DuplicateService.SelectDuplicates();
-            eventAggregator.GetEvent<IsBusyCommand>().Publish(false);
+            try
+            {
+                // The grids bound to the collections above show results only after this search has
+                // filled the service.
+                await wizardService.DuplicateService.SelectDuplicates();
+            }
+            catch (Exception ex)
+            {
+                errorHandlerService.HandleErrors(ex);
+            }
+            finally
+            {
+                eventAggregator.GetEvent<IsBusyCommand>().Publish(false);
+            }
         }
         #endregion
 
