@@ -324,7 +324,18 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Wizard
             else if (wizardModel.Step == 3)
                 MoveToNextPageCsvStep3();
             else if (wizardModel.Step == 4)
-                MoveToNextPageCsvStep4();
+            {
+                try
+                {
+                    await MoveToNextPageCsvStep4();
+                }
+                catch (Exception e)
+                {
+                    var interaction = eventAggregator.GetEvent<ShowCustomMessageBox>();
+                    var confirm = new Confirmation { Title = "Error", Content = e.Message };
+                    interaction.Publish(confirm);
+                }
+            }
 
         }
         //test
