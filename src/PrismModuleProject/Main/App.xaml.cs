@@ -33,7 +33,8 @@ namespace VELRATOR.PrismModuleProject.Main
 
                 lang = ConfigurationManager.AppSettings["UILanguage"];
 
-                lang = CultureInfo.CurrentCulture.IetfLanguageTag;
+                if (string.IsNullOrEmpty(lang))
+                    lang = CultureInfo.CurrentCulture.IetfLanguageTag;
 
                 if (!string.IsNullOrEmpty(lang))
                 {
