@@ -53,10 +53,11 @@ namespace VELRATOR.PrismModuleProject.Main
                 (shell as Window).Title = Boot.AppName;
                 return shell as DependencyObject;
             }
-            catch (System.Exception)
+            catch (System.Exception ex)
             {
-                // With a null shell, Prism skips region manager setup and InitializeShell.
-                return null;
+                // Startup does not continue without a shell.
+                Logger.Log(ex.ToString(), Category.Exception, Priority.High);
+                throw;
             }
         }
 
