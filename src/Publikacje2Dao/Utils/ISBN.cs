@@ -36,7 +36,8 @@ namespace Publikacje2Dao.Utils
                 long val;
                 if (isbn10.Length != 10 ||
                      !long.TryParse(isbn10.Substring(0, isbn10.Length - 1),
-                                    out val))
+                                    out val) ||
+                     !isbn10.Take(9).All(c => c >= '0' && c <= '9'))
                    return false;
                 char checkSum = isbn10[isbn10.Length - 1];
                 int isbn10Sum = 0;
@@ -65,7 +66,8 @@ namespace Publikacje2Dao.Utils
             {
                 if (isbn13.Contains("-")) isbn13 = isbn13.Replace("-", "");
                 long val;
-                if (isbn13.Length != 13 || !long.TryParse(isbn13, out val))
+                if (isbn13.Length != 13 || !long.TryParse(isbn13, out val) ||
+                     !isbn13.All(c => c >= '0' && c <= '9'))
                     return false;
 
                 int total = 0;
