@@ -93,8 +93,8 @@ namespace VELRATOR.ServicesModuleProject
             if (IsWinAuth)
             {
                 // Group names are compared with ordinal, case-sensitive equality.
-                var a = CheckGroup(group, UserGroupNameDef);
-                var b = CheckGroup(group, ContributorGroupNameDef);
+                var a = user = CheckGroup(group, UserGroupNameDef);
+                var b = contributor = CheckGroup(group, ContributorGroupNameDef);
                 // Membership in either group is enough.
                 if (a || b) return true;
             }
