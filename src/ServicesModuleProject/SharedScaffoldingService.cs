@@ -131,6 +131,7 @@ namespace VELRATOR.ServicesModuleProject
                 catch (Exception e)
                 {
                     this.errorHandlerService.HandleErrors(this.AgregateExeptionsMessages(e));
+                    throw;
                 }
             }
         }
@@ -151,9 +152,10 @@ namespace VELRATOR.ServicesModuleProject
                 catch (Exception e)
                 {
                     this.errorHandlerService.HandleErrors(this.AgregateExeptionsMessages(e));
+                    return;
                 }
-                // Runs after a caught exception too, because the catch does not rethrow; onSuccess
-                // only misses when SwitchOffTryCatch lets the exception escape.
+                // Runs only when action completes, because the catch returns; onSuccess is not
+                // called when SwitchOffTryCatch is set.
                 onSuccess?.Invoke();
             }
         }
@@ -253,9 +255,9 @@ namespace VELRATOR.ServicesModuleProject
 
         public async Task UIThread3(Func<Task> resultBody)
         {
-            // BeginInvoke queues resultBody as a delegate; the awaited DispatcherOperation
-            // completes when the Func returns its Task, not when that Task finishes.
-            await Application.Current.Dispatcher.BeginInvoke(resultBody);
+            // InvokeAsync queues resultBody and yields the Task it returns; awaiting that Task
+            // waits until the body finishes and observes its exceptions.
+            await await Application.Current.Dispatcher.InvokeAsync(resultBody);
         }
 
         public async Task UIThread4(Func<Task> resultBody)
@@ -266,10 +268,9 @@ namespace VELRATOR.ServicesModuleProject
             }
             else
             {
-                // The async lambda is cast to Action, so BeginInvoke's operation completes at the
-                // lambda's first await; awaiting it does not wait for resultBody to finish, and
-                // exceptions from it are not observed here.
-                await Application.Current.Dispatcher.BeginInvoke((Action)(async () => await this.UIThread4(resultBody)));
+                // The lambda returns the Task from UIThread4 on the UI thread; awaiting it waits
+                // for resultBody to finish and observes its exceptions here.
+                await await Application.Current.Dispatcher.InvokeAsync(() => this.UIThread4(resultBody));
             }
         }
         #endregion
