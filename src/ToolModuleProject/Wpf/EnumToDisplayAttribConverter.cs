@@ -42,8 +42,8 @@ namespace VELRATOR.ToolModuleProject.Wpf
                     // resource set, falling back to parent cultures, and the converter's culture
                     // argument is not used.
                     ResourceManager resourceManager = new ResourceManager(resourceTypeFullName, resourceSourceAssembly);
-                    System.Collections.DictionaryEntry result = resourceManager.GetResourceSet(Thread.CurrentThread.CurrentUICulture, true, true).OfType<System.Collections.DictionaryEntry>().FirstOrDefault(p => p.Key.ToString() == lookupValue);
-                    string retVal = result.Value.ToString();
+                    object resourceValue = resourceManager.GetObject(lookupValue, Thread.CurrentThread.CurrentUICulture);
+                    string retVal = resourceValue != null ? resourceValue.ToString() : lookupValue;
                     return retVal;
                 }
             }
