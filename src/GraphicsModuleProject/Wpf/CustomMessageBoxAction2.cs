@@ -33,6 +33,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf
 
                 window.Closed += closeHandler;
 
+                window.FinishInteraction = window.Close;
+
                 // Blocks until closed, so the callback finishes before Invoke returns.
                 window.ShowDialog();
             }

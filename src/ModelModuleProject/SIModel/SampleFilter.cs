@@ -66,6 +66,7 @@ namespace VELRATOR.ModelModuleProject.SIModel
         /// which will read data again after filter change.
         /// </summary>
         private Action refresh;
+        private bool filterErrorShown;
 
         /// <summary>
         /// Initializes a new instance of the SampleFilter class.
@@ -650,7 +651,12 @@ namespace VELRATOR.ModelModuleProject.SIModel
             }
             catch (Exception e)
             {
-                MessageBox.Show(e.ToString());
+                // The filter runs once per row, so only the first fault is shown in a dialog.
+                if (!filterErrorShown)
+                {
+                    filterErrorShown = true;
+                    MessageBox.Show(e.ToString());
+                }
                 return false;
             }
         }

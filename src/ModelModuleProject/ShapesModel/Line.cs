@@ -127,7 +127,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
 
         /// <summary>
         /// Hash and equality compare the ToString text, so shapes with the same color, position,
-        /// velocity and fill count as equal. A null argument to Equals throws.
+        /// velocity and fill count as equal.
         /// </summary>
         public override int GetHashCode()
         {
@@ -136,7 +136,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
 
         public override bool Equals(object obj)
         {
-            return ToString().Equals(obj.ToString());
+            return obj != null && ToString().Equals(obj.ToString());
         }
 
         public override object Clone()
@@ -202,7 +202,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
 
         public override bool Equals(object obj)
         {
-            return ToString().Equals(obj.ToString());
+            return obj != null && ToString().Equals(obj.ToString());
         }
 
         public override Visual GetContour()

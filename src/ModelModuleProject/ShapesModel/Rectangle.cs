@@ -74,7 +74,7 @@ namespace VELRATOR.ModelModuleProject.ShapesModel
 
         public override bool Equals(object obj)
         {
-            return ToString().Equals(obj.ToString());
+            return obj != null && ToString().Equals(obj.ToString());
         }
 
         public override Visual GetContour()

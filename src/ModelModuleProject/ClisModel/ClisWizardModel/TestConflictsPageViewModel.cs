@@ -47,7 +47,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             }
             catch (Exception ex)
             {
-                // On failure IsBusy is not reset here and done stays unset.
+                // On failure done stays unset.
+                BusinessObject.IsBusy = false;
                 System.Windows.MessageBox.Show(ex.ToString());
             }
 

@@ -86,20 +86,19 @@ namespace VELRATOR.IOModuleProject.Db.ConnectedLayer.Clis
         }
 
         /// <summary>
-        /// Both parameters are VarChar. A null property leaves Value null, which SqlClient treats
-        /// as a parameter that was not supplied. Only DBNull.Value sends SQL NULL.
+        /// Both parameters are VarChar. A null property is sent as DBNull.Value, i.e. SQL NULL.
         /// </summary>
         private static void DefineParams(Animal obj, SqlCommand cmd)
         {
             var param = new SqlParameter();
             param.ParameterName = "@IdStr";
-            param.Value = obj.IdStr;
+            param.Value = (object)obj.IdStr ?? DBNull.Value;
             param.SqlDbType = System.Data.SqlDbType.VarChar;
             cmd.Parameters.Add(param);
 
             param = new SqlParameter();
             param.ParameterName = "@Name";
-            param.Value = obj.Name;
+            param.Value = (object)obj.Name ?? DBNull.Value;
             param.SqlDbType = System.Data.SqlDbType.VarChar;
             cmd.Parameters.Add(param);
         }
