@@ -80,7 +80,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.CopyPaste
         }
         private void MainDataGrid_KeyUp(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 MainDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

@@ -255,7 +255,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
 
         private void MasterDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 MasterDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }
@@ -307,7 +307,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
         private void SlaveDataGrid_KeyUp(
             object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 SlaveDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

@@ -429,9 +429,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 
         private void MasterDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Any key release while at least one Ctrl key is up returns the grid to full-row
+            // Any key release while both Ctrl keys are up returns the grid to full-row
             // selection.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 MasterDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }
@@ -475,7 +475,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 
         private void SlaveDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 SlaveDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }
@@ -518,7 +518,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
 
         private void DetailDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 DetailDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

@@ -154,8 +154,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle
 
         private void MasterDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Releasing a key while a Ctrl key is up returns the grid to whole-row selection.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) ||
+            // Releasing a key while both Ctrl keys are up returns the grid to whole-row selection.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) &&
                 Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 MasterDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;

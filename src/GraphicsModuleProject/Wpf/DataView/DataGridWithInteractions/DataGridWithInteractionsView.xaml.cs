@@ -171,9 +171,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridWithInteractions
 
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Either Ctrl key being up is enough, so with only one Ctrl held, any key release
-            // restores row selection.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            // Both Ctrl keys must be up, so while either Ctrl is held, a key release keeps
+            // cell selection.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
                 MainDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
         }
 

@@ -78,9 +78,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
 
     private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
     {
-      // Either Ctrl key being up satisfies this test, so any key release returns to row selection
-      // unless both Ctrl keys are held.
-      if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+      // Both Ctrl keys must be up, so a key release returns to row selection only when
+      // neither Ctrl key is held.
+      if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
       {
         this.MainDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
       }

@@ -218,8 +218,8 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
 
         private void MasterDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Full-row selection comes back as soon as either Ctrl key is up.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) ||
+            // Full-row selection comes back only once both Ctrl keys are up.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) &&
                Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 MasterDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;

@@ -128,9 +128,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // True whenever either Ctrl key is up, so a key release with only one Ctrl held
-            // already restores full-row selection.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            // True only when both Ctrl keys are up, so a key release with one Ctrl still held
+            // keeps cell selection.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 AnimalDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

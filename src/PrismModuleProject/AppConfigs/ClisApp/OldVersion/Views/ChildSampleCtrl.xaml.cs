@@ -188,8 +188,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
         /// <param name="e"></param>
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Full-row selection returns on a key release whenever either Ctrl key is up.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) ||
+            // Full-row selection returns on a key release only when both Ctrl keys are up.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) &&
                 Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 SampleDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;

@@ -142,9 +142,9 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
 
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            // Either Ctrl being up makes this true, so releasing any key while only one Ctrl is
-            // down switches back to full rows.
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            // Both Ctrl keys must be up, so releasing a key while either Ctrl is still down
+            // keeps cell selection.
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 AnimalDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

@@ -140,7 +140,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
         }
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 SampleDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

@@ -134,11 +134,11 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views
         }
 
         /// <summary>
-        /// Any key release with a Ctrl key up restores full-row selection.
+        /// Any key release with both Ctrl keys up restores full-row selection.
         /// </summary>
         private void MainDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 SampleSheetDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }

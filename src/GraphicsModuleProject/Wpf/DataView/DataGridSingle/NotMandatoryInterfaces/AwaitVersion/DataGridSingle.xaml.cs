@@ -231,7 +231,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridSingle.NotMandator
 
         private void MasterDataGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (Keyboard.IsKeyUp(Key.LeftCtrl) || Keyboard.IsKeyUp(Key.RightCtrl))
+            if (Keyboard.IsKeyUp(Key.LeftCtrl) && Keyboard.IsKeyUp(Key.RightCtrl))
             {
                 this.MasterDataGrid.SelectionUnit = DataGridSelectionUnit.FullRow;
             }
