@@ -55,8 +55,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
                 }
                 else if (BusinessObject.ImportStep == 2)
                 {
-                    // Step 2 reads only samples and sets no relations. The task is started but not
-                    // awaited, so PrepareModel returns before reading ends.
+                    // Step 2 reads only samples and sets no relations. The task is started and
+                    // awaited, so a read failure reaches the catch below.
                     Action bio = () => 
                     {
                         BusinessObject.IsBusy = true;
@@ -69,6 +69,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
                     };
                     var t1 = new Task(bio);
                     t1.Start();
+                    await t1;
                 }
                 else if (BusinessObject.ImportStep == 3)
                 {
@@ -89,6 +90,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
                 // Any failure from preparation or the relation step is shown to the user and goes
                 // no further. This is because PrepareForNext is async void and cannot pass an
                 // exception back.
+                BusinessObject.IsBusy = false;
                 MessageBox.Show(E.ToString());
             }
         }
@@ -125,7 +127,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
         /// <summary>
         /// The three readers run concurrently, and task4 starts only once all of them have
         /// finished. This is because the relation step needs the complete Samples and Tests lists.
-        /// A plain ContinueWith runs even if a reader faulted.
+        /// The continuation rethrows a reader's fault before task4 runs.
         /// </summary>
         private async Task ParallelSequentialMix(Action task1,
                                                  Action task2,
@@ -150,6 +152,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
             // and the step cannot pass IsValid. The exception comes back through this await.
             await Task.WhenAll(bulkTasks).ContinueWith(t =>
             {
+                t.Wait();
                 task4();
                 done = 1;
                 InvalidateCommandsOnUI();
