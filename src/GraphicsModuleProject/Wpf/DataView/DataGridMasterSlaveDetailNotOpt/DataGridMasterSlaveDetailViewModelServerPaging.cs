@@ -115,6 +115,17 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
             string title,
             Dispatcher dispatcher = null)
         {
+            base.PropertyChanged += (s, e) =>
+            {
+                var handler = this.PropertyChanged;
+                if (handler != null)
+                {
+                    handler(this, e);
+                }
+            };
+
+            this.title = title;
+
             // A null container leaves event, logging and timer services unset.
             if (conatainer != null)
             {

@@ -57,9 +57,9 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
                         },
                         () =>
                         {
-                            // Enabled only when a previous page exists, so it stays disabled on
-                            // the first page, where start is below pageSize.
-                            bool flag = this.start - this.pageSize >= 0;
+                            // Enabled whenever start is above zero, even when it is less than
+                            // one page size, so it stays disabled on the first page.
+                            bool flag = this.start > 0;
                             return flag;
                         });
                 }
@@ -80,14 +80,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetailN
                     this.previousCommand = new DelegateCommand(
                         () =>
                         {
-                            // Cannot go below zero because the guard requires start - pageSize >=
-                            // 0 before this runs.
-                            this.start -= this.pageSize;
+                            // Steps back one page, stopping at zero when start is less than one
+                            // page.
+                            this.start = System.Math.Max(0, this.start - this.pageSize);
                             this.RefreshOnPaging();
                         },
                         () =>
                         {
-                            bool flag = this.start - this.pageSize >= 0;
+                            bool flag = this.start > 0;
                             return flag;
                         });
                 }

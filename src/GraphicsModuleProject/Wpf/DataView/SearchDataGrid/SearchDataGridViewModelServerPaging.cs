@@ -280,7 +280,16 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
             WaitStart();
             T itm;
             itm = default(T) != null ? default(T) : new T();
-            await LoadDictionaries();
+            try
+            {
+                await LoadDictionaries();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(e.ToString());
+                WaitStop();
+                return;
+            }
             // The page is fetched with the current start offset and page size. The task is wrapped
             // so that its completion is observed through PropertyChanged instead of being awaited.
             ItemsList = new NotifyTaskCompletion<List<T>>(itm.QueryForMaster(start, pageSize));
@@ -387,7 +396,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
                     {
                         start = 0;
                         RefreshOnPaging();
-                    }, () => { return start - pageSize >= 0; });
+                    }, () => { return start > 0; });
                 return firstCommand;
             }
         }
@@ -399,15 +408,14 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
                 if (previousCommand == null)
                     previousCommand = new DelegateCommand(() =>
                     {
-                        // Steps back one page from a positive offset. The can-execute rule already
-                        // requires start - pageSize >= 0, so start does not go negative through
-                        // this command.
+                        // Steps back one page from a positive offset, stopping at zero when start
+                        // is less than one page.
                         if (start > 0)
                         {
-                            start = start - pageSize;
+                            start = Math.Max(0, start - pageSize);
                             RefreshOnPaging();
                         }
-                    }, () => { return start - pageSize >= 0; });
+                    }, () => { return start > 0; });
                 return previousCommand;
             }
         }
@@ -453,21 +461,34 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
         /// </summary>
         private void HandleItemsList(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "Result")
+            try
             {
-                PageItems.Clear();
-
-                foreach (T itm in ItemsList.Result)
+                if (e.PropertyName == "Result")
                 {
-                    PageItems.Add(itm);
+                    PageItems.Clear();
+
+                    foreach (T itm in ItemsList.Result)
+                    {
+                        PageItems.Add(itm);
+                    }
+
+                    T item;
+                    item = default(T) != null ? default(T) : new T();
+
+                    ItemsCount = new NotifyTaskCompletion<int>(item.QueryForMasterCount());
+
+                    ItemsCount.PropertyChanged += HandleItemsCount;
                 }
-
-                T item;
-                item = default(T) != null ? default(T) : new T();
-
-                ItemsCount = new NotifyTaskCompletion<int>(item.QueryForMasterCount());
-
-                ItemsCount.PropertyChanged += HandleItemsCount;
+                else if (e.PropertyName == "IsFaulted")
+                {
+                    MessageBox.Show(ItemsList.Exception.ToString());
+                    WaitStop();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+                WaitStop();
             }
         }
 
@@ -489,6 +510,11 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.SearchDataGrid
                     NotifyPropertyChanged("End");
                     NotifyPropertyChanged("TotalItems");
                     RaiseCanExecuteChanged();
+                    WaitStop();
+                }
+                else if (arg.PropertyName == "IsFaulted")
+                {
+                    MessageBox.Show(ItemsCount.Exception.ToString());
                     WaitStop();
                 }
             }
