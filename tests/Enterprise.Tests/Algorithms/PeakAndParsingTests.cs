@@ -65,6 +65,14 @@ namespace Enterprise.Tests.Algorithms
         }
 
         [Fact]
+        public void ParseLevel_keeps_a_last_tag_that_no_rule_joins()
+        {
+            var words = new List<Level1Parts> { Level1Parts.N, Level1Parts.V, Level1Parts.N };
+            Assert.Equal("N V N", string.Join(" ", new ParsingLevel2().ParseLevel(words)));
+            Assert.Equal("N", string.Join(" ", new ParsingLevel3().ParseLevel(new List<Level12Parts> { Level12Parts.N })));
+        }
+
+        [Fact]
         public void ParseLevel_tags_words_by_the_parsed_dictionaries()
         {
             var parser = new ParsingNaturalLanguage2();

@@ -58,20 +58,22 @@ namespace Enterprise.Tests.IO
             Assert.Equal(new[] { "Polska|Poland|PL", "Niemcy|Germany|DE" }, countries.Select(c => $"{c.NamePL}|{c.NameEN}|{c.Alpha2Code}"));
         }
 
-        [Fact]
-        public void MergerJoinsTwoColumnsInTheFileItWrites()
+        [Theory]
+        [InlineData(2, "a;bc;d", "1;23;4")]
+        [InlineData(3, "a;bd;c", "1;24;3")]
+        public void MergerJoinsTwoColumnsInTheFileItWrites(int secondColumn, string header, string row)
         {
             // Set up as the import wizard's merge command does.
             var merger = new CsvColumnMerger();
             ((ColumnMerge)merger.import.Procesor).ColumnId1 = 1;
-            ((ColumnMerge)merger.import.Procesor).ColumnId2 = 2;
+            ((ColumnMerge)merger.import.Procesor).ColumnId2 = secondColumn;
             merger.import.Path = Write("in.csv", "a;b;c;d\n1;2;3;4\n");
             merger.import.Delimiter = ';';
             merger.export.Path = Path.Combine(dir, "inMerged.csv");
             merger.export.Delimiter = ';';
             merger.Run();
 
-            Assert.Equal(new[] { "a;bc;d", "1;23;4" }, File.ReadAllLines(merger.export.Path));
+            Assert.Equal(new[] { header, row }, File.ReadAllLines(merger.export.Path));
         }
 
         [Fact]

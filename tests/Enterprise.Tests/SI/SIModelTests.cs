@@ -80,6 +80,16 @@ namespace Enterprise.Tests.SI
         }
 
         [Fact]
+        public void Expertise_ParentDbIdSetsItsOwnKeyNotTheSamples()
+        {
+            var sample = new Sample { SampleId = 3 };
+            var expertise = new Expertise { Sample = sample };
+            expertise.ParentDbId = 7;
+            Assert.Equal(7, expertise.SampleId);
+            Assert.Equal(3, sample.SampleId);
+        }
+
+        [Fact]
         public void Expertise_ResultsOfSpeciesNotOrderedAreCleared()
         {
             var expertise = new Expertise

@@ -11,6 +11,7 @@ using VELRATOR.GraphicsModuleProject.Wpf;
 using VELRATOR.ModelModuleProject.ClisModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Views;
 using VELRATOR.PrismModuleProject.Configs;
 using VELRATOR.ServicesModuleProject;
@@ -89,6 +90,37 @@ namespace Enterprise.Tests.Start
 
             Assert.Equal("Delete Tests", asked.Title);
             Assert.True(finished);
+        }
+
+        /// <summary>
+        /// Each list is read in its own context, so the deleted animal's samples and tests are
+        /// other instances with the same keys.
+        /// </summary>
+        [Fact]
+        public void AnimalDelete_TakesItsSamplesAndTestsOutOfTheLoadedLists()
+        {
+            var scaffolding = new ClisOldVersionScreensTests.OnThisThread();
+            var animals = new AnimalModel();
+            var samples = new SampleModel();
+            var tests = new TestModel(null, null, new Log4NetService(), null, null, null);
+            var container = new UnityContainer();
+            container.RegisterInstance<IAnimalModelService>(animals);
+            container.RegisterInstance<ISampleModelService>(samples);
+            container.RegisterInstance<ITestModelService>(tests);
+            container.RegisterInstance<IAnimalGenericSelectionService>(new AnimalGenericSelectionService(animals, scaffolding));
+            container.RegisterInstance<ISampleGenericSelectionService>(new SampleGenericSelectionService(samples, scaffolding));
+            container.RegisterInstance<ITestGenericSelectionService>(new TestGenericSelectionService(tests, scaffolding));
+            samples.Collection.Add(new Sample { Id = 1, LabNr = "17" });
+            tests.Collection.Add(new Test { Id = 1, TestId = "T1|1" });
+            var adam = new Animal { Id = 1, IdStr = "005000001", Samples = new List<Sample>
+                { new Sample { Id = 1, LabNr = "17", Tests = new List<Test> { new Test { Id = 1, TestId = "T1|1" } } } } };
+            animals.Collection.Add(adam);
+
+            new RefreshModelsOnAnimalDelete(container, new Log4NetService(), null).RefreshModels(adam);
+
+            Assert.Empty(animals.Collection);
+            Assert.Empty(samples.Collection);
+            Assert.Empty(tests.Collection);
         }
     }
 }

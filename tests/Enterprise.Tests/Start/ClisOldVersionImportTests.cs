@@ -63,6 +63,19 @@ namespace Enterprise.Tests.Start
         }
 
         [Fact]
+        public void Import1_RowWithoutMomButWithMomsDad_IsStillImported()
+        {
+            var animals = new List<Animal>();
+            var adam = new Animal { IdStr = "PL00004", Name = "Adam", Sex = Male };
+            var momsDad = new Animal { IdStr = "PL00001", Name = "Bolek", Sex = Male };
+
+            new Import1RelationsService().SetRelations(adam, null, null, momsDad, new Sample { Nr = "B-1" }, new Test(), animals, new List<Sample>(), new List<Test>());
+
+            Assert.Same(adam, Assert.Single(animals));
+            Assert.Null(adam.Mom);
+        }
+
+        [Fact]
         public void ImportWizard_BackThenNextMapsThePageAgain()
         {
             string file = Path.GetTempFileName();

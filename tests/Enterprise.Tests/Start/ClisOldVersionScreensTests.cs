@@ -113,7 +113,7 @@ namespace Enterprise.Tests.Start
         /// <summary>
         /// Runs on the calling thread what the program hands to the WPF dispatcher.
         /// </summary>
-        private class OnThisThread : SharedScaffoldingService, ISharedScaffoldingService
+        internal class OnThisThread : SharedScaffoldingService, ISharedScaffoldingService
         {
             public OnThisThread()
                 : base(new StopwatchService(), new Log4NetService(), new ErrorHandlerService(new Log4NetService()), new SharedReportingService(new Log4NetService()))
