@@ -1,5 +1,5 @@
 // Kept out of the build (Compile Remove): members that another Animal piece also declares.
-// Moved here from Animal.3.cs; Animal.9.cs holds the fuller form of each (DeleteAnimal and
+// Moved here from Animal.Interactions.cs; Animal.Delete.cs holds the fuller form of each (DeleteAnimal and
 // DeleteAnimalsSamples delete and log, RefreshUIAsync and RefreshAnimalUI run the refresh targets).
 using System;
 using System.Collections.Generic;

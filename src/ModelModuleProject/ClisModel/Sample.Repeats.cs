@@ -1,7 +1,8 @@
 // Kept out of the build (Compile Remove): members that another Sample piece also declares.
-// RefreshSampleUI, DeleteSample and DeleteSamplesTests moved here from Sample.4.cs (Sample.8.cs
-// and Sample.9.cs hold the forms that run the refresh targets, delete the tests and log);
-// SampleByIdAsync moved here from Sample.3.cs (Sample.7.cs holds the same query, commented).
+// RefreshSampleUI, DeleteSample and DeleteSamplesTests moved here from Sample.Interactions.cs
+// (Sample.CommandHandlers.cs and Sample.UpdateDelete.cs hold the forms that run the refresh
+// targets, delete the tests and log); SampleByIdAsync moved here from Sample.FilterAndStatus.cs
+// (Sample.Upsert.cs holds the same query, commented).
 using System.Collections.Generic;
 using System.Data.Entity;
 using System.Linq;

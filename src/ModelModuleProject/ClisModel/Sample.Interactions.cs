@@ -35,7 +35,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newInteraction = new InteractionRequest<IConfirmation>();
                 var newCommand = new DelegateCommand<Sample>((obj) =>
                 {
-                    // Each New fills a fresh sample, as Sample.8's InvokeOnDialogClosed does (the menu's
+                    // Each New fills a fresh sample, as Sample.CommandHandlers' InvokeOnDialogClosed does (the menu's
                     // parameter is one sample for every click, left holding the last one entered).
                     obj = new Sample();
                     newInteraction.Raise(
@@ -47,7 +47,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                     },
                         c =>
                         {
-                            // As Sample.8's Invoke* do: only a confirmed dialog runs the command.
+                            // As Sample.CommandHandlers' Invoke* do: only a confirmed dialog runs the command.
                             if (c.Confirmed) { obj.ResetNavigation(); Commands2[(int)enCommand.InsertCommand].Command.Execute(obj); }
                         });
                 });
@@ -80,7 +80,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 var newTestCommand = new DelegateCommand<Sample>((obj) =>
                 {
                     // The new test dialog (NewTestDialogAction) takes a Test of this sample, numbered
-                    // as Sample.8's InvokeOnNewChild numbers it; a confirmed test is inserted.
+                    // as Sample.CommandHandlers' InvokeOnNewChild numbers it; a confirmed test is inserted.
                     var test = new Test { Sample = obj, SampleId = obj.Id };
                     test.TestIdStr(obj.LabNr);
                     newTestInteraction.Raise(
