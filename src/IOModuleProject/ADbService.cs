@@ -21,7 +21,7 @@ namespace VELRATOR.IOModuleProject
     {
         #region ConnectionString
         private string connectionString;
-        private string dmn;
+        private string connectionStringName;
 
         public string ConnectionString
         {
@@ -34,7 +34,7 @@ namespace VELRATOR.IOModuleProject
                 return connectionString;
             }
         }
-        public string ConnectionStringName { get=>dmn; set=>dmn=value; }
+        public string ConnectionStringName { get=>connectionStringName; set=>connectionStringName=value; }
         private void ConnectionStringException()
         {
             // The getter cannot return null, so a missing name fails in the getter before this

@@ -176,7 +176,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
                 {
                     if (this != null)
                     {
-                        ((ITypeCommands) this).Commands[0].Command.Execute(this);
+                        Commands[0].Command.Execute(this);
                     }
                 }
                 catch (Exception ex)
@@ -194,7 +194,7 @@ namespace VELRATOR.ModelModuleProject.CMModel
                         ResetDialogFilter();
                         if (this != null)
                         {
-                            ((ITypeCommands) this).Commands[0].Command.Execute(this);
+                            Commands[0].Command.Execute(this);
                         }
                     }
                     catch (Exception ex)

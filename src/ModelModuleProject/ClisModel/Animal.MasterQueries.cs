@@ -87,13 +87,12 @@ namespace VELRATOR.ModelModuleProject.ClisModel
                 start = await QFMCRevision1();
 
 
-            List<Animal> reсords = await query
+            return await query
                 .AsNoTracking()
                 .OrderBy(z => z.Id)
                 .Skip(start)
                 .Take(count)
                 .ToListAsync();
-            return reсords;
         }
         async public Task<int> QueryForMasterCount()
         {

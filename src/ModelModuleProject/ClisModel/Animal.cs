@@ -13,8 +13,8 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
-using IZDbService = VELRATOR.IOModuleProject.DbService;
-using IODbService = VELRATOR.IOModuleProject.IDbService;
+using DbService = VELRATOR.IOModuleProject.DbService;
+using IDbService = VELRATOR.IOModuleProject.IDbService;
 
 namespace VELRATOR.ModelModuleProject.ClisModel
 {
@@ -411,7 +411,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// </summary>
         private async Task<string> GetAdditionalThingys()
         {
-            IODbService dal = new IZDbService();
+            IDbService dal = new DbService();
             using (ClisCtx ctx = new ClisCtx())
             {
                 await ModelTool.InsertDictionariesAsync<Sex, RecordLog>(nameof(Sex), sexes, dal, ctx, Logger);
@@ -428,7 +428,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         /// </summary>
         public void GetAll()
         {
-            IODbService dal = new IZDbService();
+            IDbService dal = new DbService();
             using (ClisCtx ctx = new ClisCtx())
             {
                 LoadSexes(dal, ctx);
@@ -437,7 +437,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             }
         }
         
-        static void LoadSexes(IODbService dal, ClisCtx ctx)
+        static void LoadSexes(IDbService dal, ClisCtx ctx)
         {
             var getItems = dal.GetItems<Sex>(ctx);
             // A new list is assigned rather than cleared, so readers iterating the previous list
@@ -446,14 +446,14 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             sexDb.AddRange(getItems);
         }
 
-        static void LoadRaces(IODbService dal, ClisCtx ctx)
+        static void LoadRaces(IDbService dal, ClisCtx ctx)
         {
             var getItems = dal.GetItems<Race>(ctx);
             raceDb = new List<Race>();
             raceDb.AddRange(getItems);
         }
 
-        static void LoadBreeders(IODbService dal, ClisCtx ctx)
+        static void LoadBreeders(IDbService dal, ClisCtx ctx)
         {
             var getItems = dal.GetItems<Breeder>(ctx);
             breederDb = new List<Breeder>();

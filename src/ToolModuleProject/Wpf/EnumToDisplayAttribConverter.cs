@@ -43,8 +43,7 @@ namespace VELRATOR.ToolModuleProject.Wpf
                     // argument is not used.
                     ResourceManager resourceManager = new ResourceManager(resourceTypeFullName, resourceSourceAssembly);
                     object resourceValue = resourceManager.GetObject(lookupValue, Thread.CurrentThread.CurrentUICulture);
-                    string retVal = resourceValue != null ? resourceValue.ToString() : lookupValue;
-                    return retVal;
+                    return resourceValue != null ? resourceValue.ToString() : lookupValue;
                 }
             }
 

@@ -25,7 +25,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Interactivity;
 using System.Windows.Resources;
-using MIP03 = VELRATOR.ModelModuleProject.Interfaces.TypeBehavior;
 
 namespace VELRATOR.ModelModuleProject.CommonModel.DbData
 {
