@@ -513,7 +513,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                     {
                         // First is enabled whenever start is past zero, even when it is less
                         // than one page. Both stay disabled on the first page.
-                        return (start > 0) ? true : false;
+                        return start > 0;
                     });
                 }
                 return firstCommand;
@@ -533,7 +533,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlave
                     },
                     () =>
                     {
-                        return (start > 0) ? true : false;
+                        return start > 0;
                     });
                 }
                 return previousCommand;

@@ -747,7 +747,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                 {
                     // First is enabled on the same condition as Previous, so it is disabled while
                     // already on the first page.
-                    return start > 0 ? true : false;
+                    return start > 0;
                 });
                 return firstCommand;
             }
@@ -765,7 +765,7 @@ namespace VELRATOR.GraphicsModuleProject.Wpf.DataView.DataGridMasterSlaveDetail
                     RefreshOnPaging();
                 }, () =>
                 {
-                    return start > 0 ? true : false;
+                    return start > 0;
                 });
                 return previousCommand;
             }

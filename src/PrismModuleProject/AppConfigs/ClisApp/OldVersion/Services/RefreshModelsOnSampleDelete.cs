@@ -56,7 +56,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 
         private void HandleSampleModel(Sample entry)
         {
-            sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(s => s.LabNr == entry.LabNr));
+            sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(GenericModel.IdStrPredicate(entry)));
         }
 
         private Animal HandleAnimalModel(Sample entry)

@@ -46,7 +46,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         {
             // Matched by TestId, as the deleted test may be another instance than the one the
             // collection holds.
-            testModel.Collection.Remove(testModel.Collection.FirstOrDefault(t => t.TestId == entry.TestId));
+            testModel.Collection.Remove(testModel.Collection.FirstOrDefault(GenericModel.IdStrPredicate(entry)));
         }
 
         private void HandleSampleModel(Test entry)

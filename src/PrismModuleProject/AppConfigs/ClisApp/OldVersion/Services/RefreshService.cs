@@ -324,8 +324,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
             var samples = entry.Samples;
             for (int i = 0; i < samples.Count; ++i) {
                 for (int j = 0; j < samples[i].Tests.Count; ++j) {
-                    var test = samples[i].Tests[j];
-                    testModel.Collection.Remove(testModel.Collection.FirstOrDefault(t => t.TestId == test.TestId));
+                    testModel.Collection.Remove(testModel.Collection.FirstOrDefault(GenericModel.IdStrPredicate(samples[i].Tests[j])));
                 }
             }
         }
@@ -336,8 +335,7 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services {
         private void HandleSampleModel(Animal entry) {
             var samples = entry.Samples;
             for (int i = 0; i < samples.Count; ++i) {
-                var sample = samples[i];
-                sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(s => s.LabNr == sample.LabNr));
+                sampleModel.Collection.Remove(sampleModel.Collection.FirstOrDefault(GenericModel.IdStrPredicate(samples[i])));
             }
         }
 
