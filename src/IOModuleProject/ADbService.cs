@@ -97,9 +97,10 @@ namespace VELRATOR.IOModuleProject
         }
         public DataTable CollectionToDataTable<T>(IEnumerable<T> collection,string tableName) where T:class, IDataRowConverter, new()
         {
-            // The table returned by TableScheme may already hold one row from the database, and
-            // that row is part of the result.
+            // The table returned by TableScheme may already hold one row from the database; it is
+            // cleared, so only the collection's rows are in the result.
             DataTable dt = TableScheme(tableName);
+            dt.Clear();
             foreach (T item in collection)
             {
                 DataRow dr = dt.NewRow();
@@ -253,14 +254,13 @@ namespace VELRATOR.IOModuleProject
         {
             try
             {
-                // Any failure, including a foreign key violation, is ignored, and the entity keeps
-                // its Deleted state in the context.
                 ctx.Entry(item).State = EntityState.Deleted;
                 await ctx.SaveChangesAsync();
             }
             catch (Exception)
             {
-                //需要代為處理pk，故直接忽略。
+                // Any failure, including a foreign key violation, goes back to the caller.
+                throw;
             }
 
         }

@@ -40,7 +40,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             var sIdE = filters[1].SampleIdEqual;
             if (!string.IsNullOrWhiteSpace(sIdE))
             {
-                query = query.Where(o => o.LabNr.Contains(sIdE));
+                query = query.Where(o => o.LabNr == sIdE);
             }
             var saId = filters[1].AnimalId;
             if (!string.IsNullOrWhiteSpace(saId))
@@ -378,12 +378,16 @@ namespace VELRATOR.ModelModuleProject.ClisModel
             // Samples are reloaded by Id through ctx so that the status is set on tracked entities
             // rather than on the caller's instances in list. Ids in list that have no row are
             // skipped.
+            // The Ids are taken out of the lists first, because EF6 can send only a list of
+            // primitive values to the database.
+            var ids = list.Select(oo => oo.Id).ToList();
             var samples = await ctx.Samples
-                .Where(o => list.Select(oo => oo.Id).Contains(o.Id)).ToListAsync();
+                .Where(o => ids.Contains(o.Id)).ToListAsync();
             // All tests for the batch are fetched in one query, and the counts are then taken in
             // memory. A sample with no tests in this result counts as 0.
+            var sampleIds = samples.Select(oo => oo.Id).ToList();
             var tests = await ctx.Tests
-                .Where(o => samples.Select(oo => oo.Id).Contains(o.SampleId)).ToListAsync();
+                .Where(o => sampleIds.Contains(o.SampleId)).ToListAsync();
             foreach (var s in samples)
             {
                 var tCnt = tests.Where(o => o.SampleId == s.Id).Count();
@@ -419,10 +423,12 @@ namespace VELRATOR.ModelModuleProject.ClisModel
         {
             // The Ids come from each decision's FromDb sample. After that the logic matches
             // CalcStatus.
+            var ids = list.Select(oo => oo.FromDb.Id).ToList();
             var samples = await ctx.Samples
-                .Where(o => list.Select(oo => oo.FromDb.Id).Contains(o.Id)).ToListAsync();
+                .Where(o => ids.Contains(o.Id)).ToListAsync();
+            var sampleIds = samples.Select(oo => oo.Id).ToList();
             var tests = await ctx.Tests
-                .Where(o => samples.Select(oo => oo.Id).Contains(o.SampleId)).ToListAsync();
+                .Where(o => sampleIds.Contains(o.SampleId)).ToListAsync();
             foreach (var s in samples)
             {
                 var tCnt = tests.Where(o => o.SampleId == s.Id).Count();

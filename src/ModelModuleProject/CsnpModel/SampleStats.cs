@@ -301,11 +301,9 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
                 }
                 catch (Exception e)
                 {
-
+                    // Any failure while querying faults the task, so the caller sees its cause.
+                    throw;
                 }
-                // Any failure while querying ends here and the caller receives null, not an empty
-                // list.
-                return null;
             }
         }
 
@@ -342,10 +340,9 @@ namespace VELRATOR.ModelModuleProject.CsnpModel
                 }
                 catch (Exception e)
                 { 
-
+                    // A failed count faults the task instead of reporting 0.
+                    throw;
                 }
-                // A failed count reports 0, which callers cannot tell apart from an empty view.
-                return 0;
             }
         }
 

@@ -401,17 +401,20 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                         // it.
                         ctx.SamplePerson.Add(samplePerson);
 
-                        // The new entry joins the already loaded entries only so FormRatingText
-                        // includes it. The collection is cleared right after, so SamplePersons is
-                        // empty in memory while RatingText lists every entry.
+                        // The new entry joins the already loaded entries so FormRatingText
+                        // includes it. The collection is emptied for the update only, so the
+                        // loaded entries are not attached to ctx, and is then filled again, so
+                        // unticking finds the entries.
                         SamplePersons.Add(samplePerson);
 
                         RatingText = FormRatingText();
 
+                        var entries = SamplePersons.ToList();
                         SamplePersons.Clear();
 
                         ResetDictNavi(this);
                         dal.Update(this, ctx);
+                        entries.ForEach(SamplePersons.Add);
 
                     }
                 }

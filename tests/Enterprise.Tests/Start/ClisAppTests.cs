@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using log4net.Repository.Hierarchy;
 using ModelDataAccess;
@@ -16,6 +17,7 @@ using VELRATOR.ModelModuleProject.CsnpModel;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion;
 using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services;
+using VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services.Interfaces;
 using VELRATOR.PrismModuleProject.AppConfigs.Common;
 using VELRATOR.ServicesModuleProject;
 using VELRATOR.ServicesModuleProject.Interfaces;
@@ -99,6 +101,31 @@ namespace Enterprise.Tests.Start
             Assert.NotSame(container.Resolve<IStopwatchService>(), container.Resolve<IStopwatchService>());
             Assert.IsType<FtpService>(container.Resolve<IOutputService>());
         });
+
+        [Fact]
+        public void OldVersionTestScreen_EditsTheSampleAndTestSelectedThere() => KeepingTheLogRoot(() =>
+        {
+            var container = new UnityContainer();
+            container.RegisterInstance<global::Prism.Logging.ILoggerFacade>(new Log4NetService());
+            container.RegisterInstance<IEventAggregator>(new EventAggregator());
+            new SharedServicesModule(container).Initialize();
+            new ModelServicesModule(container).Initialize();
+
+            var edit = container.Resolve<IEditDialogsService>("TestViewEditDialogs");
+            object Selection<T>(string template) where T : class => typeof(AbstractTemplete<T>)
+                .GetField("selection", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(typeof(EditDialogsService).GetField(template, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(edit));
+            var testSelection = container.Resolve<ITestGenericSelectionService>();
+            Assert.Same(testSelection, Selection<Sample>("sampleDatabaseOperationService"));
+            Assert.Same(testSelection, Selection<Test>("testDatabaseOperationService"));
+        });
+
+        [Fact]
+        public async Task DbStatistics_AFailedPageQueryFaultsInsteadOfGivingNoPage()
+        {
+            // No database is reachable here, so the page query fails.
+            await Assert.ThrowsAnyAsync<Exception>(() => new SampleStats().QueryForMaster(0, 10));
+        }
 
         private static async Task<string[]> Export<T>(IUnityContainer container, string name, params T[] rows)
             where T : VELRATOR.ModelModuleProject.Interfaces.TypeBehavior.IStringTableConverter

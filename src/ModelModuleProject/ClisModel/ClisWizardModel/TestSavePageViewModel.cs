@@ -66,8 +66,8 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
             IDbService dal = new DbService();
             using (var ctx = new ClisCtx())
             {
-                // Steps 0 and 3 run the same sequence; any other ImportStep value writes no tests
-                // but still recalculates sample status below.
+                // Step 3 updates through UpdateOnStep3, which keeps TestId and IsSend; any other
+                // ImportStep value writes no tests but still recalculates sample status below.
                 if (BusinessObject.ImportStep == 0)
                 {
                     // Inserts run before updates, and updates before conditional updates, so a
@@ -79,7 +79,7 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel
                 else if (BusinessObject.ImportStep == 3)
                 {
                     await New(dal, ctx);
-                    await Update(dal, ctx);
+                    await UpdateOnStep3(dal, ctx);
                     await ConditionalUpdate(dal, ctx);
                 }
             }

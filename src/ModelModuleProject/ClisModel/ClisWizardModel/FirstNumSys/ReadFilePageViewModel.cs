@@ -197,7 +197,10 @@ namespace VELRATOR.ModelModuleProject.ClisModel.ClisWizardModel.FirstNumSys
                 ctr++;
             }
 
-            foreach (var test in BusinessObject.Tests)
+            // ValidateTest adds each valid test back to Tests, so it walks a copy of the list.
+            var readTests = new System.Collections.Generic.List<Test>(BusinessObject.Tests);
+            BusinessObject.Tests.Clear();
+            foreach (var test in readTests)
             {
                 ValidateTest(test);
             }

@@ -177,21 +177,21 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
 		}
 
 		/// <summary>
-		/// Overwrites unconditionally; an imported Sex, Race or Breeder that is null throws on
-		/// .Name.
+		/// Overwrites unconditionally; an imported Sex, Race or Breeder that is null clears the
+		/// stored one.
 		/// </summary>
 		private void OverrideDbDictionary(ModifiedAnimalDuplicate duplicate, int i, ClisCtx dbCtx)
 		{
 			switch (i)
 			{
 				case 2:
-					duplicate.AnimalInDb.Sex = dbCtx.Sexes.FirstOrDefault(s => s.Name == duplicate.Animal.Sex.Name);
+					duplicate.AnimalInDb.Sex = duplicate.Animal.Sex == null ? null : dbCtx.Sexes.FirstOrDefault(s => s.Name == duplicate.Animal.Sex.Name);
 					break;
 				case 3:
-					duplicate.AnimalInDb.Race = dbCtx.Races.FirstOrDefault(s => s.Name == duplicate.Animal.Race.Name);
+					duplicate.AnimalInDb.Race = duplicate.Animal.Race == null ? null : dbCtx.Races.FirstOrDefault(s => s.Name == duplicate.Animal.Race.Name);
 					break;
 				case 4:
-					duplicate.AnimalInDb.Breeder = dbCtx.Breeders.FirstOrDefault(s => s.Name == duplicate.Animal.Breeder.Name);
+					duplicate.AnimalInDb.Breeder = duplicate.Animal.Breeder == null ? null : dbCtx.Breeders.FirstOrDefault(s => s.Name == duplicate.Animal.Breeder.Name);
 					break;
 
 			}
