@@ -44,14 +44,14 @@ namespace CanvasControls
             if (ShapeType == ShapeType.Circle)
             {
                 if (sender is Slider)        Radius = (sender as Slider).Value;
-                // Double.Parse throws on empty or non-numeric text.
-                if (sender is TextBox)       Radius = Double.Parse((sender as TextBox).Text);
+                // Empty or non-numeric text keeps the last value.
+                if (sender is TextBox && Double.TryParse((sender as TextBox).Text, out double r)) Radius = r;
                 (ShapeCursor as Circle).Radius = Radius;
             }
             if (ShapeType == ShapeType.Rectangle)
             {
                 if (sender is Slider)        SizeWidth = (sender as Slider).Value;
-                if (sender is TextBox)       SizeWidth = Double.Parse((sender as TextBox).Text);
+                if (sender is TextBox && Double.TryParse((sender as TextBox).Text, out double w)) SizeWidth = w;
                 (ShapeCursor as Rectangle).Size = new Size(SizeWidth, SizeHeight);
             }
         }
@@ -61,7 +61,7 @@ namespace CanvasControls
             if (ShapeType == ShapeType.Rectangle)
             {
                 if (sender is Slider) SizeHeight = (sender as Slider).Value;
-                if (sender is TextBox) SizeHeight = Double.Parse((sender as TextBox).Text);
+                if (sender is TextBox && Double.TryParse((sender as TextBox).Text, out double h)) SizeHeight = h;
                 (ShapeCursor as Rectangle).Size = new Size(SizeWidth, SizeHeight);
             }
         }

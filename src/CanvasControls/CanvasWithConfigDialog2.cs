@@ -44,15 +44,15 @@ namespace CanvasControls
             if (ShapeType == ShapeType.Circle)
             {
                 if (sender is Slider) Radius=((Slider)sender).Value;
-                // double.Parse uses the current culture and throws on text that is not a number.
-                if (sender is TextBox) Radius = double.Parse(((TextBox)sender).Text);
+                // Read in the current culture; text that is not a number keeps the last value.
+                if (sender is TextBox && double.TryParse(((TextBox)sender).Text, out double r)) Radius = r;
                 ((Circle)ShapeCursor).Radius = Radius;
             }
 
             if (ShapeType == ShapeType.Rectangle||ShapeType==ShapeType.Pin)
             {
                 if (sender is Slider) SizeWidth=((Slider)sender).Value;
-                if (sender is TextBox) SizeWidth = double.Parse(((TextBox)sender).Text);
+                if (sender is TextBox && double.TryParse(((TextBox)sender).Text, out double w)) SizeWidth = w;
                 ((Rectangle)ShapeCursor).Size = new Size(SizeWidth, SizeHeight);
             }
 
@@ -63,7 +63,7 @@ namespace CanvasControls
             if (ShapeType == ShapeType.Rectangle||ShapeType==ShapeType.Pin )
             {
                 if (sender is Slider) SizeHeight = ((Slider)sender).Value;
-                if (sender is TextBox) SizeHeight = double.Parse(((TextBox)sender).Text);
+                if (sender is TextBox && double.TryParse(((TextBox)sender).Text, out double h)) SizeHeight = h;
                 ((Rectangle)ShapeCursor).Size = new Size(SizeWidth, SizeHeight);
             }
 

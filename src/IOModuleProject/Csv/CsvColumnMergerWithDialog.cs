@@ -5,13 +5,13 @@ using VELRATOR.ModelModuleProject.ClisModel;
 namespace VELRATOR.IOModuleProject.Csv
 {
 	  /// <summary>
-	  /// Same pipeline as CsvColumnMerger, but the output path comes from a save dialog, so nothing
-	  /// needs setting first.
+	  /// Same pipeline as CsvColumnMerger, but the paths come from the open and save dialogs; the
+	  /// columns and delimiters are set on import and export first, as for CsvColumnMerger.
 	  /// </summary>
 	  public class CsvColumnMergerWithDialog
     {
-        private ImportCsv import;
-        private ExportCsv export;
+        public ImportCsv import;
+        public ExportCsv export;
 
         public CsvColumnMergerWithDialog()
         {

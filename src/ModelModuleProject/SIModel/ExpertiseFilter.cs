@@ -451,6 +451,9 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 FilterDate(e.OrderDate, OrderDateFEqual, OrderDateFLess, OrderDateFGreater, out oEq, out oLT, out oGT);
                 bool iEq, iLT, iGT;
                 FilterDate(e.IssuedDate, IssuedDateFEqual, IssuedDateFLess, IssuedDateFGreater, out iEq, out iLT, out iGT);
+                // The number (Nr ekspertyzy) is the SampleId, compared with the converted criteria.
+                bool nEq, nLT, nGT;
+                FilterLong(e.SampleId, nrfEqual2, nrfLess2, nrfGreater2, out nEq, out nLT, out nGT);
 
                 bool maxTimeSpanF = String.IsNullOrWhiteSpace(MaxTimeSpanF);
                 bool maxTimeSpanFNull = e.MaxTimeSpan == null;
@@ -516,11 +519,11 @@ namespace VELRATOR.ModelModuleProject.SIModel
                     noteF = e.Note.Name != null ? e.Note.Name.Contains(NoteF) : false;
                 }
 
-                // A record is kept only when every one of the thirteen flags is true, so any
+                // A record is kept only when every one of the sixteen flags is true, so any
                 // single failing criterion hides it. For example, a customer match with an
                 // executor mismatch gives executorF false, so resF is true and the method returns
                 // false.
-                bool resF = (!oEq || !oLT || !oGT || !iEq || !iLT || !iGT || !maxTimeSpanF || !customerF || !customerIF || !executorF || !authorizationF || !formF || !noteF);
+                bool resF = (!oEq || !oLT || !oGT || !iEq || !iLT || !iGT || !nEq || !nLT || !nGT || !maxTimeSpanF || !customerF || !customerIF || !executorF || !authorizationF || !formF || !noteF);
 
                 return !resF;
             }

@@ -628,6 +628,9 @@ namespace VELRATOR.ModelModuleProject.SIModel
                 // A sample with a null value in a field passes that text filter whatever was
                 // typed, and matching is case-sensitive substring search.
                 bool pnok = sample.ProtocolNr != null ? sample.ProtocolNr.Contains(ProtocolNrF) : true;
+                bool lok = sample.LGM != null ? sample.LGM.Contains(LGMF) : true;
+                // The customer notes criterion is matched against the customer's marking, CustomerId.
+                bool cnok = sample.CustomerId != null ? sample.CustomerId.Contains(CustomerNotesF) : true;
                 // State, IsMeat and IsFodder are compared through ToString, so the filter text
                 // must match the text form of the value.
                 bool sok = sample.State != null ? sample.State.ToString().Contains(StateF) : true;
@@ -642,6 +645,8 @@ namespace VELRATOR.ModelModuleProject.SIModel
                             pdfi1set && pdfi2toset && pdfi2toset2 &&
                             ltdfi1set && ltdfi2toset && ltdfi2toset2 &&
                             pnok &&
+                            lok &&
+                            cnok &&
                             sok &&
                             imok &&
                             ifok &&

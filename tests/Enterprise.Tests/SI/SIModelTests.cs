@@ -115,6 +115,27 @@ namespace Enterprise.Tests.SI
             Assert.Equal(kept && customer == "", filter.Filter(new Expertise { IssuedDate = new DateTime(2021, 3, 1) }));
         }
 
+        [Theory]
+        [InlineData("7", "", "", true)]
+        [InlineData("8", "", "", false)]
+        [InlineData("", "8", "6", true)]
+        [InlineData("", "7", "", false)]
+        public void ExpertiseFilter_KeepsExpertisesByTheirNumber(string equal, string less, string greater, bool kept)
+        {
+            var filter = new ExpertiseFilter { NrFEqual = equal, NrFLess = less, NrFGreater = greater };
+            Assert.Equal(kept, filter.Filter(new Expertise { SampleId = 7 }));
+        }
+
+        [Theory]
+        [InlineData("15", "", true)]
+        [InlineData("16", "", false)]
+        [InlineData("", "K-2", false)]
+        public void SampleFilter_ReadsTheAcceptanceNumberAndTheCustomersMarking(string lgm, string marking, bool kept)
+        {
+            var filter = new SampleFilter { LGMF = lgm, CustomerNotesF = marking };
+            Assert.Equal(kept, filter.Filter(new Sample { LGM = "15", CustomerId = "K-1", Norm = new Norm { Name = "N" } }));
+        }
+
         [Fact]
         public void Sample_UnsentRangeKeepsSamplesWhoseDeadlineFallsBetweenFromAndTo()
         {

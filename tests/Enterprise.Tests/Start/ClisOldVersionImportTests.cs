@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Prism.Events;
@@ -73,6 +74,21 @@ namespace Enterprise.Tests.Start
 
             Assert.Same(adam, Assert.Single(animals));
             Assert.Null(adam.Mom);
+        }
+
+        [Fact]
+        public void ImportParser_ReadsADecimalCommaUnderAnEnglishCulture()
+        {
+            var before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Assert.Equal(1.5, new TestParserService(null).ParseDouble("1,5"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]

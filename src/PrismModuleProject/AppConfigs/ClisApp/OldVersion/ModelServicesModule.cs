@@ -225,8 +225,8 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion
                     new ResolvedParameter<IDialogConfirmationService<Animal, Sample, Test>>("TestViewEditSample"),
                     new ResolvedParameter<IDialogConfirmationService<Animal, Sample, Test>>("TestViewEditTest"),
                     new ResolvedParameter<IDatabaseOperationService<Animal>>("TestViewTempleteEditAnimal"),
-                    new ResolvedParameter<IDatabaseOperationService<Sample>>("AnimalViewTempleteEditSample"),
-                    new ResolvedParameter<IDatabaseOperationService<Test>>("AnimalViewTempleteEditTest"),
+                    new ResolvedParameter<IDatabaseOperationService<Sample>>("TestViewTempleteEditSample"),
+                    new ResolvedParameter<IDatabaseOperationService<Test>>("TestViewTempleteEditTest"),
                     new ResolvedParameter<ISharedScaffoldingService>(),
                     new ResolvedParameter<IDictionariesService>())
                 });

@@ -39,13 +39,13 @@ namespace VELRATOR.PrismModuleProject.AppConfigs.ClisApp.OldVersion.Services
         public double? ParseDouble(string input)
         {
             double output = 0;
-            // Cultures are tried in order and the first success wins; for example "1,5" gives 1.5
-            // under pl-PL only if an earlier culture rejected it. Returns null when every culture
-            // fails.
-            if (double.TryParse(input, NumberStyles.Any, CultureInfo.CurrentCulture, out output)
-                || double.TryParse(input, NumberStyles.Any, CultureInfo.GetCultureInfo("en-GB"), out output)
+            // Cultures are tried in order and the first success wins. Only pl-PL takes thousands
+            // separators, so "1,5" is never read as 15 under en-GB: it gives 1.5 under pl-PL or a
+            // current culture with a decimal comma. Returns null when every culture fails.
+            if (double.TryParse(input, NumberStyles.Float, CultureInfo.CurrentCulture, out output)
+                || double.TryParse(input, NumberStyles.Float, CultureInfo.GetCultureInfo("en-GB"), out output)
                 || double.TryParse(input, NumberStyles.Any, CultureInfo.GetCultureInfo("pl-PL"), out output)
-                || double.TryParse(input, NumberStyles.Any, CultureInfo.InvariantCulture, out output)
+                || double.TryParse(input, NumberStyles.Float, CultureInfo.InvariantCulture, out output)
                 )
             {
                 return output;
