@@ -403,8 +403,8 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
 
                         // The new entry joins the already loaded entries so FormRatingText
                         // includes it. The collection is emptied for the update only, so the
-                        // loaded entries are not attached to ctx, and is then filled again, so
-                        // unticking finds the entries.
+                        // loaded entries are not attached to ctx; the entries the update did not
+                        // put back are then added again, so unticking finds them.
                         SamplePersons.Add(samplePerson);
 
                         RatingText = FormRatingText();
@@ -414,7 +414,7 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
 
                         ResetDictNavi(this);
                         dal.Update(this, ctx);
-                        entries.ForEach(SamplePersons.Add);
+                        entries.Except(SamplePersons).ToList().ForEach(SamplePersons.Add);
 
                     }
                 }
