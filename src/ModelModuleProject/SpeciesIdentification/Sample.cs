@@ -25,6 +25,7 @@ using System.Windows.Markup;
 using VELRATOR.ModelModuleProject.CMModel;
 using VELRATOR.ToolModuleProject;
 using System.Text;
+using System.Text.RegularExpressions;
 using VELRATOR.GraphicsModuleProject.Wpf;
 using System.Windows.Controls.Primitives;
 using System.Windows.Interactivity;
@@ -117,8 +118,9 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
 
             // Normalizes the number to "LGM/n/yy", where yy is the current two-digit year.
             // Example: "LGM/15/yy" becomes v1 "15/yy", then v2 "15", and "LGM/15/yy" is stored.
-            // Only the current year's suffix is removed. Null, whitespace or the empty template
-            // "LGM//yy" store "". When Tool.GetInt32 gives -1, the previous value is kept
+            // Only the current year's suffix is removed; a number of an earlier year, "LGM/n/yy"
+            // as stored, is kept as it is. Null, whitespace or the empty template "LGM//yy"
+            // store "". When Tool.GetInt32 gives -1 otherwise, the previous value is kept
             // unchanged.
             set
             {
@@ -133,6 +135,8 @@ namespace VELRATOR.ModelModuleProject.SpeciesIdentification
                     var v3 = Tool.GetInt32(v2);
                     if (v3 != -1)
                         lgm = "LGM/" + v3 + "/" + year;
+                    else if (Regex.IsMatch(value, @"^LGM/\d+/\d{2}$"))
+                        lgm = value;
                 }
                 else
                     lgm = "";

@@ -24,6 +24,7 @@ namespace Enterprise.Tests.SI
         [InlineData("LGM//{0}", "")]
         [InlineData("  ", "")]
         [InlineData("LGM/abc/{0}", "LGM/7/{0}")] // not a number: the number typed before stays
+        [InlineData("LGM/15/20", "LGM/15/20")] // a stored number of an earlier year
         public void Sample_AcceptanceNumberIsKeptAsLgmNumberAndYear(string typed, string stored)
         {
             var sample = new Sample { LGM = "7" };
